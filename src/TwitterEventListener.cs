@@ -1,0 +1,6 @@
+using UnityEngine;
+using Prime31;
+
+ 
+public class TwitterEventListener : MonoBehaviour
+{}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("WayPoints/WayPointGroup")]
+public enum defaultDirection{
+	UP = 1,
+	DOWN = -1
+	}

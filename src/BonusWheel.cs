@@ -45,7 +45,7 @@ public class BonusWheel : MonoBehaviour {
 			return prizeCloak;
 		else if (thePrize ==  PrizeTypeList.freeze)
 			return prizeFreeze;
-		else if (thePrize == PrizeTypeList.money)
+		else if (thePrize == PrizeTypeList.megacoin)
 			return prizeCoins;
 		else
 			return prizeMine;

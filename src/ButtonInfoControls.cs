@@ -129,7 +129,7 @@ public class ButtonInfoControls : ObjectBase {
 			speechLine2.text = "Keep thumb left!";
 		}
 		
-		if (rightClickStyle == RightClickStyle.DragAndMove){
+		if (rightClickStyle == RightClickStyle.Button){
 			speechLine1.text = "No Ball Yet!";
 			speechLine2.text = "Keep finger from button!";
 		}

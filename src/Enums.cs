@@ -239,6 +239,8 @@ public enum Character
 {
 	Chuck,
 	Vitelli,
+	Odd,
+	Audrey,
 }
 
 public enum LaserActivationStyle
@@ -278,14 +280,6 @@ public struct DoubleTest
 	public bool	isOn0;
 	public float	touchTimeOn;
 	public float	touchTimeOff;
-}
-
-public enum FrontEndAnimDirection
-{
-	LEFT,
-	RIGHT,
-	UP,
-	DOWN
 }
 
 // used to move cahracter faces

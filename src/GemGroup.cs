@@ -47,7 +47,7 @@ public class GemGroup : MonoBehaviour {
 				myGems[0].renderer.enabled = true;
 				myGems[0].collider.enabled = true;
 				myGems[0].isActive = true;
-				if(myTokenGroup && myTokenSpawnType == TokenSpawnType.ATSTART) {
+				if(myTokenGroup && myTokenSpawnType == TokenSpawnType.INSTANT) {
 					myTokenGroup.InstantActive();
 				}
 			}
@@ -67,7 +67,7 @@ public class GemGroup : MonoBehaviour {
 	
 	internal void Activate() {
 		isActive = true;
-		if(myTokenGroup && myTokenSpawnType == TokenSpawnType.ATSTART) {
+		if(myTokenGroup && myTokenSpawnType == TokenSpawnType.INSTANT) {
 			myTokenGroup.Activate();
 		}
 		if(cascadeGroup) {

@@ -131,7 +131,7 @@ public class InfoSheetBall : InfoSheet
 			infoText3.text = "LIFT FINGER \nTO THROW!";
 			
 		}
-		if (thePlayer.rightClickControl == RightClickStyle.Flick) {
+		if (thePlayer.rightClickControl == RightClickStyle.Button) {
 			infoText1.text = "TOUCH ZONE IN \nBOTTOM RIGHT";
 			infoText2.text = "ADJUST AIM BY \nMOVING SECOND \nFINGER OUTSIDE \nZONE.";
 			infoText3.text = "LIFT FINGER FROM \nBOTTOM RIGHT \nTO THROW!";

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Flick-only counterpart of the screen divider. It turns off when the ball is released.
+/// Button-only counterpart of the screen divider. It turns off when the ball is released.
 /// </summary>
 public class InfoSheetShootVolume : InfoSheet {
 
@@ -26,12 +26,12 @@ public class InfoSheetShootVolume : InfoSheet {
 
 	internal override void TurnOn ()
 	{
-		if (thePlayer.rightClickControl != RightClickStyle.Flick) {
+		if (thePlayer.rightClickControl != RightClickStyle.Button) {
 			isOn = true;
 			transform.localScale = endSize;
 			SetRenderState (false);
 		} else {
-			// The player's shoot volume is enabled only when the sheet is shown under Flick.
+			// The player's shoot volume is enabled only when the sheet is shown under Button.
 			thePlayer.shootVolumeControl.EnableMe();
 
 			isOn = true;
@@ -50,8 +50,8 @@ public class InfoSheetShootVolume : InfoSheet {
 
 
 	protected override void TurnOff(){
-		// Outside Flick it is hidden at once, with no shrink.
-		if (thePlayer.rightClickControl != RightClickStyle.Flick) {
+		// Outside Button it is hidden at once, with no shrink.
+		if (thePlayer.rightClickControl != RightClickStyle.Button) {
 			isOn = false;
 			transform.localScale = startSize;
 			SetRenderState (false);
@@ -74,7 +74,7 @@ public class InfoSheetShootVolume : InfoSheet {
 		}
 		// A style change during play toggles only visibility, not isOn or the scale.
 		if (rightClickControl0 != thePlayer.rightClickControl) {
-			if (thePlayer.rightClickControl == RightClickStyle.Flick){
+			if (thePlayer.rightClickControl == RightClickStyle.Button){
 				SetRenderState (true);
 			} else {
 				SetRenderState (false);

@@ -62,11 +62,11 @@ public class LaserBeamGroup : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// isOn is used only by UseParentTriggerState; AllTogether flips each beam from its own current
+	/// isOn is used only by UseParentTriggerState; Invert flips each beam from its own current
 	/// state.
 	/// </summary>
 	internal void TriggerMe(bool isOn, float timeInThisState) {
-		if (triggerStyle == LaserActivationStyle.AllTogether) {
+		if (triggerStyle == LaserActivationStyle.Invert) {
 			foreach (LaserBeam l in myLasers) {l.TriggerLaser(timeInThisState);}
 		}
 		if (triggerStyle == LaserActivationStyle.UseParentTriggerState) {

@@ -28,7 +28,7 @@ public class ObjectiveSpeechThrowBall : Objective
             theSpeech = "To throw the ball, I hold down \nthe mouse button and aim...\nThen when I\'m ready to throw\nI press " + mouseKeyString + " or\n" + mouseKeyString2;
         }else{
             // If the style matches none of the three cases, the bubble is set to an empty string.
-            if (thePlayer.rightClickControl == RightClickStyle.DoubleStick) theSpeech = "Touch the screen in the \nbottom right corner and aim \nby moving a second finger \nanywhere else on the screen.";
+            if (thePlayer.rightClickControl == RightClickStyle.Button) theSpeech = "Touch the screen in the \nbottom right corner and aim \nby moving a second finger \nanywhere else on the screen.";
             if (thePlayer.rightClickControl == RightClickStyle.DoubleTap) theSpeech = "Double tap the screen \nand aim by moving \n your finger.";
             if (thePlayer.rightClickControl == RightClickStyle.TwinStick) theSpeech = "Touch the right side \nof the screen and\naim by moving your\nfinger.";
         }

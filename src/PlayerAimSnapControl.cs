@@ -351,7 +351,7 @@ public class PlayerAimSnapControl : ObjectBase {
 		// Within each group below, a later Set call overrides an earlier one, so the last listed
 		// kind has the highest priority.
 		Quaternion q = transform.rotation;
-		if (thePlayer.rightClickControl == RightClickStyle.SlotMachine || thePlayer.rightClickControl == RightClickStyle.TwinStick){
+		if (thePlayer.rightClickControl == RightClickStyle.Button || thePlayer.rightClickControl == RightClickStyle.TwinStick){
 			// A plain ball prefers switch, then crate, then enemy; an explosive ball prefers
 			// enemy, then crate, then switch; a freeze ball prefers switch, then enemy, then
 			// crate.

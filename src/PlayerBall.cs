@@ -235,7 +235,7 @@ public class PlayerBall : MonoBehaviour {
 			pickupCounter = 0;
 			float volume = collision.impactForceSum.sqrMagnitude * 0.5f;
 			volume = Mathf.Clamp (volume, 0, 1);
-			audioControl.PlaySound (AudioAsset.ballHit, volume, Random.Range (0.7f, 1f));
+			audioControl.PlaySound (AudioAsset.ballHit, volume, Random.Range (0.7f, 1f), 0);
 		}
 		if (collision.collider.gameObject.layer == 15){
 			pickupCounter = 0;
@@ -247,7 +247,7 @@ public class PlayerBall : MonoBehaviour {
 			else {
 				float volume = collision.impactForceSum.sqrMagnitude * 0.5f;
 				volume = Mathf.Clamp (volume, 0, 1);
-				audioControl.PlaySound (AudioAsset.hitNotKilled, volume, Random.Range (0.7f, 1f));
+				audioControl.PlaySound (AudioAsset.hitNotKilled, volume, Random.Range (0.7f, 1f), 0);
 			}
 		}
 	}

@@ -69,8 +69,8 @@ public class ShootVolume : ObjectBase
 		// Captured before any FlashMe so the pop-in grows back to the authored scale.
 		flashScale = transform.localScale;
 		
-		// directional throws are disabled when the right click holds a power up
-        if(Camera.main.GetComponent<GameControl>().thePlayer.rightClickControl != PowerUp.NONE)
+		// the zone serves only the Button throw style
+        if(Camera.main.GetComponent<GameControl>().thePlayer.rightClickControl != RightClickStyle.Button)
 		{
 			SetState(false);
 			isDisabled = true;

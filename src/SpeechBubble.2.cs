@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum SpeechBubblePosition {
-	Top, 
-	Bottom,
-	Right,
-	Left
-};
-
 /// <summary>
 /// Speech bubble that sizes itself around its text, plays on/off animations and drives the
 /// speaker's face and talk animation. Init must run before any other member, since it fills

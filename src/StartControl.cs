@@ -477,7 +477,7 @@ public class StartControl : ObjectBase {
 		// These keys are rewritten every frame until the timer expires; writing StartCutscene here
 		// makes the next visit skip the cutscene.
 		PlayerPrefs.SetInt("CurrentEnterMission",-1);
-		PlayerPrefs.SetInt("PlayRevengeMode",0);
+		PlayerPrefs.SetInt("IsRevengeMode",0);
 		PlayerPrefs.SetInt("StartCutscene",1);
 		if(showStartCutscene){
 			if(timer<=0){

@@ -42,7 +42,7 @@ public class SwitchPressure : MonoBehaviour {
 		// Only layer 11 objects count. Each entry triggers once, and leaving does nothing.
 		if (collision.gameObject.layer == 11) {
 			if(myTrigger) {
-				myTrigger.WasTriggered();
+				myTrigger.WasTriggered(null);
 			} else {
 				print("Error: Switch Pressure with no defined Trigger");
 			}

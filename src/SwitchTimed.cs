@@ -49,7 +49,7 @@ public class SwitchTimed : MonoBehaviour {
 		
 		if (timer <= 0 ) {
 			// The timer is not reset here. It only returns to 1 through SetState.
-			myTrigger.WasTriggered();
+			myTrigger.WasTriggered(null);
 			
 			//which time do we add? (can't switch at top because we want to WasTriggered first
 			if(isOn) {

@@ -75,7 +75,7 @@ public class SwitchesActive : MonoBehaviour {
         }
 
         // A mode that matches none of these keeps the previous material.
-        if (mode == SwitchesActiveMode.Charges)
+        if (mode == SwitchesActiveMode.Chargers)
         {
             render.sharedMaterial = chargesMaterial;
         }

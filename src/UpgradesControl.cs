@@ -252,8 +252,8 @@ public class UpgradesControl : ObjectBase {
                         bool upgradeAvailable = false;
 
 
-                        // type fox is default
-                        if (activeUpgrade.myUpgradeType == PrizeUpgradeType.FOX)
+                        // type bounce is default
+                        if (activeUpgrade.myUpgradeType == PrizeUpgradeType.BOUNCE)
                         {
                             // The level check keeps the price index in range.
                             if (upgradeBounce < upgradeBouncePrice.Length)

@@ -89,9 +89,3 @@ public class WayPointPath : ObjectBase
 	}
 
 }
-
-public enum defaultDirection
-{
-	UP,
-	DOWN
-}

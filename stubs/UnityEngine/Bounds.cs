@@ -1,0 +1,92 @@
+// Stand-in for the Unity engine: Bounds (axis-aligned box, center and extents).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		Vector3 m_Center;
+		Vector3 m_Extents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			m_Center = center;
+			m_Extents = size * 0.5f;
+		}
+
+		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
+		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
+
+		// Setting min keeps max, and the other way round.
+		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
+		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+
+		public void SetMinMax(Vector3 min, Vector3 max)
+		{
+			m_Extents = (max - min) * 0.5f;
+			m_Center = min + m_Extents;
+		}
+
+		public bool Intersects(Bounds bounds)
+		{
+			Vector3 a0 = min, a1 = max, b0 = bounds.min, b1 = bounds.max;
+			return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
+		}
+
+		// The members below serve the stand-in itself (renderer/collider bounds, physics queries).
+
+		public void Encapsulate(Vector3 point)
+		{
+			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
+		}
+
+		public void Encapsulate(Bounds bounds)
+		{
+			Encapsulate(bounds.min);
+			Encapsulate(bounds.max);
+		}
+
+		public bool Contains(Vector3 point)
+		{
+			Vector3 a0 = min, a1 = max;
+			return point.x >= a0.x && point.x <= a1.x && point.y >= a0.y && point.y <= a1.y && point.z >= a0.z && point.z <= a1.z;
+		}
+
+		public bool IntersectRay(Ray ray)
+		{
+			float distance;
+			return IntersectRay(ray, out distance);
+		}
+
+		// Distance along the ray to where it enters the box; negative when the origin is inside.
+		public bool IntersectRay(Ray ray, out float distance)
+		{
+			Vector3 o = ray.origin, d = ray.direction, a0 = min, a1 = max;
+			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
+			distance = 0f;
+			if (!Slab(o.x, d.x, a0.x, a1.x, ref tmin, ref tmax)) return false;
+			if (!Slab(o.y, d.y, a0.y, a1.y, ref tmin, ref tmax)) return false;
+			if (!Slab(o.z, d.z, a0.z, a1.z, ref tmin, ref tmax)) return false;
+			if (tmax < 0f) return false;
+			distance = tmin;
+			return true;
+		}
+
+		static bool Slab(float o, float d, float lo, float hi, ref float tmin, ref float tmax)
+		{
+			if (Math.Abs(d) < 1e-12f) return o >= lo && o <= hi;
+			float t1 = (lo - o) / d, t2 = (hi - o) / d;
+			if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+			if (t1 > tmin) tmin = t1;
+			if (t2 < tmax) tmax = t2;
+			return tmin <= tmax;
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
+		}
+	}
+}

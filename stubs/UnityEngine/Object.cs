@@ -124,11 +124,25 @@ namespace UnityEngine
 			return copy;
 		}
 
+		// The engine's own components copy whole. A script copies what Unity serializes: its public fields
+		// (not [NonSerialized] or readonly) of values, strings, engine types, and arrays or Lists of those.
+		// Its other fields keep what the new object was built with, so clones share no private state.
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
+			{
+				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					f.SetValue(to, Remap(f.GetValue(from), map));
+					if (engine || (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && Serialized(f.FieldType)))
+						f.SetValue(to, Remap(f.GetValue(from), map));
+			}
+		}
+
+		static bool Serialized(Type type)
+		{
+			if (type.IsArray) return Serialized(type.GetElementType());
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(type.GetGenericArguments()[0]);
+			return type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || type.Assembly == typeof(Object).Assembly;
 		}
 
 		// In-hierarchy references point into the copy; arrays, lists and dictionaries get new containers.

@@ -14,8 +14,8 @@
 //   rotation: 0 90 0                   local rotation as Euler angles in degrees
 //   scale: 1 1 1                       local scale
 //   component: AchievementsControl     adds a component; the class name (game or UnityEngine), any namespace
-//   field: Coin.value = 5              sets a field of that component: a number, bool, string, enum, "x y z" Vector3,
-//                                      "r g b a" Color, a Resources path for an asset field, or the name of an object in
+//   field: Coin.value = 5              sets a public field of that component (only those reach clones, as in Unity):
+//                                      a number, bool, string, enum, "x y z" Vector3, "r g b a" Color, a Resources path for an asset field, or the name of an object in
 //                                      this prefab for a GameObject, Transform or component field
 //   child: CoinObject                  adds a child object
 // Public Texture, Texture2D, Material and AudioClip fields the prefab leaves null get a blank placeholder named after the field.
@@ -127,7 +127,7 @@ namespace UnityEngine
 			string target = spec.Substring(0, eq).Trim(), value = spec.Substring(eq + 1).Trim();
 			int dot = target.LastIndexOf('.');
 			Component c = go.GetComponent(FindType(target.Substring(0, dot)));
-			FieldInfo f = c.GetType().GetField(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			FieldInfo f = c.GetType().GetField(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public);
 			f.SetValue(c, ParseValue(f.FieldType, value, all));
 		}
 

@@ -48,7 +48,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Reparenting keeps the world position, rotation and (roughly) scale, like Unity's setter.
+		// Reparenting keeps the world position, rotation and (roughly) scale, like Unity's setter; an object
+		// that comes alive or goes inactive with its new parent gets Awake/OnEnable or OnDisable.
 		public Transform parent
 		{
 			get { return parentT; }
@@ -57,11 +58,14 @@ namespace UnityEngine
 				Vector3 p = position;
 				Quaternion r = rotation;
 				Vector3 s = WorldScale();
+				bool wasActive = gameObject.activeInHierarchy;
 				Link(value);
 				position = p;
 				rotation = r;
 				Vector3 ps = parentT == null ? Vector3.one : parentT.WorldScale();
 				localScl = new Vector3(Divide(s.x, ps.x), Divide(s.y, ps.y), Divide(s.z, ps.z));
+				if (gameObject.activeInHierarchy && !wasActive) Engine.Wake(gameObject);
+				else if (wasActive && !gameObject.activeInHierarchy) Engine.Sleep(gameObject);
 			}
 		}
 

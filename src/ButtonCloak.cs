@@ -7,6 +7,7 @@ public class ButtonCloak : ButtonBase {
 	// Use this for initialization
 	internal override void CustomInit () {
 		thePlayer = Camera.main.GetComponent<GameControl>().thePlayer;
+		timer = renderer;
 	}
 	
 	// Update is called once per frame
@@ -42,7 +43,11 @@ public class ButtonCloak : ButtonBase {
 		rolledOver = true;
 	}
 	
+	/// <summary>
+	/// Slides the button's texture across once over the cloak, as time runs from 0 to 1.
+	/// </summary>
 	internal void SetTimer (float time) {
-		
+		textureOffset.x = time;
+		timer.material.SetTextureOffset("_MainTex", textureOffset);
 	}
 }

@@ -11,7 +11,8 @@ public class ButtonOptionsYes : ButtonBase
 
     internal override void ClickedButton ()
     {
-        // Closes the confirmation through OptionsControl.
+        // Resets the progress, keeping music and sound, then closes the confirmation.
+        optionsControl.ResetSaveData ();
         optionsControl.HideConfirm ();
     }
 

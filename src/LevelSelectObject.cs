@@ -214,6 +214,7 @@ public class LevelSelectObject : MonoBehaviour
 	
 	internal void NotActive()
 	{
+		clickFX.SetState(false);
 	}
 	
 	internal Vector3 GetPlayerPosition()

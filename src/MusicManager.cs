@@ -24,6 +24,10 @@ public class MusicManager : MonoBehaviour {
 	}
 		
     public void PlayMusic(int whichClip) {
+		AudioClip[] tracks = {track1, track2, track3, track4, track5};
+		audio.clip = tracks[whichClip - 1];
+		if (musicOn)
+			audio.Play();
     }
 	
 	public void SetMusic(bool on){

@@ -36,6 +36,7 @@ public class AchievementsControl : MonoBehaviour
 		if (GameCenterBinding.isGameCenterAvailable())
 		{
 			GameCenterBinding.showCompletionBannerForAchievements();
+			GameCenterBinding.achievementsLoaded += AchievementsLoaded;
 			GameCenterBinding.authenticateLocalPlayer();  //This method will call the methods below
 			useGameCenter=true;
 			print("Using GameCenter");
@@ -435,9 +436,9 @@ public class AchievementsControl : MonoBehaviour
 		
 		
 			
-		// Always reports 100 percent. The gameCenterComplete flag is not set here, so calling this
-		// again before the list is reloaded sends the report again.
+		// Always reports 100 percent, and flags it so it is not sent again.
 		GameCenterBinding.reportAchievement(GetGameCenterAchievementType(whichAchievement), 100f);
+		FlagGameCenterAchievement(whichAchievement);
 
 		
 

@@ -111,16 +111,38 @@ public class NotificationControl : ObjectBase {
 		PlayerPrefs.SetInt ("NumCoins",numCoins);
 	}
 	
+	// Coming back pays any note that came due; leaving schedules the next note not yet shown.
 	private void SetUpNotes(bool focus){
 		
 		if (isEditor) return;
 		
+		if (focus){
+			foreach (LocalNotification note in NotificationServices.localNotifications){
+				int whichNote = GetWhichNote(note.alertBody);
+				ActivateMe(whichNote);
+				SetNotePlayerPrefs(whichNote);
+			}
+			NotificationServices.ClearLocalNotifications();
+			NotificationServices.CancelAllLocalNotifications();
+			return;
+		}
+		
+		// A day after leaving; once notes 1 and 2 are shown, note 3 is sent every time.
+		int nextNote = 3;
+		if (!displayedNote2) nextNote = 2;
+		if (!displayedNote1) nextNote = 1;
+		SetNotifications(nextNote, 24*60*60);
 	}
 	
+	// time is in seconds from now.
 	internal void SetNotifications(int whichNote, float time){
 	
 	if (isEditor) return;
-			
+	
+	LocalNotification note = new LocalNotification();
+	note.fireDate = System.DateTime.Now.AddSeconds(time);
+	note.alertBody = GetNoteText(whichNote);
+	NotificationServices.ScheduleLocalNotification(note);
 	}
 	
 	private string GetNoteText(int whichNote){

@@ -1,0 +1,228 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Jobs 2-4: the title screen, the level select map and the powerups shop.
+public class JobTestsA : EngineTest
+{
+	// A scene object with its components, in order (each wakes as it is added); a text gets its mesh renderer.
+	static GameObject Obj(string name, GameObject parent, params Type[] types)
+	{
+		GameObject go = new GameObject(name);
+		if (parent) go.transform.parent = parent.transform;
+		foreach (Type t in types)
+		{
+			go.AddComponent(t);
+			if (t == typeof(TextMesh)) go.AddComponent<MeshRenderer>();
+		}
+		return go;
+	}
+
+	static GameObject At(GameObject go, float x, float y, float z)
+	{
+		go.transform.position = new Vector3(x, y, z);
+		return go;
+	}
+
+	// A finger down on a world point, then lifted.
+	static void Tap(Vector3 world)
+	{
+		Input.SetTouches(new Touch(0, Camera.main.WorldToScreenPoint(world), TouchPhase.Began, 1));
+		Engine.Frame();
+		Input.SetTouches();
+		Engine.Frame();
+	}
+
+	// The wipe under the scene camera; its clip's end event uncovers the screen.
+	static GameObject Wipe(GameObject cam)
+	{
+		return Obj("TransitionWipe", Obj("WipeCamera", cam, typeof(Camera)), typeof(Animation), typeof(TransitionWipe));
+	}
+
+	// The title scene as StartControl.Awake finds it. Each scene camera is woken last, once what it looks up exists.
+	static GameObject TitleScene()
+	{
+		GameObject cam = MainCamera();
+		cam.SetActive(false);
+		GameObject wipe = Wipe(cam);
+		cam.AddComponent<LevelList>();
+		cam.AddComponent<CrystalControl>();
+		cam.AddComponent<Animation>();
+		cam.AddComponent<StartControl>();
+		Obj("HostStart", null, typeof(Animation));
+		GameObject speech = Obj("HostSpeech", null, typeof(Animation), typeof(SpeechBubbleFrontEnd));
+		GameObject bubble = Obj("SpeechBubble", speech);
+		foreach (string part in new[] { "Body", "BorderB", "BorderT", "BorderL", "BorderR", "CornerBL", "CornerBR", "CornerTR", "CornerTL" })
+			Obj("SpeechBubble" + part, bubble, typeof(MeshRenderer));
+		Obj("SpeechBubblePointer", speech, typeof(MeshRenderer));
+		Obj("SpeechBubbleText", speech, typeof(TextMesh));
+		Obj("Text", Obj("PlayerSpeech", null, typeof(MeshRenderer), typeof(Animation), typeof(SpeechBubbleStatic)), typeof(TextMesh));
+		At(Obj("ButtonStart", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonStartPlay)), 0, 0, 5);
+		At(Obj("ButtonOptions", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonStartOptions)), 0, -2, 5);
+		At(Obj("ButtonQuit", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonQuit)), 0, -4, 5);
+		At(Obj("ButtonFaceBook", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonFacebookStart)), 0, 4, 5);
+		Obj("ButtonsShadow", null, typeof(MeshRenderer));
+		Obj("FrontGate", null, typeof(Animation));
+		GameObject player = Obj("PlayerStart", null, typeof(Animation));
+		Obj("- PelvisBone01", player);
+		GameObject face = Obj("Face", player, typeof(MeshRenderer));
+		face.renderer.sharedMaterials = new[] { new Material(), new Material() };
+		face.AddComponent<PlayerFaceControl>();
+		Obj("JonesShadow", null, typeof(MeshRenderer), typeof(PlayerShadow));
+		At(Obj("BorderPositionCentre", null), 0, 0, 5);
+		At(Obj("BorderPositionRight", null), 2, 0, 5);
+		Obj("Head", At(Obj("DogSS", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(Animation), typeof(AudioSource), typeof(PrizesDog)), 0, 0, -50), typeof(HeadLookController));
+		cam.SetActive(true);
+		return wipe;
+	}
+
+	// Tap START, run the intro to its end; the wipe's clip then loads what was asked for.
+	static void PlayIntro()
+	{
+		GameObject wipe = TitleScene();
+		Engine.Frame();
+		Engine.SendMessage(wipe, "FinishedWipeOff", null);
+		Tap(GameObject.Find("ButtonStart").transform.position);
+		Engine.Run(30f);
+		Engine.SendMessage(wipe, "FinishedWipeOn", null);
+		Engine.Frame();
+	}
+
+	[Fact]
+	public void TitleIntroLeadsToLevel0ThenLevelSelect()
+	{
+		PlayIntro();
+		Assert.Equal("Level0", Application.loadedLevelName);
+		Assert.Equal(1, PlayerPrefs.GetInt("StartCutscene"));
+		PlayIntro();
+		Assert.Equal("LevelSelect", Application.loadedLevelName);
+		Assert.Empty(Engine.errors);
+	}
+
+	// The map as LevelSelectControl.Awake finds it: the camera looks down on 40 level markers in a row
+	// (level n at x = -1.5n) and 5 bonus markers, the menus and buttons out of the way above it.
+	static void LevelSelectScene()
+	{
+		GameObject cam = MainCamera();
+		cam.SetActive(false);
+		cam.transform.position = new Vector3(0, 5, 0);
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		Wipe(cam);
+		cam.AddComponent<LevelList>();
+		FrontEndAnimationControl anim = cam.AddComponent<FrontEndAnimationControl>();
+		anim.group1 = anim.group2 = anim.group3 = anim.group4 = new FrontEndAnimatedObject[0];
+		cam.AddComponent<LevelSelectPurchaseControl>().titleTexture = new Texture2D(512, 128, TextureFormat.RGB24, false);
+		cam.AddComponent<LevelSelectControl>();
+		GameObject menu = Obj("MenuBackdrop", cam, typeof(MeshRenderer), typeof(LevelSelectMenu));
+		foreach (string text in new[] { "FrenzyText1", "FrenzyText2", "FrenzyModeTitle", "TextLevelBestTime", "TextLevelParTime", "TextLevelTokens", "TextBonusInfo" })
+			Obj(text, menu, typeof(TextMesh));
+		foreach (string star in new[] { "StarFrenzy", "StarFrenzyBackdrop", "StarTime", "StarToken", "StarBonus", "StarBonusBackdrop" })
+			Obj(star, menu, typeof(MeshRenderer));
+		foreach (string name in new[] { "TextLevelTitle", "TextLevelSection", "TextPrizesTotal" })
+			Obj(name, null, typeof(TextMesh));
+		GameObject paths = Obj("LevelSelectEnvironment", null);
+		for (int i = 0; i < 40; i++)
+			Obj("LevelPath" + i.ToString("00"), paths, typeof(MeshRenderer), typeof(LevelSelectPath));
+		// Made in level order: LevelSelectControl reads FindObjectsOfType's newest-first list backwards.
+		for (int i = 0; i < 45; i++)
+		{
+			GameObject marker = At(Obj(i < 40 ? "LevelSelectObject" + i : "LevelSelectBonus" + (i - 39), null, typeof(BoxCollider), typeof(LevelSelectObject)), -1.5f * i, 0, 0);
+			marker.tag = "LevelSelectObject";
+			marker.GetComponent<LevelSelectObject>().levelName = i < 40 ? "Level" + i : "Bonus" + (i - 39);
+			Obj("PlayerPosition", marker);
+			Obj("star1", Obj("LevelStars", marker), typeof(MeshRenderer));
+			Obj("LevelSelectClickFX", marker, typeof(FXFade));
+		}
+		GameObject player = Obj("LevelSelectPlayer", null, typeof(LevelSelectPlayer));
+		Obj("Jones", player, typeof(MeshRenderer));
+		Obj("JonesShadow", player, typeof(MeshRenderer));
+		GameObject menuBonus = At(Obj("MenuBonus", null), 0, 20, 0);
+		At(Obj("ButtonBonus", menuBonus, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonLoadLevel)), 0, 20, 0);
+		foreach (string name in new[] { "ButtonLevelSelectContinue", "ButtonLevelSelectFrenzy" })
+			Obj("Text", At(Obj(name, null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonLevelSelectContinue)), 2, 20, 0), typeof(TextMesh));
+		At(Obj("ButtonDone", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonOptionsDone)), 4, 20, 0);
+		At(Obj("ButtonViewPrizes", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonViewPrizes)), 6, 20, 0);
+		foreach (string name in new[] { "BorderPositionCentre", "BorderPositionRight", "ControllerInfoSheet", "ControllerSelectFinish" })
+			Obj(name, null);
+		Obj("MenuPrizes", null, typeof(MeshRenderer));
+		for (int i = 1; i <= 5; i++)
+			Obj("BonusToken" + i, null, typeof(LevelSelectPath));
+		Obj("LevelUnlockBannerBonus", null, typeof(LevelUnlockBanner));
+		Obj("LevelUnlockBannerFrenzy", null, typeof(LevelUnlockBanner));
+		Obj("ConfettiBase", null, typeof(FXEmitTrigger));
+		Obj("LevelSelectFinger", null, typeof(MeshRenderer), typeof(LevelSelectFinger));
+		cam.SetActive(true);
+	}
+
+	[Fact]
+	public void LevelSelectTapSelectsOpenLevelAndOffersUnlockForLocked()
+	{
+		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
+		PlayerPrefs.SetInt("Level1_locked", 0);
+		PlayerPrefs.SetInt("Level1_locked0", 0);
+		LevelSelectScene();
+		Engine.Run(1f);
+		Tap(GameObject.Find("LevelSelectObject1").transform.position);
+		Engine.Run(1f);
+		Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+		Assert.Equal("Section 2", GameObject.Find("TextLevelSection").GetComponent<TextMesh>().text);
+		LevelSelectPurchaseControl unlock = Camera.main.GetComponent<LevelSelectPurchaseControl>();
+		Assert.False(unlock.menuOn);
+		Tap(GameObject.Find("LevelSelectObject5").transform.position);
+		Assert.True(unlock.menuOn);
+		Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+		Assert.Empty(Engine.errors);
+	}
+
+	// The shop as PowerupsControl.Awake finds it, its skin, styles and art set as the scene sets them.
+	static void PowerupsScene()
+	{
+		GameObject cam = MainCamera();
+		cam.SetActive(false);
+		GameObject wipe = Wipe(cam);
+		cam.AddComponent<LevelList>();
+		cam.AddComponent<PowerupsPurchaseControl>();
+		PowerupsControl shop = cam.AddComponent<PowerupsControl>();
+		shop.theSkin = new GUISkin();
+		foreach (FieldInfo f in typeof(PowerupsControl).GetFields())
+		{
+			Texture2D art = new Texture2D(64, 64, TextureFormat.RGB24, false);
+			if (f.FieldType == typeof(Texture2D)) f.SetValue(shop, art);
+			if (f.FieldType == typeof(Texture2D[])) f.SetValue(shop, new[] { art, art });
+			if (f.FieldType == typeof(GUIStyle)) f.SetValue(shop, new GUIStyle());
+		}
+		Obj("ButtonFaceBook", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonFaceBookPowerups));
+		cam.SetActive(true);
+		Engine.Frame();
+		Engine.SendMessage(wipe, "FinishedWipeOff", null);
+		Engine.Frame();
+	}
+
+	// A click on an IMGUI rect of the 1600-wide canvas that the last OnGUI drew on.
+	static void Click(float x, float y)
+	{
+		Vector3 p = GUI.matrix.MultiplyPoint3x4(new Vector3(x, y, 0));
+		Input.SetMousePosition(new Vector3(p.x, Screen.height - p.y, 0));
+		Input.PressMouse(0);
+		Engine.Frame();
+		Input.ReleaseMouse(0);
+		Engine.Frame();
+	}
+
+	[Fact]
+	public void PowerupsBuyTakesCoinsAndRefusesWhenShort()
+	{
+		PlayerPrefs.SetInt("NumCoins", 7);
+		PlayerPrefs.SetInt("UpgradeReturns", 3);
+		PlayerPrefs.SetInt("NumReturns", 1);
+		PowerupsScene();
+		Click(590, 421);	// "Ball Return 5" on the overview
+		Assert.Equal(2, PlayerPrefs.GetInt("NumCoins"));
+		Assert.Equal(2, PlayerPrefs.GetInt("NumReturns"));
+		Click(590, 421);
+		Assert.Equal(2, PlayerPrefs.GetInt("NumCoins"));
+		Assert.Equal(2, PlayerPrefs.GetInt("NumReturns"));
+		Assert.Empty(Engine.errors);
+	}
+}

@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Jobs 9-11 and 14: routing after a level, a new prize, the bonus wheel, key bindings.
+public class JobTestsC : EngineTest
+{
+	// "path: components" a line; a mesh renderer gets eight materials, a text its renderer.
+	static void Build(string scene, GameObject cam)
+	{
+		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+		made["Main Camera"] = cam;
+		foreach (string line in scene.Split('\n'))
+		{
+			string[] p = line.Trim().Split(':');
+			int s = p[0].LastIndexOf('/');
+			GameObject go = new GameObject(p[0].Substring(s + 1));
+			if (s > 0) go.transform.parent = made[p[0].Substring(0, s)].transform;
+			made[p[0]] = go;
+			if (p.Length > 1)
+				foreach (string c in p[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				{
+					go.AddComponent(Type.GetType(c + ", Game") ?? Type.GetType("UnityEngine." + c + ", UnityEngine"));
+					if (c == "TextMesh") go.AddComponent<MeshRenderer>();
+					if (c == "MeshRenderer") go.renderer.sharedMaterials = Array.ConvertAll(new int[8], i => new Material());
+				}
+		}
+	}
+
+	// A speech bubble and the parts SpeechBubbleFrontEnd.Init finds.
+	static string Bubble(string name)
+	{
+		string s = name + ": Animation SpeechBubbleFrontEnd\n" + name + "/SpeechBubble\n";
+		foreach (string part in new[] { "Body", "BorderB", "BorderT", "BorderL", "BorderR", "CornerBL", "CornerBR", "CornerTR", "CornerTL" })
+			s += name + "/SpeechBubble/SpeechBubble" + part + ": MeshRenderer\n";
+		return s + name + "/SpeechBubblePointer: MeshRenderer\n" + name + "/SpeechBubbleText: TextMesh\n";
+	}
+
+	// The main camera, inactive until the scene is built, with the wipe under it.
+	static GameObject Camera(out GameObject wipe)
+	{
+		GameObject cam = MainCamera();
+		cam.SetActive(false);
+		GameObject wipeCam = new GameObject("WipeCamera");
+		wipeCam.AddComponent<Camera>();
+		wipeCam.transform.parent = cam.transform;
+		wipe = new GameObject("TransitionWipe");
+		wipe.AddComponent<Animation>();
+		wipe.transform.parent = wipeCam.transform;
+		wipe.AddComponent<TransitionWipe>();
+		return cam;
+	}
+
+	// The wipe's clip ends (its animation event), and the level it was asked for loads.
+	static string Loaded(GameObject wipe)
+	{
+		Engine.SendMessage(wipe, "FinishedWipeOn", null);
+		Engine.Frame();
+		return Application.loadedLevelName;
+	}
+
+	static void Touch(float x, float y)
+	{
+		Input.SetTouches(new Touch(0, new Vector2(x, y), TouchPhase.Began, 1));
+		Engine.Frame();
+	}
+
+	// The level just finished, as ButtonNext finds it: the camera's save data and GameControl (the
+	// level's own bootstrap in its Awake is job 5's: marked awake, it is left out), the result, NEXT.
+	static string Next(int tokens, int savedTokens, int time)
+	{
+		GameObject wipe;
+		GameObject cam = Camera(out wipe);
+		cam.AddComponent<LevelList>();
+		GameControl game = cam.AddComponent<GameControl>();
+		game.awoken = true;
+		cam.SetActive(true);
+		game.levelList = cam.GetComponent<LevelList>();
+		game.levelList.InitSaveData();
+		PlayerPrefs.SetInt("Level0_tokensCollected", savedTokens);
+		game.missionManager = new GameObject("MissionManager").AddComponent<MissionManager>();
+		game.missionManager.numTokensCollected = tokens;
+		game.missionManager.timeTaken = time;
+		game.missionManager.timePar = 60;
+		game.achievementsControl = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Achievements"))).GetComponent<AchievementsControl>();
+		GameObject next = new GameObject("ButtonNext");
+		next.AddComponent<MeshRenderer>();
+		next.AddComponent<BoxCollider>();
+		next.AddComponent<ButtonNext>();
+		next.transform.position = new Vector3(0, 0, 5);
+		Engine.Frame();
+		Engine.SendMessage(wipe, "FinishedWipeOff", null);
+		Vector3 at = UnityEngine.Camera.main.WorldToScreenPoint(next.transform.position);
+		Touch(at.x, at.y);
+		Input.SetTouches();
+		Engine.Frame();
+		return Loaded(wipe);
+	}
+
+	[Fact]
+	public void NextRoutesByTheSaveData()
+	{
+		Assert.Equal("Bonus", Next(1, 1, 90));
+		Assert.Equal("Prizes", Next(0, 4, 90));
+		Assert.Equal("SSTime", Next(0, 0, 50));
+		Assert.Equal("LevelSelect", Next(0, 0, 50));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void WheelSpinSpendsATokenAndPaysCoins()
+	{
+		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
+		PlayerPrefs.SetInt("Level3_tokensCollected", 1);
+		PlayerPrefs.SetInt("BonusTutorial", 1);
+		GameObject wipe;
+		GameObject cam = Camera(out wipe);
+		Build(@"BonusCoins: TextMesh
+PrizesCoinsAnim: PrizesCoinsAnim
+PrizesCoinsAnim/StartPos
+PrizesCoinsAnim/Coin1: MeshRenderer
+PrizesCoinsAnim/Shockwave: FXFade
+BonusTokens: TextMesh
+TokenShockwave: FXFade
+BonusWheel: MeshRenderer BonusWheel
+PlayerStart: Animation
+PlayerStart/Face: MeshRenderer PlayerFaceControl
+HostLookAudience
+HostLookWheel
+HostStart: Animation HeadLookController
+HostStart/Face: MeshRenderer PlayerFaceControl
+HostessStart: Animation
+BonusPrizes: Animation
+ButtonBonusDone: MeshRenderer BoxCollider ButtonBonusDone
+BorderPositionCentre
+BorderPositionRight
+BonusWheelPowerup: MeshRenderer Animation BonusWheelPowerup
+BonusWheelPowerupShockwave: FXFade
+" + Bubble("SpeechBubblePlayer") + Bubble("SpeechBubbleHost").TrimEnd(), cam);
+		GameObject.Find("ButtonBonusDone").transform.position = new Vector3(3, 3, 5);
+		cam.AddComponent<AudioSource>();
+		cam.AddComponent<LevelList>();
+		BonusPrizesCamera moves = cam.AddComponent<BonusPrizesCamera>();
+		moves.bonusPosition = moves.bonusStartPosition = cam.transform;
+		cam.AddComponent<BonusControl>();
+		cam.SetActive(true);
+		Engine.Frame();
+		Engine.SendMessage(wipe, "FinishedWipeOff", null);
+		Engine.Run(5f);
+		// Swipe down on the wheel.
+		Touch(100, 300);
+		Touch(100, 150);
+		Input.SetTouches();
+		Engine.Run(10f);
+		Assert.Equal("LevelSelect", Loaded(wipe));
+		Assert.Equal(1, PlayerPrefs.GetInt("TokensSpent"));
+		Assert.Equal(10, PlayerPrefs.GetInt("NumCoins"));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void NewPrizeIsRevealedAndSaved()
+	{
+		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
+		// Tokens for two prizes: the first is awarded at once, the last is the show.
+		PlayerPrefs.SetInt("Level1_tokensCollected", 8);
+		GameObject wipe;
+		GameObject cam = Camera(out wipe);
+		string scene = @"ViewPrizes
+ViewPrizes/Text: MeshRenderer
+Main Camera/PrizeCubeMain: MeshRenderer AudioSource PrizeCubeMain
+Main Camera/SequenceNewPrize: SequenceNewPrize
+PrizeGlow: MeshRenderer
+HostLookAudiencePrizes
+HostLookPrizes
+HostPrizes: Animation HeadLookController
+HostPrizes/Face: MeshRenderer PlayerFaceControl
+PlayerPrizes: Animation
+PlayerPrizes/Face: MeshRenderer PlayerFaceControl
+ButtonPrizesDone: MeshRenderer BoxCollider ButtonPrizesDone
+ButtonFaceBook: MeshRenderer BoxCollider ButtonFaceBookPrizes
+BorderPositionCentre
+BorderPositionRight
+" + Bubble("SpeechBubbleHostPrizes") + Bubble("SpeechBubblePlayer");
+		for (int i = 0; i < 60; i++)
+			scene += "PrizeBlock_" + i.ToString("00") + ": PrizesPreview\nPrizeBlock_" + i.ToString("00") + "/Cube: MeshRenderer\n";
+		Build(scene.TrimEnd(), cam);
+		cam.AddComponent<LevelList>();
+		BonusPrizesCamera moves = cam.AddComponent<BonusPrizesCamera>();
+		moves.prizesPosition = moves.prizesStartPosition = cam.transform;
+		cam.AddComponent<PrizesControl>();
+		cam.SetActive(true);
+		Engine.Frame();
+		Engine.SendMessage(wipe, "FinishedWipeOff", null);
+		Engine.Run(45f);
+		Assert.Equal(1, PlayerPrefs.GetInt("Prize0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Prize1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Prize2"));
+		Assert.True(GameObject.Find("ButtonPrizesDone").GetComponent<ButtonPrizesDone>().isActive);
+		Assert.Empty(Engine.errors);
+	}
+
+	static ButtonNavObject NavButton(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<BoxCollider>();
+		ButtonNavObject nav = go.AddComponent<ButtonNavObject>();
+		go.AddComponent<ButtonQuit>();
+		return nav;
+	}
+
+	[Fact]
+	public void ReboundKeyMovesTheMenuHighlight()
+	{
+		// The controls menu saves each action's key as its KeyCode number: "Move Down" is now K.
+		string keys = "";
+		foreach (KeyCode k in InputManager.GetDefaultKeys()) keys += (int)(k == KeyCode.S ? KeyCode.K : k) + "*";
+		PlayerPrefs.SetString("KeyCodes", keys);
+		PlayerPrefs.SetString("KeyCodes2", keys);
+		MainCamera();
+		ButtonNavObject top = NavButton("ButtonTop"), bottom = NavButton("ButtonBottom");
+		top.highlighted = true;
+		top.nextButtonDown = bottom;
+		Engine.Frame();
+		Input.SetKey(KeyCode.S, true);
+		Engine.Frame();
+		Assert.True(top.highlighted);
+		Input.SetKey(KeyCode.S, false);
+		Input.SetKey(KeyCode.K, true);
+		Engine.Frame();
+		Assert.True(bottom.highlighted);
+		Assert.False(top.highlighted);
+		Assert.Empty(Engine.errors);
+	}
+}

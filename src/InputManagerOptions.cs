@@ -534,7 +534,7 @@ void OnGUI() {
 				} else if( drawIOSControls ) {
 					DrawIOSControls();	
 				} else {
-					DrawIOSButtons2();
+					DrawIOSButtons();
 				}
 			}
 		}
@@ -1374,6 +1374,15 @@ void OnGUI() {
 				drawEULA = true;
 				audio.Play();
 				return;
+			}		
+		}
+		
+		//RESTORE
+		if( GUI.Button( new Rect(boxmiddle-boxwidth/2, buttonstart+boxheight*3, boxwidth, buttonheight), buttonRestore)) {
+			if(Input.GetMouseButtonUp(0)) {
+				isRestoring = true;
+				audio.Play();
+				StoreKitBinding.restoreCompletedTransactions();
 			}		
 		}
 		

@@ -207,6 +207,7 @@ public class LevelSelectPurchaseControl : ObjectBase
 				{
 					isPurchasing = true;
 					sessionMadePurchase = true;
+					StoreKitBinding.purchaseProduct(PricesControl.unlockLevels, 1);
 				}
 				else
 				{	

@@ -143,12 +143,13 @@ public class PowerupsPurchaseControl : ObjectBase
             if (GUI.Button(new Rect(coinOffsetX, distBetweenBtnsX, btnSize, btnSize), this.coins1) && Input.GetMouseButtonUp(0))
             {
                
-                // On device only a session flag is set and the spinner starts; in the editor the
-                // coins are granted at once so the flow can be tested without a store.
+                // On device the store is asked and the spinner shows until it answers; in the editor
+                // the coins are granted at once so the flow can be tested without a store.
                 if (!this.isEditor)
                 {
                     this.isPurchasing = true;
                     this.powerupsControl.sessionSmallCoins = true;
+                    StoreKitBinding.purchaseProduct(PricesControl.coins500, 1);
                 }
                 else
                 {
@@ -163,6 +164,7 @@ public class PowerupsPurchaseControl : ObjectBase
                 {
                     this.isPurchasing = true;
                     this.powerupsControl.sessionMedCoins = true;
+                    StoreKitBinding.purchaseProduct(PricesControl.coins2000, 1);
                 }
                 else
                 {
@@ -176,6 +178,7 @@ public class PowerupsPurchaseControl : ObjectBase
                 {
                     this.isPurchasing = true;
                     this.powerupsControl.sessionLargeCoins = true;
+                    StoreKitBinding.purchaseProduct(PricesControl.coins5000, 1);
                 }
                 else
                 {
@@ -201,6 +204,7 @@ public class PowerupsPurchaseControl : ObjectBase
                     if(!this.powerupsControl.hasMint){
                             this.isPurchasing = true;
                         this.powerupsControl.sessionMinter = true;
+                        StoreKitBinding.purchaseProduct(PricesControl.coinMinter, 1);
                     }
                 }
                 else

@@ -31,6 +31,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// The scene ends as a level load ends it: OnDisable first.
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null && go.activeInHierarchy) Sleep(go);
 			foreach (GameObject go in objects) go.inScene = false;
 			objects = new List<GameObject>();
 			routines.Clear();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -64,29 +65,13 @@ MissionManager: MissionManager";
 
 	Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 
-	// Builds the level "Level2" and wakes its GameControl; returns it.
-	GameControl Level()
+	// Builds the level "Level2" and wakes its GameControl; returns it. more adds to the scene before
+	// the GameControl comes and returns an inactive object whose Awake finds it, woken once it stands.
+	GameControl Level(Func<MissionManager, GameObject> more = null)
 	{
 		Application.loadedLevelName = "Level2";
 		PlayerPrefs.SetInt("IOScontrolStyle", 2);
-		List<string[]> lines = new List<string[]>();
-		foreach (string line in Scene.Split('\n'))
-		{
-			string[] p = line.Trim().Split(':');
-			int s = p[0].LastIndexOf('/');
-			GameObject go = new GameObject(p[0].Substring(s + 1));
-			if (s > 0) go.transform.parent = made[p[0].Substring(0, s)].transform;
-			made[p[0]] = go;
-			if (go.name.StartsWith("ButtonInfo"))
-				foreach (string t in new[] { "SpeechBubbleText1", "SpeechBubbleTextKey" })
-					{ GameObject x = new GameObject(t); x.AddComponent<MeshRenderer>(); x.AddComponent<TextMesh>(); x.transform.parent = go.transform; }
-			lines.Add(p);
-		}
-		// Components once every object stands, as a loaded scene wakes them.
-		foreach (string[] p in lines)
-			if (p.Length > 1)
-				foreach (string c in p[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
-					made[p[0]].AddComponent(Type.GetType(c + ", Game") ?? Type.GetType("UnityEngine." + c + ", UnityEngine"));
+		Build(Scene);
 		made["PathGrid"].transform.localScale = new Vector3(6, 0.1f, 6);
 		made["Floor"].tag = "Floor";
 		made["Floor"].layer = 8;
@@ -110,11 +95,36 @@ MissionManager: MissionManager";
 		cam.AddComponent<GuiControl>();
 		cam.AddComponent<LineOfSightControl>();
 		cam.AddComponent<BallReturnControl>();
+		GameObject late = more == null ? null : more(mission);
 		GameControl game = cam.AddComponent<GameControl>();
+		if (late) late.SetActive(true);
 		Engine.Frame();
 		// The wipe-off clip's event, which frees the buttons.
 		Engine.SendMessage(fade, "FinishedWipeOff", null);
 		return game;
+	}
+
+	// Makes the objects of a scene text ("path: components" a line) into made.
+	void Build(string scene)
+	{
+		List<string[]> lines = new List<string[]>();
+		foreach (string line in scene.Split('\n'))
+		{
+			string[] p = line.Trim().Split(':');
+			int s = p[0].LastIndexOf('/');
+			GameObject go = new GameObject(p[0].Substring(s + 1));
+			if (s > 0) go.transform.parent = made[p[0].Substring(0, s)].transform;
+			made[p[0]] = go;
+			if (go.name.StartsWith("ButtonInfo"))
+				foreach (string t in new[] { "SpeechBubbleText1", "SpeechBubbleTextKey" })
+					{ GameObject x = new GameObject(t); x.AddComponent<MeshRenderer>(); x.AddComponent<TextMesh>(); x.transform.parent = go.transform; }
+			lines.Add(p);
+		}
+		// Components once every object stands, children's first, as a loaded scene wakes them.
+		foreach (string[] p in lines.OrderByDescending(p => p[0].Split('/').Length))
+			if (p.Length > 1)
+				foreach (string c in p[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+					made[p[0]].AddComponent(Type.GetType(c + ", Game") ?? Type.GetType("UnityEngine." + c + ", UnityEngine"));
 	}
 
 	// A finger down and up on a world point.
@@ -189,6 +199,8 @@ MissionManager: MissionManager";
 		game.thePlayer.KillMe(game.thePlayer.transform.position + Vector3.forward, 0);
 		Engine.Run(2f);
 		Assert.Equal(1, PlayerPrefs.GetInt("NumDeathsThisLevel"));
+		// The death reaches analytics with its count.
+		Assert.Equal("1", FlurryBinding.eventParams[FlurryBinding.eventNames.LastIndexOf("Player Died")]["Death Count"]);
 		ButtonRetry retry = UnityEngine.Object.FindObjectOfType(typeof(ButtonRetry)) as ButtonRetry;
 		Assert.True(retry.renderer.enabled);
 		Tap(retry.transform.position);
@@ -196,5 +208,72 @@ MissionManager: MissionManager";
 		Assert.Empty(Engine.errors);
 		Assert.Equal("Level2", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("MissionManager"));
+	}
+	// The exit set: the celebration stage and the results panel that ObjectiveExit and ExitMenu find.
+	const string ExitScene = @"ExitDummy: ExitDummy
+ExitDummy/Jones: Animation
+ExitDummy/Jones/PlayerGun: MeshRenderer PlayerGun
+ExitDummy/CameraPosition
+ExitDummy/CameraTarget
+ExitDummy/PlayerStart
+ExitDummy/PlayerFinish
+ExitDummy/FadeDoorExit: Animation
+FinishedLevelGroup: FinishedLevelGroup
+FinishedLevelGroup/TokenSpawnPosition
+FinishedLevelGroup/ExitMenu: ExitMenu
+FinishedLevelGroup/ExitMenu/Clock: MeshRenderer
+FinishedLevelGroup/ExitMenu/Token: MeshRenderer
+FinishedLevelGroup/ExitMenu/StarOn2: MeshRenderer FXTriggerVisible
+FinishedLevelGroup/ExitMenu/StarOn3: MeshRenderer FXTriggerVisible
+FinishedLevelGroup/ExitMenu/GotStarParticles: FXTrigger
+FinishedLevelGroup/ExitMenu/GotItemShockwave: MeshRenderer FXFade
+FinishedLevelGroup/ExitMenu/TextTimeTaken: MeshRenderer TextMesh
+FinishedLevelGroup/ExitMenu/TextBestTime: MeshRenderer TextMesh
+FinishedLevelGroup/ExitMenu/TextParTime: MeshRenderer TextMesh
+FinishedLevelGroup/ExitMenu/TextTokensCollected: MeshRenderer TextMesh
+FinishedLevelGroup/ExitMenu/TextTokenCount: MeshRenderer TextMesh
+FinishedLevelGroup/ExitMenu/FrenzyText: MeshRenderer
+FinishedLevelGroup/ExitMenu/FrenzyStar: MeshRenderer FXTriggerVisible";
+
+	[Fact]
+	public void FinishingLevelSavesProgress()
+	{
+		// A save where an earlier run finished Level2 in 10 seconds with one token.
+		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
+		PlayerPrefs.SetInt("Level2_bestTime", 10);
+		PlayerPrefs.SetInt("Level2_tokensCollected", 1);
+		PlayerPrefs.SetInt("NumCoins", 50);
+		GameObject exit = null;
+		GameControl game = Level(mission =>
+		{
+			Build(ExitScene);
+			// The exit objective, after the player's spawn, with its Inspector fields.
+			exit = new GameObject("Exit");
+			exit.SetActive(false);
+			exit.AddComponent<BoxCollider>();
+			ObjectiveExit objective = exit.AddComponent<ObjectiveExit>();
+			objective.myExitDummy = made["ExitDummy"].GetComponent<ExitDummy>();
+			objective.exitMenuGroup = made["FinishedLevelGroup"].GetComponent<FinishedLevelGroup>();
+			objective.customCompleteFlag = "";
+			objective.preferenceName = new string[0];
+			objective.preferenceFlag = new int[0];
+			mission.ObjectiveList = new Objective[] { mission.ObjectiveList[0], mission.ObjectiveList[1], objective };
+			return exit;
+		});
+		// A slow run: 12 seconds, two tokens and five coins picked up on the way.
+		Engine.Run(12f);
+		game.missionManager.numTokensCollected = 2;
+		game.missionManager.numCoinsCollected = 5;
+		// The player's body (tag "Player") meets the exit's trigger.
+		Engine.SendMessage(exit, "OnTriggerEnter", game.thePlayer.collider);
+		Engine.Run(2f);
+		Assert.Empty(Engine.errors);
+		Assert.Equal("00:12", made["FinishedLevelGroup/ExitMenu/TextTimeTaken"].GetComponent<TextMesh>().text);
+		Assert.Equal(1, PlayerPrefs.GetInt("Level2_complete"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Level3_locked"));
+		Assert.Equal(10, PlayerPrefs.GetInt("Level2_bestTime"));
+		Assert.Equal(3, PlayerPrefs.GetInt("Level2_tokensCollected"));
+		Assert.Equal(55, PlayerPrefs.GetInt("NumCoins"));
+		Assert.Contains("Finished Level: Level2", FlurryBinding.eventNames);
 	}
 }

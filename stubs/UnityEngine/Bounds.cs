@@ -48,42 +48,6 @@ namespace UnityEngine
 			Encapsulate(bounds.max);
 		}
 
-		public bool Contains(Vector3 point)
-		{
-			Vector3 a0 = min, a1 = max;
-			return point.x >= a0.x && point.x <= a1.x && point.y >= a0.y && point.y <= a1.y && point.z >= a0.z && point.z <= a1.z;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
-		}
-
-		// Distance along the ray to where it enters the box; negative when the origin is inside.
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			Vector3 o = ray.origin, d = ray.direction, a0 = min, a1 = max;
-			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			distance = 0f;
-			if (!Slab(o.x, d.x, a0.x, a1.x, ref tmin, ref tmax)) return false;
-			if (!Slab(o.y, d.y, a0.y, a1.y, ref tmin, ref tmax)) return false;
-			if (!Slab(o.z, d.z, a0.z, a1.z, ref tmin, ref tmax)) return false;
-			if (tmax < 0f) return false;
-			distance = tmin;
-			return true;
-		}
-
-		static bool Slab(float o, float d, float lo, float hi, ref float tmin, ref float tmax)
-		{
-			if (Math.Abs(d) < 1e-12f) return o >= lo && o <= hi;
-			float t1 = (lo - o) / d, t2 = (hi - o) / d;
-			if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-			if (t1 > tmin) tmin = t1;
-			if (t2 < tmax) tmax = t2;
-			return tmin <= tmax;
-		}
-
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);

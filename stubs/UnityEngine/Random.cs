@@ -4,14 +4,6 @@ namespace UnityEngine
 	public sealed class Random
 	{
 		static System.Random rng = new System.Random();
-		static int currentSeed;
-
-		// Reseeds the generator (Unity 4's Random.seed); tests use it for repeatable runs.
-		public static int seed
-		{
-			get { return currentSeed; }
-			set { currentSeed = value; rng = new System.Random(value); }
-		}
 
 		// 0..1, both ends included.
 		public static float value

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,5 +21,171 @@ public abstract class EngineTest
 		go.tag = "MainCamera";
 		go.AddComponent<Camera>();
 		return go;
+	}
+
+	// The wipe under the scene camera, on a camera of its own; its clip's events cover and uncover the screen.
+	protected static GameObject Wipe(GameObject cam)
+	{
+		GameObject wipeCam = new GameObject("WipeCamera");
+		wipeCam.transform.parent = cam.transform;
+		wipeCam.AddComponent<Camera>();
+		GameObject wipe = new GameObject("TransitionWipe");
+		wipe.transform.parent = wipeCam.transform;
+		wipe.AddComponent<Animation>();
+		wipe.AddComponent<TransitionWipe>();
+		return wipe;
+	}
+
+	// The wipe-on clip's event: the level asked for loads.
+	protected static string Loaded()
+	{
+		Engine.SendMessage(Camera.main.GetComponentInChildren<TransitionWipe>().gameObject, "FinishedWipeOn", null);
+		Engine.Frame();
+		return Application.loadedLevelName;
+	}
+
+	// A finger down on a world point, then lifted.
+	protected static void Tap(Vector3 world)
+	{
+		Input.SetTouches(new Touch(0, Camera.main.WorldToScreenPoint(world), TouchPhase.Began, 1));
+		Engine.Frame();
+		Input.SetTouches();
+		Engine.Frame();
+	}
+
+	// A click on an IMGUI rect, mapped through the GUI.matrix that the last OnGUI set.
+	protected static void Click(float x, float y)
+	{
+		Vector3 p = GUI.matrix.MultiplyPoint3x4(new Vector3(x, y, 0));
+		Input.SetMousePosition(new Vector3(p.x, Screen.height - p.y, 0));
+		Input.PressMouse(0);
+		Engine.Frame();
+		Input.ReleaseMouse(0);
+		Engine.Frame();
+	}
+
+	// Makes a scene text, "path: components" a line; cam, if given, is "Main Camera". Components come once
+	// every object stands, deeper objects' first, as a loaded scene wakes them. A text gets its renderer,
+	// a renderer eight blank materials (faces, prize cubes and the bonus wheel use more than one).
+	protected static Dictionary<string, GameObject> Build(string scene, GameObject cam = null)
+	{
+		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+		if (cam) made["Main Camera"] = cam;
+		List<string[]> lines = new List<string[]>();
+		foreach (string line in scene.Trim().Split('\n'))
+		{
+			string[] p = line.Trim().Split(':');
+			int s = p[0].LastIndexOf('/');
+			GameObject go = new GameObject(p[0].Substring(s + 1));
+			if (s > 0) go.transform.parent = made[p[0].Substring(0, s)].transform;
+			made[p[0]] = go;
+			lines.Add(p);
+		}
+		foreach (string[] p in lines.OrderByDescending(p => p[0].Split('/').Length).Where(p => p.Length > 1))
+			foreach (string c in p[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+			{
+				GameObject go = made[p[0]];
+				go.AddComponent(Type.GetType(c + ", Game") ?? Type.GetType("UnityEngine." + c + ", UnityEngine"));
+				if (c == "TextMesh") go.AddComponent<MeshRenderer>();
+				if (c == "MeshRenderer") go.renderer.sharedMaterials = Array.ConvertAll(new int[8], i => new Material());
+			}
+		return made;
+	}
+
+	// The objects that GameControl, GuiControl and MissionManager look up in a level.
+	const string LevelScene = @"HudGroup
+HudGroupIphone
+HudGroupIphone/PlayerBallIcon: MeshRenderer BoxCollider ButtonGuiBall
+HudGroupIphone/PlayerBallIcon/TextNumReturns: TextMesh
+HudGroupIphone/PlayerBallIcon/ButtonInfoReturn: ButtonInfoBubble
+HudGroupIphone/PlayerBallIcon/ButtonInfoReturn/SpeechBubbleText1: TextMesh
+HudGroupIphone/PlayerBallIcon/ButtonInfoReturn/SpeechBubbleTextKey: TextMesh
+HudGroupIphone/MinesIcon: MeshRenderer BoxCollider ButtonMines
+HudGroupIphone/MinesIcon/TextNumMines: TextMesh
+HudGroupIphone/MinesIcon/ButtonInfoMines: ButtonInfoBubble
+HudGroupIphone/MinesIcon/ButtonInfoMines/SpeechBubbleText1: TextMesh
+HudGroupIphone/MinesIcon/ButtonInfoMines/SpeechBubbleTextKey: TextMesh
+HudGroupIphone/FreezeIcon: MeshRenderer BoxCollider ButtonFreeze
+HudGroupIphone/FreezeIcon/TextNumFreeze: TextMesh
+HudGroupIphone/FreezeIcon/PlayerBallIconGlow: MeshRenderer
+HudGroupIphone/FreezeIcon/ButtonInfoFreeze: ButtonInfoBubble
+HudGroupIphone/FreezeIcon/ButtonInfoFreeze/SpeechBubbleText1: TextMesh
+HudGroupIphone/FreezeIcon/ButtonInfoFreeze/SpeechBubbleTextKey: TextMesh
+HudGroupIphone/CloakIcon: MeshRenderer BoxCollider ButtonCloak
+HudGroupIphone/CloakIcon/TextNumCloak: TextMesh
+HudGroupIphone/CloakIcon/ButtonInfoCloak: ButtonInfoBubble
+HudGroupIphone/CloakIcon/ButtonInfoCloak/SpeechBubbleText1: TextMesh
+HudGroupIphone/CloakIcon/ButtonInfoCloak/SpeechBubbleTextKey: TextMesh
+HudGroupIphone/HudTextTime: TextMesh
+HudGroupIphone/HudTextGemsCollected: TextMesh
+HudGroupIphone/HudTextGemsTotal: TextMesh
+HudGroupIphone/HudTextTokensCollected: TextMesh
+HudGroupIphone/HudTextTokensTotal: TextMesh
+HudGroupIphone/HudTextCoinsCollected: TextMesh
+HudGroupIphone/HudGem: MeshRenderer
+HudGroupIphone/HudClock: MeshRenderer
+HudGroupIphone/HudToken: MeshRenderer
+HudGroupIphone/HudCoins: MeshRenderer
+HudGroupIphone/HudRevenge: MeshRenderer
+HudGroupIphone/HudRevenge/HudTextRevenge: TextMesh
+HudGroupIphone/HudRevenge/HudTextRevengeTotal: TextMesh
+HudGroupIphone/OK: MeshRenderer BoxCollider ButtonOK
+HudGroupIphone/PauseButton: MeshRenderer BoxCollider ButtonPause
+HudGroupIphone/BulletsHud1: BulletHud
+HudGroupIphone/BulletsHud1/BulletsHudOn: MeshRenderer
+HudGroupIphone/BulletsHud2: BulletHud
+HudGroupIphone/BulletsHud2/BulletsHudOn: MeshRenderer
+HudGroupIphone/BulletsHud3: BulletHud
+HudGroupIphone/BulletsHud3/BulletsHudOn: MeshRenderer
+BlackBar: BlackBar
+BlackBar/BlackBarTop: MeshRenderer
+BlackBar/BlackBarBottom: MeshRenderer
+ShootVolume: MeshRenderer ShootVolume
+iPhoneHudStrip: MeshRenderer
+iPhoneHudStrip2: MeshRenderer
+ButtonFaceBook: MeshRenderer ButtonFaceBook
+ButtonFaceBook/ButtonPosition
+ButtonFaceBook/ButtonPositionCentre
+HudGotCoinShockwave: MeshRenderer FXFade
+HudGotGemShockwave: MeshRenderer FXFade
+HudGotTokenShockwave: MeshRenderer FXFade
+PathGrid: MeshRenderer PathGrid
+Floor: BoxCollider
+Start: SpawnPlayerPosition
+Start/End
+Objectives: Objective ObjectiveSpawnPlayer Objective
+MissionManager: MissionManager";
+
+	// Builds the level "Level2" and wakes its GameControl; returns it. more adds to the scene before
+	// the GameControl comes and returns an inactive object whose Awake finds it, woken once it stands.
+	protected static GameControl Level(Func<MissionManager, GameObject> more = null)
+	{
+		Application.loadedLevelName = "Level2";
+		PlayerPrefs.SetInt("IOScontrolStyle", 2);
+		Dictionary<string, GameObject> made = Build(LevelScene);
+		made["PathGrid"].transform.localScale = new Vector3(6, 0.1f, 6);
+		made["Floor"].tag = "Floor";
+		made["Floor"].layer = 8;
+		made["Floor"].transform.localScale = new Vector3(6, 0.2f, 6);
+		MissionManager mission = made["MissionManager"].GetComponent<MissionManager>();
+		mission.ObjectiveList = made["Objectives"].GetComponents<Objective>();
+		// As on a retry: the intro (the first objective) is skipped and the HUD is on.
+		mission.skipLevelIntro = true;
+		foreach (Objective o in mission.ObjectiveList) o.customCompleteFlag = "";
+		made["Objectives"].GetComponent<ObjectiveSpawnPlayer>().startPosition = made["Start"].GetComponent<SpawnPlayerPosition>();
+		GameObject cam = MainCamera();
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		GameObject wipe = Wipe(cam);
+		cam.AddComponent<LevelList>();
+		cam.AddComponent<GuiControl>();
+		cam.AddComponent<LineOfSightControl>();
+		cam.AddComponent<BallReturnControl>();
+		GameObject late = more == null ? null : more(mission);
+		GameControl game = cam.AddComponent<GameControl>();
+		if (late) late.SetActive(true);
+		Engine.Frame();
+		// The wipe-off clip's event, which frees the buttons.
+		Engine.SendMessage(wipe, "FinishedWipeOff", null);
+		return game;
 	}
 }

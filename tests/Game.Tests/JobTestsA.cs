@@ -25,21 +25,6 @@ public class JobTestsA : EngineTest
 		return go;
 	}
 
-	// A finger down on a world point, then lifted.
-	static void Tap(Vector3 world)
-	{
-		Input.SetTouches(new Touch(0, Camera.main.WorldToScreenPoint(world), TouchPhase.Began, 1));
-		Engine.Frame();
-		Input.SetTouches();
-		Engine.Frame();
-	}
-
-	// The wipe under the scene camera; its clip's end event uncovers the screen.
-	static GameObject Wipe(GameObject cam)
-	{
-		return Obj("TransitionWipe", Obj("WipeCamera", cam, typeof(Camera)), typeof(Animation), typeof(TransitionWipe));
-	}
-
 	// The title scene as StartControl.Awake finds it. Each scene camera is woken last, once what it looks up exists.
 	static GameObject TitleScene()
 	{
@@ -196,17 +181,6 @@ public class JobTestsA : EngineTest
 		cam.SetActive(true);
 		Engine.Frame();
 		Engine.SendMessage(wipe, "FinishedWipeOff", null);
-		Engine.Frame();
-	}
-
-	// A click on an IMGUI rect of the 1600-wide canvas that the last OnGUI drew on.
-	static void Click(float x, float y)
-	{
-		Vector3 p = GUI.matrix.MultiplyPoint3x4(new Vector3(x, y, 0));
-		Input.SetMousePosition(new Vector3(p.x, Screen.height - p.y, 0));
-		Input.PressMouse(0);
-		Engine.Frame();
-		Input.ReleaseMouse(0);
 		Engine.Frame();
 	}
 

@@ -1,33 +1,9 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 // Jobs 9-11 and 14: routing after a level, a new prize, the bonus wheel, key bindings.
 public class JobTestsC : EngineTest
 {
-	// "path: components" a line; a mesh renderer gets eight materials, a text its renderer.
-	static void Build(string scene, GameObject cam)
-	{
-		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
-		made["Main Camera"] = cam;
-		foreach (string line in scene.Split('\n'))
-		{
-			string[] p = line.Trim().Split(':');
-			int s = p[0].LastIndexOf('/');
-			GameObject go = new GameObject(p[0].Substring(s + 1));
-			if (s > 0) go.transform.parent = made[p[0].Substring(0, s)].transform;
-			made[p[0]] = go;
-			if (p.Length > 1)
-				foreach (string c in p[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
-				{
-					go.AddComponent(Type.GetType(c + ", Game") ?? Type.GetType("UnityEngine." + c + ", UnityEngine"));
-					if (c == "TextMesh") go.AddComponent<MeshRenderer>();
-					if (c == "MeshRenderer") go.renderer.sharedMaterials = Array.ConvertAll(new int[8], i => new Material());
-				}
-		}
-	}
-
 	// A speech bubble and the parts SpeechBubbleFrontEnd.Init finds.
 	static string Bubble(string name)
 	{
@@ -42,22 +18,8 @@ public class JobTestsC : EngineTest
 	{
 		GameObject cam = MainCamera();
 		cam.SetActive(false);
-		GameObject wipeCam = new GameObject("WipeCamera");
-		wipeCam.AddComponent<Camera>();
-		wipeCam.transform.parent = cam.transform;
-		wipe = new GameObject("TransitionWipe");
-		wipe.AddComponent<Animation>();
-		wipe.transform.parent = wipeCam.transform;
-		wipe.AddComponent<TransitionWipe>();
+		wipe = Wipe(cam);
 		return cam;
-	}
-
-	// The wipe's clip ends (its animation event), and the level it was asked for loads.
-	static string Loaded(GameObject wipe)
-	{
-		Engine.SendMessage(wipe, "FinishedWipeOn", null);
-		Engine.Frame();
-		return Application.loadedLevelName;
 	}
 
 	static void Touch(float x, float y)
@@ -66,36 +28,21 @@ public class JobTestsC : EngineTest
 		Engine.Frame();
 	}
 
-	// The level just finished, as ButtonNext finds it: the camera's save data and GameControl (the
-	// level's own bootstrap in its Awake is job 5's: marked awake, it is left out), the result, NEXT.
+	// Level 2 just finished, as ButtonNext finds it: the result, the saved tokens, NEXT tapped.
 	static string Next(int tokens, int savedTokens, int time)
 	{
-		GameObject wipe;
-		GameObject cam = Camera(out wipe);
-		cam.AddComponent<LevelList>();
-		GameControl game = cam.AddComponent<GameControl>();
-		game.awoken = true;
-		cam.SetActive(true);
-		game.levelList = cam.GetComponent<LevelList>();
-		game.levelList.InitSaveData();
-		PlayerPrefs.SetInt("Level0_tokensCollected", savedTokens);
-		game.missionManager = new GameObject("MissionManager").AddComponent<MissionManager>();
+		GameControl game = Level();
+		PlayerPrefs.SetInt("Level2_tokensCollected", savedTokens);
 		game.missionManager.numTokensCollected = tokens;
 		game.missionManager.timeTaken = time;
 		game.missionManager.timePar = 60;
-		game.achievementsControl = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Achievements"))).GetComponent<AchievementsControl>();
 		GameObject next = new GameObject("ButtonNext");
 		next.AddComponent<MeshRenderer>();
 		next.AddComponent<BoxCollider>();
 		next.AddComponent<ButtonNext>();
 		next.transform.position = new Vector3(0, 0, 5);
-		Engine.Frame();
-		Engine.SendMessage(wipe, "FinishedWipeOff", null);
-		Vector3 at = UnityEngine.Camera.main.WorldToScreenPoint(next.transform.position);
-		Touch(at.x, at.y);
-		Input.SetTouches();
-		Engine.Frame();
-		return Loaded(wipe);
+		Tap(next.transform.position);
+		return Loaded();
 	}
 
 	[Fact]
@@ -137,7 +84,7 @@ BorderPositionCentre
 BorderPositionRight
 BonusWheelPowerup: MeshRenderer Animation BonusWheelPowerup
 BonusWheelPowerupShockwave: FXFade
-" + Bubble("SpeechBubblePlayer") + Bubble("SpeechBubbleHost").TrimEnd(), cam);
+" + Bubble("SpeechBubblePlayer") + Bubble("SpeechBubbleHost"), cam);
 		GameObject.Find("ButtonBonusDone").transform.position = new Vector3(3, 3, 5);
 		cam.AddComponent<AudioSource>();
 		cam.AddComponent<LevelList>();
@@ -153,7 +100,7 @@ BonusWheelPowerupShockwave: FXFade
 		Touch(100, 150);
 		Input.SetTouches();
 		Engine.Run(10f);
-		Assert.Equal("LevelSelect", Loaded(wipe));
+		Assert.Equal("LevelSelect", Loaded());
 		Assert.Equal(1, PlayerPrefs.GetInt("TokensSpent"));
 		Assert.Equal(10, PlayerPrefs.GetInt("NumCoins"));
 		Assert.Empty(Engine.errors);
@@ -185,7 +132,7 @@ BorderPositionRight
 " + Bubble("SpeechBubbleHostPrizes") + Bubble("SpeechBubblePlayer");
 		for (int i = 0; i < 60; i++)
 			scene += "PrizeBlock_" + i.ToString("00") + ": PrizesPreview\nPrizeBlock_" + i.ToString("00") + "/Cube: MeshRenderer\n";
-		Build(scene.TrimEnd(), cam);
+		Build(scene, cam);
 		cam.AddComponent<LevelList>();
 		BonusPrizesCamera moves = cam.AddComponent<BonusPrizesCamera>();
 		moves.prizesPosition = moves.prizesStartPosition = cam.transform;

@@ -14,16 +14,6 @@ public class PurchaseTests : EngineTest, System.IDisposable
 		StoreKitBinding.SetPaid(false);
 	}
 
-	// A press and release at a point of the 1600x900 canvas (top-left origin).
-	static void Click(float x, float y)
-	{
-		Input.SetMousePosition(new Vector3(x, 900 - y, 0));
-		Input.PressMouse(0);
-		Engine.Frame();
-		Input.ReleaseMouse(0);
-		Engine.Frame();
-	}
-
 	// The Powerups scene's camera: the shop, whose Awake makes the shared PricesControl, and its coin store, open.
 	static PowerupsPurchaseControl CoinStore()
 	{

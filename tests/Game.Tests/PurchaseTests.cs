@@ -89,4 +89,35 @@ public class PurchaseTests : EngineTest, System.IDisposable
 			Assert.Equal(0, PlayerPrefs.GetInt(level.levelname + "_locked"));
 		}
 	}
+
+	[Fact]
+	public void RestoreFailsBackToTheMenuAndPaidRestoreShowsRestored()
+	{
+		Object.Instantiate(Resources.Load("PricesControl")).name = "PricesControl";	// made by the Start scene, kept across loads
+		GameObject manager = new GameObject("InputManagerOptions");
+		manager.AddComponent<AudioSource>();
+		InputManagerOptions options = manager.AddComponent<InputManagerOptions>();
+		options.IosSkin = new GUISkin();
+		options.smallText = new GUIStyle();
+		options.inputManagerLogoIOS = options.soundOnTexture = options.soundOffTexture = new Texture2D();
+		options.touchPadOnTexture = options.touchPadOffTexture = options.buttonRestore = new Texture2D();
+		options.loadingCircle = new Texture2D[] { new Texture2D() };
+		GameObject camera = MainCamera();
+		GameObject wipe = Wipe(camera);
+		camera.AddComponent<LevelList>();
+		camera.AddComponent<OptionsControl2>();
+		Engine.Frame();
+		Engine.SendMessage(wipe, "FinishedWipeOff", null);	// the wipe-off clip's end: OptionsControl2 turns the menu on
+		Engine.Frame();
+
+		Click(800, 600);	// RESTORE: the unpaid store fails it
+		Assert.False(options.isRestoring);
+		Assert.False(options.drawRestoredPurchases);
+
+		StoreKitBinding.SetPaid(true);
+		Click(800, 600);	// the menu is back, so RESTORE is there again
+		Assert.False(options.isRestoring);
+		Assert.True(options.drawRestoredPurchases);
+		Assert.Empty(Engine.errors);
+	}
 }

@@ -270,6 +270,9 @@ public class LevelSelectPurchaseControl : ObjectBase
 		// just turn this menu off and let the player have at it
 		isPurchasing = false;
 		TurnOn(false);
+		// As the editor's buy: the map reloads with every level open and takes taps again.
+		levelSelectControl.PurchasedUnlock();
+		levelSelectControl.PromptToUnlock(null);
 	}
 	
 	

@@ -483,12 +483,10 @@ public class PowerupsControl : ObjectBase {
 		}else{
 			prefs.Add("Made Purchase", "True");
 			
-			// Dictionary.Add throws on a duplicate key. If more than one flag were set, the second
-			// "Product" entry would throw before the event is logged.
-			if(sessionLargeCoins) prefs.Add("Product", "Large Coins");
-			if(sessionMedCoins) prefs.Add("Product", "Medium Coins");
-			if(sessionSmallCoins) prefs.Add("Product", "Small Coins");
-			if(sessionMinter) prefs.Add("Product", "Minter");
+			if(sessionLargeCoins) prefs["Product"] = "Large Coins";
+			if(sessionMedCoins) prefs["Product"] = "Medium Coins";
+			if(sessionSmallCoins) prefs["Product"] = "Small Coins";
+			if(sessionMinter) prefs["Product"] = "Minter";
 		}
 		
 		

@@ -39,6 +39,7 @@ public class StoreKitEventListener : MonoBehaviour
 			PowerupsPurchaseControl powerupsPurchase = Camera.main.GetComponent<PowerupsPurchaseControl>();
 			if (levelPurchase) levelPurchase.HasPurchasedUnlock();
 			else if (powerupsPurchase) powerupsPurchase.HasPurchasedUnlock();
+			else Camera.main.GetComponent<LevelList>().PurchasedUnlockLevels();	// a restore, in Options
 		}
 		else if (product == PricesControl.coinMinter)
 		{

@@ -23,6 +23,7 @@ public class BootTests : EngineTest
 		Engine.Run(1f);
 		Assert.Equal("Start", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("Achievements"));
+		Assert.NotNull(GameObject.Find("PricesControl"));
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -6,25 +6,6 @@ using Xunit;
 // Jobs 2-4: the title screen, the level select map and the powerups shop.
 public class JobTestsA : EngineTest
 {
-	// A scene object with its components, in order (each wakes as it is added); a text gets its mesh renderer.
-	static GameObject Obj(string name, GameObject parent, params Type[] types)
-	{
-		GameObject go = new GameObject(name);
-		if (parent) go.transform.parent = parent.transform;
-		foreach (Type t in types)
-		{
-			go.AddComponent(t);
-			if (t == typeof(TextMesh)) go.AddComponent<MeshRenderer>();
-		}
-		return go;
-	}
-
-	static GameObject At(GameObject go, float x, float y, float z)
-	{
-		go.transform.position = new Vector3(x, y, z);
-		return go;
-	}
-
 	// The title scene as StartControl.Awake finds it. Each scene camera is woken last, once what it looks up exists.
 	static GameObject TitleScene()
 	{
@@ -83,61 +64,6 @@ public class JobTestsA : EngineTest
 		PlayIntro();
 		Assert.Equal("LevelSelect", Application.loadedLevelName);
 		Assert.Empty(Engine.errors);
-	}
-
-	// The map as LevelSelectControl.Awake finds it: the camera looks down on 40 level markers in a row
-	// (level n at x = -1.5n) and 5 bonus markers, the menus and buttons out of the way above it.
-	static void LevelSelectScene()
-	{
-		GameObject cam = MainCamera();
-		cam.SetActive(false);
-		cam.transform.position = new Vector3(0, 5, 0);
-		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
-		Wipe(cam);
-		cam.AddComponent<LevelList>();
-		FrontEndAnimationControl anim = cam.AddComponent<FrontEndAnimationControl>();
-		anim.group1 = anim.group2 = anim.group3 = anim.group4 = new FrontEndAnimatedObject[0];
-		cam.AddComponent<LevelSelectPurchaseControl>().titleTexture = new Texture2D(512, 128, TextureFormat.RGB24, false);
-		cam.AddComponent<LevelSelectControl>();
-		GameObject menu = Obj("MenuBackdrop", cam, typeof(MeshRenderer), typeof(LevelSelectMenu));
-		foreach (string text in new[] { "FrenzyText1", "FrenzyText2", "FrenzyModeTitle", "TextLevelBestTime", "TextLevelParTime", "TextLevelTokens", "TextBonusInfo" })
-			Obj(text, menu, typeof(TextMesh));
-		foreach (string star in new[] { "StarFrenzy", "StarFrenzyBackdrop", "StarTime", "StarToken", "StarBonus", "StarBonusBackdrop" })
-			Obj(star, menu, typeof(MeshRenderer));
-		foreach (string name in new[] { "TextLevelTitle", "TextLevelSection", "TextPrizesTotal" })
-			Obj(name, null, typeof(TextMesh));
-		GameObject paths = Obj("LevelSelectEnvironment", null);
-		for (int i = 0; i < 40; i++)
-			Obj("LevelPath" + i.ToString("00"), paths, typeof(MeshRenderer), typeof(LevelSelectPath));
-		// Made in level order: LevelSelectControl reads FindObjectsOfType's newest-first list backwards.
-		for (int i = 0; i < 45; i++)
-		{
-			GameObject marker = At(Obj(i < 40 ? "LevelSelectObject" + i : "LevelSelectBonus" + (i - 39), null, typeof(BoxCollider), typeof(LevelSelectObject)), -1.5f * i, 0, 0);
-			marker.tag = "LevelSelectObject";
-			marker.GetComponent<LevelSelectObject>().levelName = i < 40 ? "Level" + i : "Bonus" + (i - 39);
-			Obj("PlayerPosition", marker);
-			Obj("star1", Obj("LevelStars", marker), typeof(MeshRenderer));
-			Obj("LevelSelectClickFX", marker, typeof(FXFade));
-		}
-		GameObject player = Obj("LevelSelectPlayer", null, typeof(LevelSelectPlayer));
-		Obj("Jones", player, typeof(MeshRenderer));
-		Obj("JonesShadow", player, typeof(MeshRenderer));
-		GameObject menuBonus = At(Obj("MenuBonus", null), 0, 20, 0);
-		At(Obj("ButtonBonus", menuBonus, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonLoadLevel)), 0, 20, 0);
-		foreach (string name in new[] { "ButtonLevelSelectContinue", "ButtonLevelSelectFrenzy" })
-			Obj("Text", At(Obj(name, null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonLevelSelectContinue)), 2, 20, 0), typeof(TextMesh));
-		At(Obj("ButtonDone", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonOptionsDone)), 4, 20, 0);
-		At(Obj("ButtonViewPrizes", null, typeof(MeshRenderer), typeof(BoxCollider), typeof(ButtonViewPrizes)), 6, 20, 0);
-		foreach (string name in new[] { "BorderPositionCentre", "BorderPositionRight", "ControllerInfoSheet", "ControllerSelectFinish" })
-			Obj(name, null);
-		Obj("MenuPrizes", null, typeof(MeshRenderer));
-		for (int i = 1; i <= 5; i++)
-			Obj("BonusToken" + i, null, typeof(LevelSelectPath));
-		Obj("LevelUnlockBannerBonus", null, typeof(LevelUnlockBanner));
-		Obj("LevelUnlockBannerFrenzy", null, typeof(LevelUnlockBanner));
-		Obj("ConfettiBase", null, typeof(FXEmitTrigger));
-		Obj("LevelSelectFinger", null, typeof(MeshRenderer), typeof(LevelSelectFinger));
-		cam.SetActive(true);
 	}
 
 	[Fact]

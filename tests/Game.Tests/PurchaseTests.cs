@@ -35,65 +35,66 @@ public class PurchaseTests : EngineTest, System.IDisposable
 	}
 
 	[Fact]
-	public void UnpaidCoinPackEndsTheSpinnerAndSavesNothing()
+	public void CoinPacksFailUnpaidThenEachPaidPackCounts()
 	{
 		PowerupsPurchaseControl store = CoinStore();
 		PlayerPrefs.SetInt("NumCoins", 120);
 
 		Click(580, 270);	// 500 coins
-
 		Assert.False(store.isPurchasing);
 		Assert.Equal("No connection to iTunes", store.titleString);
 		Assert.Equal(120, PlayerPrefs.GetInt("NumCoins"));
 		Assert.Equal(0, PlayerPrefs.GetInt("CoinMinter"));
-	}
 
-	[Fact]
-	public void PaidCoinPackAddsAndSavesCoins()
-	{
-		PowerupsPurchaseControl store = CoinStore();
-		PlayerPrefs.SetInt("NumCoins", 120);
+		// Two packs bought in the same visit, after the failed one.
 		StoreKitBinding.SetPaid(true);
-
 		Click(795, 270);	// 2000 coins
-
 		Assert.False(store.menuOn);
-		Assert.Equal(2120, PlayerPrefs.GetInt("NumCoins"));
+		store.menuOn = true;	// GET COINS! again
+		Click(580, 270);
+		Assert.Equal(2620, PlayerPrefs.GetInt("NumCoins"));
+		Assert.Equal(2500, PlayerPrefs.GetInt("CollectedCoins"));
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
-	public void PaidUnlockUnlocksAllLevels()
+	public void MapUnlockFailsUnpaidThenPaidOpensEveryLevel()
 	{
-		GameObject prices = (GameObject)Object.Instantiate(Resources.Load("PricesControl"));
-		prices.name = "PricesControl";
-		GameObject camera = MainCamera();
-		camera.SetActive(false);
-		LevelList levelList = camera.AddComponent<LevelList>();
-		LevelSelectControl levelSelect = camera.AddComponent<LevelSelectControl>();
-		LevelSelectPurchaseControl panel = camera.AddComponent<LevelSelectPurchaseControl>();
-		panel.titleTexture = new Texture2D();
-		panel.loadingCircle = new Texture2D[] { new Texture2D() };
-		camera.SetActive(true);	// LevelSelectControl's Awake stops at the scene objects it finds; only its sound and purchase answers are used
-		levelSelect.enabled = false;
-		levelSelect.GetAudioControl();
-		levelList.InitSaveData();
-		panel.TurnOn(true);
-		StoreKitBinding.SetPaid(true);
+		Splash();
+		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
+		LevelSelectScene();
+		Engine.Run(1f);
+		LevelSelectPurchaseControl panel = Camera.main.GetComponent<LevelSelectPurchaseControl>();
+		Vector3 locked = GameObject.Find("LevelSelectObject5").transform.position;
 
-		Click(800, 545);	// unlock all levels
-
+		Tap(locked);
+		Click(800, 545);	// unlock all levels: the unpaid store fails it
+		Click(800, 490);	// DONE under the error
 		Assert.False(panel.menuOn);
-		foreach (LevelObject level in levelList.levelList)
-		{
-			Assert.False(level.isLocked);
+		Engine.Run(0.5f);
+
+		Tap(locked);	// the map takes taps again
+		Assert.True(panel.menuOn);
+		StoreKitBinding.SetPaid(true);
+		Click(800, 545);
+		Assert.False(panel.menuOn);
+		Assert.Equal("LevelSelect", Loaded());
+		foreach (LevelObject level in InitialLevelList.CreateLevelList())
 			Assert.Equal(0, PlayerPrefs.GetInt(level.levelname + "_locked"));
-		}
+
+		// The map again, as the reloaded level holds it: it shows each newly open level, 2 s each.
+		LevelSelectScene();
+		Engine.Run(90f);
+		Tap(locked);
+		Engine.Run(1f);
+		Assert.Equal(5, PlayerPrefs.GetInt("CurrentLevel"));
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
-	public void RestoreFailsBackToTheMenuAndPaidRestoreShowsRestored()
+	public void RestoreFailsUnpaidAndGivesPurchasesBackPaid()
 	{
-		Object.Instantiate(Resources.Load("PricesControl")).name = "PricesControl";	// made by the Start scene, kept across loads
+		Splash();
 		GameObject manager = new GameObject("InputManagerOptions");
 		manager.AddComponent<AudioSource>();
 		InputManagerOptions options = manager.AddComponent<InputManagerOptions>();
@@ -104,7 +105,7 @@ public class PurchaseTests : EngineTest, System.IDisposable
 		options.loadingCircle = new Texture2D[] { new Texture2D() };
 		GameObject camera = MainCamera();
 		GameObject wipe = Wipe(camera);
-		camera.AddComponent<LevelList>();
+		LevelList levelList = camera.AddComponent<LevelList>();
 		camera.AddComponent<OptionsControl2>();
 		Engine.Frame();
 		Engine.SendMessage(wipe, "FinishedWipeOff", null);	// the wipe-off clip's end: OptionsControl2 turns the menu on
@@ -114,10 +115,19 @@ public class PurchaseTests : EngineTest, System.IDisposable
 		Assert.False(options.isRestoring);
 		Assert.False(options.drawRestoredPurchases);
 
+		// The unlock and the Coin Minter bought, then the save wiped.
 		StoreKitBinding.SetPaid(true);
+		StoreKitBinding.purchaseProduct(PricesControl.unlockLevels, 1);
+		StoreKitBinding.purchaseProduct(PricesControl.coinMinter, 1);
+		PlayerPrefs.DeleteAll();
+		levelList.InitSaveData();
+		Assert.Equal(1, PlayerPrefs.GetInt("Level5_locked"));
+
 		Click(800, 600);	// the menu is back, so RESTORE is there again
 		Assert.False(options.isRestoring);
 		Assert.True(options.drawRestoredPurchases);
+		Assert.Equal(0, PlayerPrefs.GetInt("Level5_locked"));
+		Assert.Equal(1, PlayerPrefs.GetInt("CoinMinter"));
 		Assert.Empty(Engine.errors);
 	}
 }

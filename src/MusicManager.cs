@@ -8,8 +8,8 @@ public class MusicManager : MonoBehaviour {
     public AudioClip track5;
 	
 	/// <summary>
-	/// Runtime only; these flags are not saved with the scene, and SetMusic/SetSoundFX store them
-	/// in PlayerPrefs.
+	/// Runtime only; these flags are not saved with the scene, SetMusic/SetSoundFX store them
+	/// in PlayerPrefs, and Awake reads them back.
 	/// </summary>
 	[System.NonSerialized] public bool musicOn = true;
 	[System.NonSerialized] public bool soundFXOn = true;
@@ -21,6 +21,9 @@ public class MusicManager : MonoBehaviour {
 	void Awake(){
 		// Kept across scene loads so the music is not restarted by each level.
 		DontDestroyOnLoad(gameObject);
+		// A missing key counts as on.
+		musicOn = !PlayerPrefs.HasKey("MusicOn") || PlayerPrefs.GetInt("MusicOn") == 1;
+		soundFXOn = !PlayerPrefs.HasKey("SoundOn") || PlayerPrefs.GetInt("SoundOn") == 1;
 	}
 		
     public void PlayMusic(int whichClip) {

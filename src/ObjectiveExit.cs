@@ -245,8 +245,9 @@ public class ObjectiveExit : Objective
 					bestTime = missionManager.timeTaken;
 				}
 				// A par-time post only happens when this run ties or beats the stored best, and
-				// that best is within par.
+				// this run's time, the new best, is within par.
 				if( bestTime >= missionManager.timeTaken ) {
+					bestTime = missionManager.timeTaken;
 					if(bestTime <= missionManager.timePar) {
 							print("POSTING Facebook PAR TIME!");
 							gameControl.socialControl.PostTimeGraph(levelList.currentLevel.levelNumber, bestTime, missionManager.timePar);

@@ -271,4 +271,55 @@ MissionManager: MissionManager";
 		Engine.SendMessage(wipe, "FinishedWipeOff", null);
 		return game;
 	}
+
+	// The exit set: the celebration stage and the results panel that ObjectiveExit and ExitMenu find.
+	const string ExitScene = @"ExitDummy: ExitDummy
+ExitDummy/Jones: Animation
+ExitDummy/Jones/PlayerGun: MeshRenderer PlayerGun
+ExitDummy/CameraPosition
+ExitDummy/CameraTarget
+ExitDummy/PlayerStart
+ExitDummy/PlayerFinish
+ExitDummy/FadeDoorExit: Animation
+FinishedLevelGroup: FinishedLevelGroup
+FinishedLevelGroup/TokenSpawnPosition
+FinishedLevelGroup/ExitMenu: ExitMenu
+FinishedLevelGroup/ExitMenu/Clock: MeshRenderer
+FinishedLevelGroup/ExitMenu/Token: MeshRenderer
+FinishedLevelGroup/ExitMenu/StarOn2: MeshRenderer FXTriggerVisible
+FinishedLevelGroup/ExitMenu/StarOn3: MeshRenderer FXTriggerVisible
+FinishedLevelGroup/ExitMenu/GotStarParticles: FXTrigger
+FinishedLevelGroup/ExitMenu/GotItemShockwave: MeshRenderer FXFade
+FinishedLevelGroup/ExitMenu/TextTimeTaken: TextMesh
+FinishedLevelGroup/ExitMenu/TextBestTime: TextMesh
+FinishedLevelGroup/ExitMenu/TextParTime: TextMesh
+FinishedLevelGroup/ExitMenu/TextTokensCollected: TextMesh
+FinishedLevelGroup/ExitMenu/TextTokenCount: TextMesh
+FinishedLevelGroup/ExitMenu/FrenzyText: MeshRenderer
+FinishedLevelGroup/ExitMenu/FrenzyStar: MeshRenderer FXTriggerVisible";
+
+	// Level() with the exit set, and the exit objective after the player's spawn; returns the exit.
+	protected static GameObject ExitLevel(out GameControl game, out Dictionary<string, GameObject> made)
+	{
+		GameObject exit = null;
+		Dictionary<string, GameObject> set = null;
+		game = Level(mission =>
+		{
+			set = Build(ExitScene);
+			// The exit objective with its Inspector fields.
+			exit = new GameObject("Exit");
+			exit.SetActive(false);
+			exit.AddComponent<BoxCollider>();
+			ObjectiveExit objective = exit.AddComponent<ObjectiveExit>();
+			objective.myExitDummy = set["ExitDummy"].GetComponent<ExitDummy>();
+			objective.exitMenuGroup = set["FinishedLevelGroup"].GetComponent<FinishedLevelGroup>();
+			objective.customCompleteFlag = "";
+			objective.preferenceName = new string[0];
+			objective.preferenceFlag = new int[0];
+			mission.ObjectiveList = new Objective[] { mission.ObjectiveList[0], mission.ObjectiveList[1], objective };
+			return exit;
+		});
+		made = set;
+		return exit;
+	}
 }

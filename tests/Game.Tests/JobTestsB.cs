@@ -60,32 +60,6 @@ public class JobTestsB : EngineTest
 		Assert.Equal("Level2", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("MissionManager"));
 	}
-	// The exit set: the celebration stage and the results panel that ObjectiveExit and ExitMenu find.
-	const string ExitScene = @"ExitDummy: ExitDummy
-ExitDummy/Jones: Animation
-ExitDummy/Jones/PlayerGun: MeshRenderer PlayerGun
-ExitDummy/CameraPosition
-ExitDummy/CameraTarget
-ExitDummy/PlayerStart
-ExitDummy/PlayerFinish
-ExitDummy/FadeDoorExit: Animation
-FinishedLevelGroup: FinishedLevelGroup
-FinishedLevelGroup/TokenSpawnPosition
-FinishedLevelGroup/ExitMenu: ExitMenu
-FinishedLevelGroup/ExitMenu/Clock: MeshRenderer
-FinishedLevelGroup/ExitMenu/Token: MeshRenderer
-FinishedLevelGroup/ExitMenu/StarOn2: MeshRenderer FXTriggerVisible
-FinishedLevelGroup/ExitMenu/StarOn3: MeshRenderer FXTriggerVisible
-FinishedLevelGroup/ExitMenu/GotStarParticles: FXTrigger
-FinishedLevelGroup/ExitMenu/GotItemShockwave: MeshRenderer FXFade
-FinishedLevelGroup/ExitMenu/TextTimeTaken: TextMesh
-FinishedLevelGroup/ExitMenu/TextBestTime: TextMesh
-FinishedLevelGroup/ExitMenu/TextParTime: TextMesh
-FinishedLevelGroup/ExitMenu/TextTokensCollected: TextMesh
-FinishedLevelGroup/ExitMenu/TextTokenCount: TextMesh
-FinishedLevelGroup/ExitMenu/FrenzyText: MeshRenderer
-FinishedLevelGroup/ExitMenu/FrenzyStar: MeshRenderer FXTriggerVisible";
-
 	[Fact]
 	public void FinishingLevelSavesProgress()
 	{
@@ -94,24 +68,9 @@ FinishedLevelGroup/ExitMenu/FrenzyStar: MeshRenderer FXTriggerVisible";
 		PlayerPrefs.SetInt("Level2_bestTime", 10);
 		PlayerPrefs.SetInt("Level2_tokensCollected", 1);
 		PlayerPrefs.SetInt("NumCoins", 50);
-		GameObject exit = null;
-		Dictionary<string, GameObject> made = null;
-		GameControl game = Level(mission =>
-		{
-			made = Build(ExitScene);
-			// The exit objective, after the player's spawn, with its Inspector fields.
-			exit = new GameObject("Exit");
-			exit.SetActive(false);
-			exit.AddComponent<BoxCollider>();
-			ObjectiveExit objective = exit.AddComponent<ObjectiveExit>();
-			objective.myExitDummy = made["ExitDummy"].GetComponent<ExitDummy>();
-			objective.exitMenuGroup = made["FinishedLevelGroup"].GetComponent<FinishedLevelGroup>();
-			objective.customCompleteFlag = "";
-			objective.preferenceName = new string[0];
-			objective.preferenceFlag = new int[0];
-			mission.ObjectiveList = new Objective[] { mission.ObjectiveList[0], mission.ObjectiveList[1], objective };
-			return exit;
-		});
+		Dictionary<string, GameObject> made;
+		GameControl game;
+		GameObject exit = ExitLevel(out game, out made);
 		// A slow run: 12 seconds, two tokens and five coins picked up on the way.
 		Engine.Run(12f);
 		game.missionManager.numTokensCollected = 2;

@@ -73,14 +73,12 @@ public class OptionsTests : EngineTest
 	[Fact]
 	public void MusicAndSoundTogglesSaveTheirKeys()
 	{
+		// Both turned off in an earlier run: the new MusicManager takes them from the save.
+		PlayerPrefs.SetInt("MusicOn", 0);
+		PlayerPrefs.SetInt("SoundOn", 0);
 		MusicManager musicManager = Options().musicManager;
 		ButtonOptionsMusic music = Button<ButtonOptionsMusic>();
 		ButtonOptionsSound sound = Button<ButtonOptionsSound>();
-
-		music.ClickedButton();
-		sound.ClickedButton();
-		Assert.Equal(0, PlayerPrefs.GetInt("MusicOn"));
-		Assert.Equal(0, PlayerPrefs.GetInt("SoundOn"));
 		Assert.False(musicManager.audio.isPlaying);
 		Assert.Equal("MUSIC: OFF", music.GetComponent<TextMesh>().text);
 		Assert.Equal("SOUNDFX: OFF", sound.GetComponent<TextMesh>().text);
@@ -90,5 +88,12 @@ public class OptionsTests : EngineTest
 		Assert.Equal(1, PlayerPrefs.GetInt("MusicOn"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SoundOn"));
 		Assert.True(musicManager.audio.isPlaying);
+		Assert.Equal("MUSIC: ON", music.GetComponent<TextMesh>().text);
+
+		music.ClickedButton();
+		sound.ClickedButton();
+		Assert.Equal(0, PlayerPrefs.GetInt("MusicOn"));
+		Assert.Equal(0, PlayerPrefs.GetInt("SoundOn"));
+		Assert.False(musicManager.audio.isPlaying);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Prime31;
 using UnityEngine;
@@ -48,6 +49,23 @@ public class FacebookSocialTests : EngineTest
 		social.PostLevelWonGraph(3);
 		Assert.False(social.isLoggedIn);
 		Assert.Equal(3, Facebook.instance.posts.Count);
+	}
+
+	[Fact]
+	public void LevelEndPostsThisRunsBestTimeWithinPar()
+	{
+		// Signed in and sharing; the best saved for Level2 (par 9 s) is 50 s.
+		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
+		PlayerPrefs.SetInt("UserLoggedIn", 1);
+		PlayerPrefs.SetInt("PostToFacebook", 1);
+		PlayerPrefs.SetInt("Level2_bestTime", 50);
+		Dictionary<string, GameObject> made;
+		GameControl game;
+		GameObject exit = ExitLevel(out game, out made);
+		Engine.Run(6f);
+		Engine.SendMessage(exit, "OnTriggerEnter", game.thePlayer.collider);
+		Engine.Run(2f);
+		Assert.Contains(Facebook.instance.posts, post => (string)post.Value["message"] == "I beat the par time of 00:09 on Level 3 with 00:06!");
 	}
 }
 

@@ -18,7 +18,8 @@
 //                                      a number, bool, string, enum, "x y z" Vector3, "r g b a" Color, a Resources path for an asset field, or the name of an object in
 //                                      this prefab for a GameObject, Transform or component field
 //   child: CoinObject                  adds a child object
-// Public Texture, Texture2D, Material and AudioClip fields the prefab leaves null get a blank placeholder named after the field.
+// Public Texture, Texture2D, Material, AudioClip and GUISkin fields the prefab leaves null get a blank placeholder named after the field;
+// a public Material[] left null gets an empty array, as Unity's serializer never leaves a public array null.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -166,8 +167,9 @@ namespace UnityEngine
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
 				Type t = f.FieldType;
-				if ((t == typeof(Texture) || t == typeof(Texture2D) || t == typeof(Material) || t == typeof(AudioClip)) && f.GetValue(c) == null)
+				if ((t == typeof(Texture) || t == typeof(Texture2D) || t == typeof(Material) || t == typeof(AudioClip) || t == typeof(GUISkin)) && f.GetValue(c) == null)
 					f.SetValue(c, Blank(t, f.Name));
+				if (t == typeof(Material[]) && f.GetValue(c) == null) f.SetValue(c, new Material[0]);
 			}
 		}
 

@@ -19,7 +19,7 @@
 //                                      this prefab for a GameObject, Transform or component field
 //   child: CoinObject                  adds a child object
 // Public Texture, Texture2D, Material, AudioClip and GUISkin fields the prefab leaves null get a blank placeholder named after the field;
-// a public Material[] left null gets an empty array, as Unity's serializer never leaves a public array null.
+// a public Material[] left null gets one such material (Unity's serializer never leaves a public array null).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -169,7 +169,7 @@ namespace UnityEngine
 				Type t = f.FieldType;
 				if ((t == typeof(Texture) || t == typeof(Texture2D) || t == typeof(Material) || t == typeof(AudioClip) || t == typeof(GUISkin)) && f.GetValue(c) == null)
 					f.SetValue(c, Blank(t, f.Name));
-				if (t == typeof(Material[]) && f.GetValue(c) == null) f.SetValue(c, new Material[0]);
+				if (t == typeof(Material[]) && f.GetValue(c) == null) f.SetValue(c, new Material[] { (Material)Blank(typeof(Material), f.Name) });
 			}
 		}
 

@@ -247,6 +247,7 @@ MissionManager: MissionManager";
 		PlayerPrefs.SetInt("IOScontrolStyle", 2);
 		Dictionary<string, GameObject> made = Build(LevelScene);
 		made["PathGrid"].transform.localScale = new Vector3(6, 0.1f, 6);
+		made["PathGrid"].transform.position = new Vector3(0, 0.5f, 0);	// above the floor, so its nodes find it
 		made["Floor"].tag = "Floor";
 		made["Floor"].layer = 8;
 		made["Floor"].transform.localScale = new Vector3(6, 0.2f, 6);

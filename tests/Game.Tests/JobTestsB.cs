@@ -87,4 +87,59 @@ public class JobTestsB : EngineTest
 		Assert.Equal(55, PlayerPrefs.GetInt("NumCoins"));
 		Assert.Contains("Finished Level: Level2", FlurryBinding.eventNames);
 	}
+
+	[Fact]
+	public void ThrownBallIsPickedUpAgain()
+	{
+		PlayerPrefs.SetInt("HasBall", 1);
+		GameControl game = Level();
+		Engine.Run(0.5f);
+		Player player = game.thePlayer;
+		// A double tap beside Jones, the second press held then lifted: he throws that way.
+		Vector3 aim = Camera.main.WorldToScreenPoint(player.transform.position + Vector3.right);
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Ended, TouchPhase.Began, TouchPhase.Stationary, TouchPhase.Stationary, TouchPhase.Ended, TouchPhase.Ended })
+		{
+			if (phase == TouchPhase.Ended) Input.SetTouches();
+			else Input.SetTouches(new Touch(0, aim, phase, 1));
+			Engine.Frame();
+		}
+		Assert.False(player.GetHasBall());
+		Assert.True(player.playerBall.renderer.enabled);
+		Engine.Run(1f);
+		// Jones reaches the ball: the engine's message while his body overlaps it.
+		Engine.SendMessage(player.gameObject, "OnTriggerStay", player.playerBall.collider);
+		Assert.True(player.GetHasBall());
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void HunterChasesAndKillsPlayer()
+	{
+		GameObject hunter = null;
+		GameControl game = Level(mission =>
+		{
+			// The hunter, awake before GameControl so that MissionManager.Init finds, inits and activates it.
+			hunter = At(Obj("EnemyHunter", null), 2, 0, 2);
+			hunter.SetActive(false);
+			GameObject model = Obj("EnemyHunter", Obj("EnemyHunter", hunter, typeof(Animation)), typeof(MeshRenderer));
+			Obj("EnemySeekerElectric", Obj("EnemyHunterHead", model, typeof(MeshRenderer)), typeof(MeshRenderer));
+			Obj("EnemyHunterShockwave", hunter, typeof(ParticleEmitter));
+			Obj("KillShape", hunter, typeof(BoxCollider), typeof(EnemySeekerKillShape)).GetComponent<EnemySeekerKillShape>().enemyType = EnemyType.Hunter;
+			hunter.AddComponent<Rigidbody>();
+			hunter.AddComponent<EnemyHunter>().publicfilterFlags = new int[0];
+			hunter.SetActive(true);
+			return null;
+		});
+		Vector3 player = game.thePlayer.transform.position;
+		float before = (hunter.transform.position - player).magnitude;
+		Engine.Run(3f);
+		float after = (hunter.transform.position - player).magnitude;
+		Assert.True(after < before - 0.5f, before + " -> " + after);
+		// The player's body (layer 11) meets the kill shape's trigger.
+		Engine.SendMessage(hunter.transform.FindChild("KillShape").gameObject, "OnTriggerEnter", game.thePlayer.collider);
+		Engine.Run(2f);
+		Assert.Empty(Engine.errors);
+		Assert.True(game.thePlayer.isDead);
+		Assert.Equal(1, PlayerPrefs.GetInt("NumDeathsThisLevel"));
+	}
 }

@@ -3,8 +3,8 @@ using Xunit;
 
 public class OptionsTests : EngineTest
 {
-	// The Options scene: the two slide-in groups and the music manager that OptionsControl finds,
-	// then the controller on the camera.
+	// The Options scene: the two slide-in groups, then the controller on the camera, which loads the
+	// music manager that no earlier scene left.
 	static OptionsControl Options()
 	{
 		foreach (string name in new[] { "AnimateOptions", "AnimateConfirm" })
@@ -12,15 +12,6 @@ public class OptionsTests : EngineTest
 			FrontEndAnimationControl anim = new GameObject(name).AddComponent<FrontEndAnimationControl>();
 			anim.group1 = anim.group2 = anim.group3 = anim.group4 = new FrontEndAnimatedObject[0];
 		}
-		GameObject music = new GameObject("MusicManager");
-		music.AddComponent<AudioSource>();
-		MusicManager musicManager = music.AddComponent<MusicManager>();
-		musicManager.track1 = new AudioClip();
-		musicManager.track2 = new AudioClip();
-		musicManager.track3 = new AudioClip();
-		musicManager.track4 = new AudioClip();
-		musicManager.track5 = new AudioClip();
-
 		GameObject camera = MainCamera();
 		camera.AddComponent<LevelList>();
 		return camera.AddComponent<OptionsControl>();

@@ -685,9 +685,9 @@ public class MissionManager: ObjectBase {
 	internal void DestroyedEnemy(Enemy whichEnemy, bool respawn, bool spawnToken){
 
 		if (respawn){
-			// In revenge mode a destroyed enemy counts towards the destroy-all objective instead
-			// of respawning; that objective must exist in the list.
-			if (!gameControl.isRevengeMode){
+			// In revenge mode an enemy respawns while it has revenge respawns left; its last death
+			// counts towards the destroy-all objective, which must exist in the list.
+			if (!gameControl.isRevengeMode || whichEnemy.revengeRespawns > 0){
 				SpawnEnemy(whichEnemy);
 			}
 			else {

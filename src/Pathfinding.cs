@@ -346,9 +346,7 @@ public class PathGrid : ObjectBase
 		float x_ = gridSizeX - 1 - (Mathf.RoundToInt(basicPoint.x / w));
 		float y_ = gridSizeY - 1 - (Mathf.RoundToInt(basicPoint.z / h));
 
-		// The upper check lets x_ equal gridSizeX through, and that value then indexes one past
-		// the grid.
-		if (x_ < 0 || x_ > gridSizeX || y_ < 0 || y_ > gridSizeY)
+		if (x_ < 0 || x_ >= gridSizeX || y_ < 0 || y_ >= gridSizeY)
 			return null;
 
 		return myGrid[(int)x_, (int)y_];
@@ -368,7 +366,7 @@ public class PathGrid : ObjectBase
 		float x_ = gridSizeX - 1 - (Mathf.RoundToInt(basicPoint.x / w));
 		float y_ = gridSizeY - 1 - (Mathf.RoundToInt(basicPoint.z / h));
 
-		if (x_ < 0 || x_ > gridSizeX || y_ < 0 || y_ > gridSizeY)
+		if (x_ < 0 || x_ >= gridSizeX || y_ < 0 || y_ >= gridSizeY)
 			return null;
 		
 		PathNode node = myGrid[(int)x_, (int)y_];

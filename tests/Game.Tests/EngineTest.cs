@@ -147,6 +147,50 @@ public abstract class EngineTest
 		Engine.Frame();
 	}
 
+	// The physics engine's trigger message (OnTriggerEnter, OnTriggerStay) between two enabled colliders that
+	// touch. As in Unity, one of them must be a trigger and one must have a rigidbody; each side hears of the
+	// other: a trigger on its own object and its rigidbody's, a solid collider on its rigidbody's object.
+	protected static void Trigger(string message, Collider a, Collider b)
+	{
+		Assert.True(a.isTrigger || b.isTrigger, a.name + " and " + b.name + ": neither is a trigger");
+		Assert.True(Body(a) || Body(b), a.name + " and " + b.name + ": neither has a rigidbody");
+		Assert.True(a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy);
+		foreach (Collider[] pair in new[] { new[] { a, b }, new[] { b, a } })
+		{
+			GameObject body = Body(pair[0]);
+			if (pair[0].isTrigger || !body || body == pair[0].gameObject) Engine.SendMessage(pair[0].gameObject, message, pair[1]);
+			if (body && body != pair[0].gameObject) Engine.SendMessage(body, message, pair[1]);
+		}
+	}
+
+	static GameObject Body(Collider c)
+	{
+		Transform t = c.transform;
+		while (t && !t.GetComponent<Rigidbody>()) t = t.parent;
+		return t ? t.gameObject : null;
+	}
+
+	// A hunter robot at (x, z) on the enemy layer, with its kill shape; made in Level's more, before GameControl,
+	// so that MissionManager.Init finds, inits and activates it.
+	protected static EnemyHunter Hunter(float x, float z)
+	{
+		GameObject hunter = At(Obj("EnemyHunter", null), x, 0, z);
+		hunter.SetActive(false);
+		hunter.layer = 15;
+		GameObject model = Obj("EnemyHunter", Obj("EnemyHunter", hunter, typeof(Animation)), typeof(MeshRenderer));
+		Obj("EnemySeekerElectric", Obj("EnemyHunterHead", model, typeof(MeshRenderer)), typeof(MeshRenderer));
+		Obj("EnemyHunterShockwave", hunter, typeof(ParticleEmitter));
+		GameObject kill = Obj("KillShape", hunter, typeof(BoxCollider), typeof(EnemySeekerKillShape));
+		kill.GetComponent<Collider>().isTrigger = true;
+		kill.GetComponent<EnemySeekerKillShape>().enemyType = EnemyType.Hunter;
+		hunter.AddComponent<BoxCollider>();
+		hunter.AddComponent<Rigidbody>();
+		EnemyHunter enemy = hunter.AddComponent<EnemyHunter>();
+		enemy.publicfilterFlags = new int[0];
+		hunter.SetActive(true);
+		return enemy;
+	}
+
 	// Makes a scene text, "path: components" a line; cam, if given, is "Main Camera". Components come once
 	// every object stands, deeper objects' first, as a loaded scene wakes them. A text gets its renderer,
 	// a renderer eight blank materials (faces, prize cubes and the bonus wheel use more than one).
@@ -310,7 +354,7 @@ FinishedLevelGroup/ExitMenu/FrenzyStar: MeshRenderer FXTriggerVisible";
 			// The exit objective with its Inspector fields.
 			exit = new GameObject("Exit");
 			exit.SetActive(false);
-			exit.AddComponent<BoxCollider>();
+			exit.AddComponent<BoxCollider>().isTrigger = true;
 			ObjectiveExit objective = exit.AddComponent<ObjectiveExit>();
 			objective.myExitDummy = set["ExitDummy"].GetComponent<ExitDummy>();
 			objective.exitMenuGroup = set["FinishedLevelGroup"].GetComponent<FinishedLevelGroup>();

@@ -76,7 +76,7 @@ public class JobTestsB : EngineTest
 		game.missionManager.numTokensCollected = 2;
 		game.missionManager.numCoinsCollected = 5;
 		// The player's body (tag "Player") meets the exit's trigger.
-		Engine.SendMessage(exit, "OnTriggerEnter", game.thePlayer.collider);
+		Trigger("OnTriggerEnter", exit.GetComponent<Collider>(), game.thePlayer.collider);
 		Engine.Run(2f);
 		Assert.Empty(Engine.errors);
 		Assert.Equal("00:12", made["FinishedLevelGroup/ExitMenu/TextTimeTaken"].GetComponent<TextMesh>().text);
@@ -106,8 +106,8 @@ public class JobTestsB : EngineTest
 		Assert.False(player.GetHasBall());
 		Assert.True(player.playerBall.renderer.enabled);
 		Engine.Run(1f);
-		// Jones reaches the ball: the engine's message while his body overlaps it.
-		Engine.SendMessage(player.gameObject, "OnTriggerStay", player.playerBall.collider);
+		// Jones reaches the ball: the engine's message while his trigger overlaps it.
+		Trigger("OnTriggerStay", player.transform.FindChild("PlayerTrigger").collider, player.playerBall.collider);
 		Assert.True(player.GetHasBall());
 		Assert.Empty(Engine.errors);
 	}
@@ -118,16 +118,7 @@ public class JobTestsB : EngineTest
 		GameObject hunter = null;
 		GameControl game = Level(mission =>
 		{
-			// The hunter, awake before GameControl so that MissionManager.Init finds, inits and activates it.
-			hunter = At(Obj("EnemyHunter", null), 2, 0, 2);
-			hunter.SetActive(false);
-			GameObject model = Obj("EnemyHunter", Obj("EnemyHunter", hunter, typeof(Animation)), typeof(MeshRenderer));
-			Obj("EnemySeekerElectric", Obj("EnemyHunterHead", model, typeof(MeshRenderer)), typeof(MeshRenderer));
-			Obj("EnemyHunterShockwave", hunter, typeof(ParticleEmitter));
-			Obj("KillShape", hunter, typeof(BoxCollider), typeof(EnemySeekerKillShape)).GetComponent<EnemySeekerKillShape>().enemyType = EnemyType.Hunter;
-			hunter.AddComponent<Rigidbody>();
-			hunter.AddComponent<EnemyHunter>().publicfilterFlags = new int[0];
-			hunter.SetActive(true);
+			hunter = Hunter(2, 2).gameObject;
 			return null;
 		});
 		Vector3 player = game.thePlayer.transform.position;
@@ -136,7 +127,7 @@ public class JobTestsB : EngineTest
 		float after = (hunter.transform.position - player).magnitude;
 		Assert.True(after < before - 0.5f, before + " -> " + after);
 		// The player's body (layer 11) meets the kill shape's trigger.
-		Engine.SendMessage(hunter.transform.FindChild("KillShape").gameObject, "OnTriggerEnter", game.thePlayer.collider);
+		Trigger("OnTriggerEnter", hunter.transform.FindChild("KillShape").collider, game.thePlayer.collider);
 		Engine.Run(2f);
 		Assert.Empty(Engine.errors);
 		Assert.True(game.thePlayer.isDead);

@@ -63,7 +63,7 @@ public class FacebookSocialTests : EngineTest
 		GameControl game;
 		GameObject exit = ExitLevel(out game, out made);
 		Engine.Run(6f);
-		Engine.SendMessage(exit, "OnTriggerEnter", game.thePlayer.collider);
+		Trigger("OnTriggerEnter", exit.GetComponent<Collider>(), game.thePlayer.collider);
 		Engine.Run(2f);
 		Assert.Contains(Facebook.instance.posts, post => (string)post.Value["message"] == "I beat the par time of 00:09 on Level 3 with 00:06!");
 	}

@@ -295,6 +295,7 @@ MissionManager: MissionManager";
 		made["Floor"].tag = "Floor";
 		made["Floor"].layer = 8;
 		made["Floor"].transform.localScale = new Vector3(6, 0.2f, 6);
+		made["Floor"].transform.position = new Vector3(0, -0.1f, 0);	// its top at the ground, y = 0
 		MissionManager mission = made["MissionManager"].GetComponent<MissionManager>();
 		mission.ObjectiveList = made["Objectives"].GetComponents<Objective>();
 		// As on a retry: the intro (the first objective) is skipped and the HUD is on.

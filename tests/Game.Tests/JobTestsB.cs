@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -132,5 +133,42 @@ public class JobTestsB : EngineTest
 		Assert.Empty(Engine.errors);
 		Assert.True(game.thePlayer.isDead);
 		Assert.Equal(1, PlayerPrefs.GetInt("NumDeathsThisLevel"));
+	}
+
+	// A frenzy level: the gun in hand, and the objective after the spawn is to destroy every enemy; more adds
+	// the enemies before GameControl comes.
+	static GameControl FrenzyLevel(Action more)
+	{
+		PlayerPrefs.SetInt("IsRevengeMode", 1);
+		return Level(mission =>
+		{
+			mission.name = "MissionManagerRevenge";
+			more();
+			ObjectiveDestroyAllEnemies destroyAll = Obj("DestroyAll", null, typeof(ObjectiveDestroyAllEnemies)).GetComponent<ObjectiveDestroyAllEnemies>();
+			destroyAll.customCompleteFlag = "";
+			mission.ObjectiveList[2] = destroyAll;
+			return null;
+		});
+	}
+
+	[Fact]
+	public void FrenzyGunKillsEnemyInFront()
+	{
+		EnemyHunter hunter = null;
+		FrenzyLevel(() => hunter = Hunter(0, 3));
+		Engine.Run(0.5f);
+		// A double tap on the hunter, the second press held: Jones fires at it.
+		Vector3 aim = Camera.main.WorldToScreenPoint(hunter.transform.position);
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Ended, TouchPhase.Began })
+		{
+			if (phase == TouchPhase.Ended) Input.SetTouches();
+			else Input.SetTouches(new Touch(0, aim, phase, 1));
+			Engine.Frame();
+		}
+		Input.SetTouches(new Touch(0, aim, TouchPhase.Stationary, 1));
+		Engine.Run(1f);
+		Assert.Empty(Engine.errors);
+		Assert.True(hunter.isDead);
+		Assert.Equal("01", GameObject.Find("HudTextRevenge").GetComponent<TextMesh>().text);
 	}
 }

@@ -135,14 +135,15 @@ public class JobTestsB : EngineTest
 		Assert.Equal(1, PlayerPrefs.GetInt("NumDeathsThisLevel"));
 	}
 
-	// A frenzy level: the gun in hand, and the objective after the spawn is to destroy every enemy; more adds
-	// the enemies before GameControl comes.
+	// A frenzy level: the gun in hand, a place for the ammo pickup, and the objective after the spawn is to
+	// destroy every enemy; more adds the enemies before GameControl comes.
 	static GameControl FrenzyLevel(Action more)
 	{
 		PlayerPrefs.SetInt("IsRevengeMode", 1);
 		return Level(mission =>
 		{
 			mission.name = "MissionManagerRevenge";
+			At(Obj("BulletPickupLocation", null, typeof(BulletPickupLocation)), -2, 0, 2);
 			more();
 			ObjectiveDestroyAllEnemies destroyAll = Obj("DestroyAll", null, typeof(ObjectiveDestroyAllEnemies)).GetComponent<ObjectiveDestroyAllEnemies>();
 			destroyAll.customCompleteFlag = "";
@@ -170,5 +171,40 @@ public class JobTestsB : EngineTest
 		Assert.Empty(Engine.errors);
 		Assert.True(hunter.isDead);
 		Assert.Equal("01", GameObject.Find("HudTextRevenge").GetComponent<TextMesh>().text);
+	}
+
+	[Fact]
+	public void FrenzyEnemyRespawnsUntilItsLastDeath()
+	{
+		EnemyHunter hunter = null;
+		FrenzyLevel(() =>
+		{
+			hunter = Hunter(2, 2);
+			hunter.revengeRespawns = 1;
+			// The revenge spawner's gate, its light the border's second material.
+			At(Build(@"EnemySpawnerRevenge: EnemySpawnerRevenge
+EnemySpawnerRevenge/EnemySpawner: MeshRenderer
+EnemySpawnerRevenge/EnemySpawnerDoor: MeshRenderer
+EnemySpawnerRevenge/EnemySpawnerDoorFX: MeshRenderer FXFade
+EnemySpawnerRevenge/SpawnPositionStart
+EnemySpawnerRevenge/SpawnPositionEnd")["EnemySpawnerRevenge"], -2, 0, -2);
+		});
+		Engine.Run(0.5f);
+		ObjectiveDestroyAllEnemies destroyAll = GameObject.Find("DestroyAll").GetComponent<ObjectiveDestroyAllEnemies>();
+		TextMesh kills = GameObject.Find("HudTextRevenge").GetComponent<TextMesh>();
+		Assert.Equal("/02", GameObject.Find("HudTextRevengeTotal").GetComponent<TextMesh>().text);
+		hunter.DestroyMe(true, hunter.transform.position);
+		Engine.Run(4f);
+		// Back through the spawner's gate and hunting again; the objective waits for its last life.
+		Assert.Empty(Engine.errors);
+		Assert.True(hunter.isActive);
+		Assert.True((hunter.transform.position - new Vector3(-2, 0, -2)).magnitude < 1f, hunter.transform.position.ToString());
+		Assert.False(destroyAll.isCompleted);
+		Assert.Equal("01", kills.text);
+		hunter.DestroyMe(true, hunter.transform.position);
+		Engine.Frame();
+		Assert.True(destroyAll.isCompleted);
+		Assert.Equal("02", kills.text);
+		Assert.Empty(Engine.errors);
 	}
 }

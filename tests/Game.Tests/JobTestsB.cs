@@ -207,4 +207,29 @@ EnemySpawnerRevenge/SpawnPositionEnd")["EnemySpawnerRevenge"], -2, 0, -2);
 		Assert.Equal("02", kills.text);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void DroppedMineBlowsUpEnemyThatEntersIt()
+	{
+		// The mines bought in the shop: the upgrade and one mine.
+		PlayerPrefs.SetInt("UpgradeMines", 1);
+		PlayerPrefs.SetInt("NumMines", 1);
+		EnemyHunter hunter = null;
+		GameControl game = Level(mission =>
+		{
+			hunter = Hunter(2, 2);
+			return null;
+		});
+		Engine.Run(0.5f);
+		Tap(GameObject.Find("MinesIcon").transform.position);
+		Assert.Equal(0, game.thePlayer.numMines);
+		Mine mine = UnityEngine.Object.FindObjectOfType(typeof(Mine)) as Mine;
+		// The hunter comes for Jones, who stands on the mine, and walks into its blast.
+		for (int i = 0; i < 150 && !Physics.CheckSphere(mine.transform.position, 0.4f, 1 << 15); i++) Engine.Frame();
+		Trigger("OnTriggerEnter", mine.collider, hunter.collider);
+		Engine.Run(0.5f);
+		Assert.Empty(Engine.errors);
+		Assert.True(hunter.isDead);
+		Assert.False(game.thePlayer.isDead);
+	}
 }

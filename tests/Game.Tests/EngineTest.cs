@@ -174,7 +174,7 @@ public abstract class EngineTest
 	// so that MissionManager.Init finds, inits and activates it.
 	protected static EnemyHunter Hunter(float x, float z)
 	{
-		GameObject hunter = At(Obj("EnemyHunter", null), x, 0, z);
+		GameObject hunter = Obj("EnemyHunter", null);
 		hunter.SetActive(false);
 		hunter.layer = 15;
 		GameObject model = Obj("EnemyHunter", Obj("EnemyHunter", hunter, typeof(Animation)), typeof(MeshRenderer));
@@ -187,7 +187,8 @@ public abstract class EngineTest
 		hunter.AddComponent<Rigidbody>();
 		EnemyHunter enemy = hunter.AddComponent<EnemyHunter>();
 		enemy.publicfilterFlags = new int[0];
-		hunter.SetActive(true);
+		// Placed once its parts stand, so that they go with it.
+		At(hunter, x, 0, z).SetActive(true);
 		return enemy;
 	}
 

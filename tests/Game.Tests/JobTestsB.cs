@@ -224,10 +224,26 @@ EnemySpawnerRevenge/SpawnPositionEnd")["EnemySpawnerRevenge"], -2, 0, -2);
 		Tap(GameObject.Find("MinesIcon").transform.position);
 		Assert.Equal(0, game.thePlayer.numMines);
 		Mine mine = UnityEngine.Object.FindObjectOfType(typeof(Mine)) as Mine;
-		// The hunter comes for Jones, who stands on the mine, and walks into its blast.
-		for (int i = 0; i < 150 && !Physics.CheckSphere(mine.transform.position, 0.4f, 1 << 15); i++) Engine.Frame();
-		Trigger("OnTriggerEnter", mine.collider, hunter.collider);
 		Engine.Run(0.5f);
+		// Jones walks on past the mine and waits there; the hunter comes for him through it.
+		Vector3 wait = Camera.main.WorldToScreenPoint(new Vector3(-1.5f, 0.21f, -1.5f));
+		Input.SetTouches(new Touch(0, wait, TouchPhase.Began, 1));
+		Engine.Frame();
+		Input.SetTouches(new Touch(0, wait, TouchPhase.Stationary, 1));
+		// As Unity's physics would: OnTriggerEnter on the first frame that a pair's colliders meet.
+		Collider[][] pairs = { new[] { mine.collider, hunter.collider }, new[] { hunter.transform.FindChild("KillShape").collider, game.thePlayer.collider } };
+		bool[] met = new bool[pairs.Length];
+		for (int f = 0; f < 180; f++)
+		{
+			Engine.Frame();
+			for (int p = 0; p < pairs.Length; p++)
+			{
+				Collider a = pairs[p][0], b = pairs[p][1];
+				bool meet = a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy && a.bounds.Intersects(b.bounds);
+				if (meet && !met[p]) Trigger("OnTriggerEnter", a, b);
+				met[p] = meet;
+			}
+		}
 		Assert.Empty(Engine.errors);
 		Assert.True(hunter.isDead);
 		Assert.False(game.thePlayer.isDead);

@@ -235,7 +235,7 @@ public class BallReturnDog : MonoBehaviour {
 			Vector3 tempPos = (ballPosition - thePlayer.playerBall.transform.position).normalized;
 			tempPos *= 5.0f;
 			tempPos.y = 1.0f;
-			finishPosition = tempPos;
+			finishPosition = ballPosition + tempPos;
 		}
 		
 		SetState (true);

@@ -30,8 +30,10 @@ public class BonusPrizesMaster : MonoBehaviour {
 		
 		LevelList lev = GetComponent<LevelList>();
 		lev.InitSaveData();
-		// Marks level one complete before the second InitSaveData, so the reload sees it.
+		// In the editor only, marks level one complete before the second InitSaveData, so the reload sees it.
+#if UNITY_EDITOR
 		PlayerPrefs.SetInt("Level1_complete", 1);
+#endif
 		
 		lev.InitSaveData();
 		bonusPrizesCamera = GetComponent<BonusPrizesCamera>();

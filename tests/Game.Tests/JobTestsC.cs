@@ -45,25 +45,8 @@ public class JobTestsC : EngineTest
 		return Loaded();
 	}
 
-	[Fact]
-	public void NextRoutesByTheSaveData()
-	{
-		Assert.Equal("Bonus", Next(1, 1, 90));
-		Assert.Equal("Prizes", Next(0, 4, 90));
-		Assert.Equal("SSTime", Next(0, 0, 50));
-		Assert.Equal("LevelSelect", Next(0, 0, 50));
-		Assert.Empty(Engine.errors);
-	}
-
-	[Fact]
-	public void WheelSpinSpendsATokenAndPaysCoins()
-	{
-		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
-		PlayerPrefs.SetInt("Level3_tokensCollected", 1);
-		PlayerPrefs.SetInt("BonusTutorial", 1);
-		GameObject wipe;
-		GameObject cam = Camera(out wipe);
-		Build(@"BonusCoins: TextMesh
+	// The bonus wheel's set as BonusControl finds it, without the bubbles.
+	const string BonusScene = @"BonusCoins: TextMesh
 PrizesCoinsAnim: PrizesCoinsAnim
 PrizesCoinsAnim/StartPos
 PrizesCoinsAnim/Coin1: MeshRenderer
@@ -84,7 +67,49 @@ BorderPositionCentre
 BorderPositionRight
 BonusWheelPowerup: MeshRenderer Animation BonusWheelPowerup
 BonusWheelPowerupShockwave: FXFade
-" + Bubble("SpeechBubblePlayer") + Bubble("SpeechBubbleHost"), cam);
+";
+
+	// The prize room as PrizesControl finds it, without the borders and the player's bubble.
+	static string PrizesScene()
+	{
+		string scene = @"ViewPrizes
+ViewPrizes/Text: MeshRenderer
+Main Camera/PrizeCubeMain: MeshRenderer AudioSource PrizeCubeMain
+Main Camera/SequenceNewPrize: SequenceNewPrize
+PrizeGlow: MeshRenderer
+HostLookAudiencePrizes
+HostLookPrizes
+HostPrizes: Animation HeadLookController
+HostPrizes/Face: MeshRenderer PlayerFaceControl
+PlayerPrizes: Animation
+PlayerPrizes/Face: MeshRenderer PlayerFaceControl
+ButtonPrizesDone: MeshRenderer BoxCollider ButtonPrizesDone
+ButtonFaceBook: MeshRenderer BoxCollider ButtonFaceBookPrizes
+" + Bubble("SpeechBubbleHostPrizes");
+		for (int i = 0; i < 60; i++)
+			scene += "PrizeBlock_" + i.ToString("00") + ": PrizesPreview\nPrizeBlock_" + i.ToString("00") + "/Cube: MeshRenderer\n";
+		return scene;
+	}
+
+	[Fact]
+	public void NextRoutesByTheSaveData()
+	{
+		Assert.Equal("Bonus", Next(1, 1, 90));
+		Assert.Equal("Prizes", Next(0, 4, 90));
+		Assert.Equal("SSTime", Next(0, 0, 50));
+		Assert.Equal("LevelSelect", Next(0, 0, 50));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void WheelSpinSpendsATokenAndPaysCoins()
+	{
+		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
+		PlayerPrefs.SetInt("Level3_tokensCollected", 1);
+		PlayerPrefs.SetInt("BonusTutorial", 1);
+		GameObject wipe;
+		GameObject cam = Camera(out wipe);
+		Build(BonusScene + Bubble("SpeechBubblePlayer") + Bubble("SpeechBubbleHost"), cam);
 		GameObject.Find("ButtonBonusDone").transform.position = new Vector3(3, 3, 5);
 		cam.AddComponent<AudioSource>();
 		cam.AddComponent<LevelList>();
@@ -107,6 +132,28 @@ BonusWheelPowerupShockwave: FXFade
 	}
 
 	[Fact]
+	public void BonusAndPrizesSceneLeavesLevelProgressAlone()
+	{
+		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
+		PlayerPrefs.SetInt("Level0_tokensCollected", 1);
+		PlayerPrefs.SetInt("BonusTutorial", 1);
+		GameObject wipe;
+		GameObject cam = Camera(out wipe);
+		Build(BonusScene + PrizesScene() + "Main Camera/FadePlane: MeshRenderer FadePlane\n" + Bubble("SpeechBubblePlayer") + Bubble("SpeechBubbleHost"), cam);
+		cam.AddComponent<AudioSource>();
+		cam.AddComponent<LevelList>();
+		BonusPrizesCamera moves = cam.AddComponent<BonusPrizesCamera>();
+		moves.bonusPosition = moves.bonusStartPosition = moves.prizesPosition = moves.prizesStartPosition = cam.transform;
+		cam.AddComponent<PrizesControl>();
+		cam.AddComponent<BonusControl>();
+		cam.AddComponent<BonusPrizesMaster>();
+		cam.SetActive(true);
+		Engine.Frame();
+		Assert.Empty(Engine.errors);
+		Assert.Equal(0, PlayerPrefs.GetInt("Level1_complete"));
+	}
+
+	[Fact]
 	public void NewPrizeIsRevealedAndSaved()
 	{
 		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
@@ -114,25 +161,7 @@ BonusWheelPowerupShockwave: FXFade
 		PlayerPrefs.SetInt("Level1_tokensCollected", 8);
 		GameObject wipe;
 		GameObject cam = Camera(out wipe);
-		string scene = @"ViewPrizes
-ViewPrizes/Text: MeshRenderer
-Main Camera/PrizeCubeMain: MeshRenderer AudioSource PrizeCubeMain
-Main Camera/SequenceNewPrize: SequenceNewPrize
-PrizeGlow: MeshRenderer
-HostLookAudiencePrizes
-HostLookPrizes
-HostPrizes: Animation HeadLookController
-HostPrizes/Face: MeshRenderer PlayerFaceControl
-PlayerPrizes: Animation
-PlayerPrizes/Face: MeshRenderer PlayerFaceControl
-ButtonPrizesDone: MeshRenderer BoxCollider ButtonPrizesDone
-ButtonFaceBook: MeshRenderer BoxCollider ButtonFaceBookPrizes
-BorderPositionCentre
-BorderPositionRight
-" + Bubble("SpeechBubbleHostPrizes") + Bubble("SpeechBubblePlayer");
-		for (int i = 0; i < 60; i++)
-			scene += "PrizeBlock_" + i.ToString("00") + ": PrizesPreview\nPrizeBlock_" + i.ToString("00") + "/Cube: MeshRenderer\n";
-		Build(scene, cam);
+		Build(PrizesScene() + "BorderPositionCentre\nBorderPositionRight\n" + Bubble("SpeechBubblePlayer"), cam);
 		cam.AddComponent<LevelList>();
 		BonusPrizesCamera moves = cam.AddComponent<BonusPrizesCamera>();
 		moves.prizesPosition = moves.prizesStartPosition = cam.transform;

@@ -176,9 +176,10 @@ public class ButtonFaceBook : ButtonBase {
 		if(neverActivate)
 				return;
 			
-		// instantOn snaps to basePosition without Activate, the slide or isTurningOn.
+		// instantOn activates and snaps to basePosition without the slide or isTurningOn.
 		if(instantOn){
-			transform.position = basePosition;
+			Activate();
+			transform.localPosition = basePosition;
 			return;
 		}
 		

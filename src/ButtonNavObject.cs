@@ -83,8 +83,10 @@ public class ButtonNavObject : ObjectBase
                     Highlighted (true);
                 }
             }
+            mousePosition0 = Input.mousePosition;
             return;
         }
+        mousePosition0 = Input.mousePosition;
 
         // Negative y means up here: nextButtonUp is taken when m.y < 0.
         Vector2 m = new Vector2 (0, 0);

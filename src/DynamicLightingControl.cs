@@ -192,7 +192,6 @@ public class DynamicLightingControl : ObjectBase
         {
             listSize += (i * 4 + i * 4);
         }
-        listSize++;
 
         Int2[] returnList = new Int2[listSize];
         int counter = 0;

@@ -49,7 +49,8 @@ public class DynamicLitObject : ObjectBase
         if (finalMidY >= gridSizeY)
             finalMidY = gridSizeY - 1;
 
-        DrawCross(dynamicLightingControl.positionGrid[finalMidX, finalMidY].position, Color.red);
+        if (dynamicLightingControl.positionGrid[finalMidX, finalMidY] != null)
+            DrawCross(dynamicLightingControl.positionGrid[finalMidX, finalMidY].position, Color.red);
         Color theColor = dynamicLightingControl.lightingGrid[finalMidX, finalMidY];
         // Moves about twice deltaTime of the way to the cell colour each frame, so colour changes
         // fade in rather than snap.

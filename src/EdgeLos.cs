@@ -42,8 +42,11 @@ public class EdgeLos {
 	public void SortEdgeSegments(Transform viewPoint) {
 		Vector3[] tmp = new Vector3[edgeSegmentsLength];
 		System.Array.Copy(edgeSegments, 0, tmp, 0, edgeSegmentsLength);
-		System.Array.Sort(tmp, CompareVectorToOrigin);
+		EdgeLos[] tmpParents = new EdgeLos[edgeSegmentsLength];
+		System.Array.Copy(edgeSegmentsParentEdge, 0, tmpParents, 0, edgeSegmentsLength);
+		System.Array.Sort(tmp, tmpParents, System.Collections.Generic.Comparer<Vector3>.Create(CompareVectorToOrigin));
 		edgeSegments = tmp;
+		edgeSegmentsParentEdge = tmpParents;
 	}
 	
 	/// <summary>

@@ -1574,7 +1574,7 @@ public class Enemy : ObjectBase
 
 	internal void Pause(bool on)
 	{
-		if (on)
+		if (!on)
 		{
 			myAnimationNode.Play();
 		}

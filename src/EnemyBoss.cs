@@ -726,8 +726,8 @@ public class EnemyBoss : Enemy
 		shootPlayerTimer-=Time.deltaTime;
 		if(shootPlayerTimer<=0f)
 		{
-			lineOfSight1.renderer.enabled=false;
-			lineOfSight2.renderer.enabled=false;
+			lineOfSight1.renderer.enabled=true;
+			lineOfSight2.renderer.enabled=true;
 
 			shellCasing1.renderer.enabled=false;
 			shellCasing2.renderer.enabled=false;

@@ -276,8 +276,7 @@ public class EnemyPlasmaBot : Enemy
         for (int i = 0; i < offsetPositions.Length; i++)
         {
             // randomOffsetOrder holds only 24 entries, which is one fewer than offsetPositions.
-            // Because currentOffset runs up to offsetPositions.Length - 1, the last index reads
-            // past randomOffsetOrder.
+            // currentOffset therefore wraps at randomOffsetOrder.Length.
             offsetPosition = offsetPositions[randomOffsetOrder[currentOffset]] + thePlayer.transform.position;
 
             bool allok = true;
@@ -300,7 +299,7 @@ public class EnemyPlasmaBot : Enemy
             }
 
             currentOffset++;
-            if (currentOffset == offsetPositions.Length)
+            if (currentOffset >= randomOffsetOrder.Length)
             {
                 currentOffset = 0;
             }

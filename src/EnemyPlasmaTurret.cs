@@ -94,7 +94,7 @@ public class EnemyPlasmaTurret : Enemy {
 		rotationAfterShoot += 360;
 		
 		// material
-	    timerMaterial = transform.FindChild("EnemyPlasmaTurret").transform.FindChild("EnemyPlasmaTurretHead").renderer.sharedMaterials[1];
+	    timerMaterial = transform.FindChild("EnemyPlasmaTurret").transform.FindChild("EnemyPlasmaTurretHead").renderer.materials[1];
         timerMaterialOffset0 = new Vector2(0.00f, 0.00f);
         timerMaterialOffset1 = new Vector2(0.50f, 0.00f);
 		

@@ -99,7 +99,7 @@ public class ExitMenu : MonoBehaviour
 		// Outside revenge mode the frenzy parts stay hidden even when on is true.
 		if(!myGameControl.isRevengeMode)
 		{
-			frenzyStar.enabled = false;	
+			frenzyStar.SetState(false);	
 			frenzyText.enabled = false;	
 		}	
 	}

@@ -29,6 +29,7 @@ public class FXLine : MonoBehaviour
 	public float timeAlive;
 	public float timeTakesToDie;
 	private bool wasTimeTriggered;
+	private float timeAliveMaster;
 	
 	private void Awake()
 	{
@@ -38,6 +39,7 @@ public class FXLine : MonoBehaviour
 		
 		// The inspector segment count is kept because killing counts numSegments down.
 		numSegmentsMaster = numSegments;
+		timeAliveMaster = timeAlive;
 	}
 	
 	internal void Activate()
@@ -101,6 +103,7 @@ public class FXLine : MonoBehaviour
 				{
 					lineRender.enabled = false;	
 					wasTimeTriggered = false;
+					timeAlive = timeAliveMaster;
 					isOn = false;
 					killMe = false;
 					return;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class GUIMapConfirm : GUIMap {
 
-    internal virtual void Activate (){
+    internal override void Activate (){
 		//handle the press action
 		requireButtonReset = true;
 		pressAction = false;

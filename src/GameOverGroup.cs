@@ -21,6 +21,7 @@ public class GameOverGroup : ObjectBase {
 	//special
 	private float pauseBeforeBegin;
 	private SpeechBubbleDeath speechBubble;
+	private Quaternion speechBubbleBaseRotation;
 
 
 
@@ -54,6 +55,7 @@ public class GameOverGroup : ObjectBase {
 	private void Awake(){
 		speechBubble = transform.FindChild("SpeechBubbleGameOver").GetComponent<SpeechBubbleDeath>();
 		speechBubble.Init(IsIphone(), transform, Vector3.zero);
+		speechBubbleBaseRotation = speechBubble.transform.localRotation;
 
 
 		hostFaceControl = this.GetComponentInChildren<PlayerFaceControl>();
@@ -167,7 +169,8 @@ public class GameOverGroup : ObjectBase {
 		//set speech
 		speechBubble.SetSpeech(GetSpeech(deathType, enemyType));
 		speechBubble.TurnOnTimed(15.0f, false);
-		// Rotates the bubble by 90 degrees on each call, so repeated calls add up.
+		// Rotates the bubble by 90 degrees from its starting rotation on each call.
+		speechBubble.transform.localRotation = speechBubbleBaseRotation;
 		speechBubble.transform.Rotate(90, 0, 0);
 
 		//reset position

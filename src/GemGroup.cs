@@ -84,7 +84,7 @@ public class GemGroup : MonoBehaviour {
 			return;	
 		}
 		// The cascade starts once the first gem is collected. Respawning gem 0 is a no-op.
-		if(cascadeGroup && !cascadeTrigger && myGems[0].isPickedUp) {
+		if(cascadeGroup && !cascadeTrigger && cascadeArrayPos == 0 && myGems[0].isPickedUp) {
 			cascadeTrigger = true;
 		}
 		if(cascadeTrigger) {

@@ -50,12 +50,12 @@ public class InputManager : ObjectBase
 
 		
 		// this loads the default settings or what we saved last time
-		if (!PlayerPrefs.HasKey("KeyCodes") || !PlayerPrefs.HasKey("KeyCodes2"))
+		if (!PlayerPrefs.HasKey("KeyCodes") || !PlayerPrefs.HasKey("KeyCodes2") || PlayerPrefs.GetInt("KeyLength") != DescriptionString.Length)
 		{
 			ResetDefaults();
 		}
-		// The length check makes a saved layout with a different action count be ignored, so the
-		// arrays keep their fresh empty state rather than being filled from mismatched tokens.
+		// A saved layout with a different action count is replaced by the defaults above, so the
+		// arrays are never filled from mismatched tokens.
 		tempLength = PlayerPrefs.GetInt("KeyLength");
 		if ( PlayerPrefs.HasKey("KeyCodes") && tempLength == DescriptionString.Length )
 		{

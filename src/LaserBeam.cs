@@ -56,8 +56,8 @@ public class LaserBeam : MonoBehaviour {
 		animation["LaserBeamStart"].speed = warmUpSpeed;
 		
 		
-		// Passes startsOff as the "on" state, so a beam with startsOff set begins on.
-		SetState(startsOff);
+		// Passes the inverse of startsOff as the "on" state, so a beam with startsOff set begins off.
+		SetState(!startsOff);
 		
 		audioControl = gameControl.GetAudioControl();
 	}

@@ -22,6 +22,45 @@ public class JobTestsB : EngineTest
 	}
 
 	[Fact]
+	public void LaserThatStartsOffLetsPlayerWalkThrough()
+	{
+		KillShape kill = null;
+		GameControl game = Level(mission =>
+		{
+			Dictionary<string, GameObject> laser = Build(@"LaserBeam: Animation LaserBeam BoxCollider DynamicCollision
+LaserBeam/LaserBeamBeam: MeshRenderer
+LaserBeam/LaserBeamBeam/LaserBeamFlash: MeshRenderer FXFade
+LaserBeam/LaserBeamBeam/Particles: ParticleEmitter
+LaserBeam/KillShape: BoxCollider KillShape
+LaserBeam/LaserBeamBracket1: MeshRenderer
+LaserBeam/LaserBeamBracket2: MeshRenderer");
+			laser["LaserBeam"].GetComponent<LaserBeam>().startsOff = true;
+			laser["LaserBeam/KillShape"].GetComponent<Collider>().isTrigger = true;
+			kill = laser["LaserBeam/KillShape"].GetComponent<KillShape>();
+			// Across the way from the start to the goal.
+			At(laser["LaserBeam"], 0.5f, 0, 0.25f).transform.localScale = new Vector3(0.1f, 1, 3);
+			return null;
+		});
+		Engine.Run(0.5f);
+		Vector3 goal = new Vector3(1f, 0.21f, 0.5f);
+		Input.SetTouches(new Touch(0, Camera.main.WorldToScreenPoint(goal), TouchPhase.Began, 1));
+		Engine.Frame();
+		Input.SetTouches(new Touch(0, Camera.main.WorldToScreenPoint(goal), TouchPhase.Stationary, 1));
+		bool crossed = false;
+		for (int f = 0; f < 180; f++)
+		{
+			Engine.Frame();
+			Collider body = game.thePlayer.collider;
+			if (!body.enabled || !body.gameObject.activeInHierarchy || !kill.collider.bounds.Intersects(body.bounds)) continue;
+			crossed = true;
+			Trigger("OnTriggerStay", kill.collider, body);
+		}
+		Assert.Empty(Engine.errors);
+		Assert.True(crossed);
+		Assert.False(game.thePlayer.isDead);
+	}
+
+	[Fact]
 	public void PauseStopsPlayContinueResumesQuitAsksForMap()
 	{
 		GameControl game = Level();

@@ -84,6 +84,7 @@ public class LevelSelectPlayer : MonoBehaviour
 		// Restarts from full scale even when a hop is already under way.
 		transform.localScale = nominalScale;
 		scaleDown = true;
+		scaleUp = false;
 		scaleLerp = 0;
 		newPosition = whichPosition;
 	}

@@ -52,7 +52,8 @@ public class LevelUnlockBanner : MonoBehaviour
 		if (isOn == false)
 			return;
 		
-		minTimer += Time.deltaTime;
+		if (isTimingMinTime == false)
+			minTimer += Time.deltaTime;
 		
 		if (waitForMinTime == true)
 		{
@@ -84,9 +85,10 @@ public class LevelUnlockBanner : MonoBehaviour
 			return;
 		
 		isTurningOn = true;
-		isTurningOff = true;
+		isTurningOff = false;
 		isTimingMinTime = true;
 		waitForMinTime = false;
+		minTimer = 0;
 		
 		isOn = true;
 		onTimer = 0;

@@ -37,6 +37,8 @@ public class MazeDoor :  MonoBehaviour
 
         // A door that starts open has its grid nodes made walkable right here, before any
         // pathfinding.
+        dynamicCollision = GetComponent<DynamicCollision>();
+
         if (startsOpen)
         {
             OpenInstant();
@@ -45,8 +47,6 @@ public class MazeDoor :  MonoBehaviour
         arrow = transform.FindChild("MazeDoorArrow").gameObject;
         arrowRender = arrow.GetComponentInChildren<Renderer>();
         arrowRender.enabled = false;
-
-        dynamicCollision = GetComponent<DynamicCollision>();
 
     }
 
@@ -74,7 +74,7 @@ public class MazeDoor :  MonoBehaviour
         collider.enabled = true;
         if (myOccluder)
         {
-            myOccluder.deactivated = true;
+            myOccluder.deactivated = false;
         }
         pathGrid.SetNodesInVolumeToState(gridAABB, false);
         if (dynamicCollision)
@@ -91,7 +91,7 @@ public class MazeDoor :  MonoBehaviour
         audioControl.PlaySound(AudioAsset.doorClose);
         if (myOccluder)
         {
-            myOccluder.deactivated = true;
+            myOccluder.deactivated = false;
         }
         if (dynamicCollision)
         {

@@ -189,10 +189,11 @@ public class MissionManager: ObjectBase {
 
 		missionActive = true;
 		
-		// With no objectives the mission stays inactive, but missionEnabled is already true.
-		// Update still runs CheckEnemyPaths, and Start indexes the empty list.
+		// With no objectives the mission stays inactive and disabled, so Start and Update do
+		// nothing.
 		if (ObjectiveList.Length == 0){
 			missionActive = false;
+			missionEnabled = false;
 			return;
 		}
 
@@ -725,6 +726,10 @@ public class MissionManager: ObjectBase {
 	/// </summary>
 	EnemySpawnerRevenge GetBestEnemySpawner(EnemySpawnerRevenge[] spawnerList){
 
+		if (spawnerList.Length == 0){
+			return null;
+		}
+
 		int spawnNumber = UnityEngine.Random.Range(0, spawnerList.Length);
 
 		if (thePlayer == null){
@@ -881,12 +886,12 @@ public class MissionManager: ObjectBase {
 			coins[coinArrayPos].transform.position = tempPosition;
 			
 			if (autoPickup){
-				coins[coinArrayPos].Spawn((position - coinsPositions[i]).normalized, true, fakeAutoPickupTime);
+				coins[coinArrayPos].Spawn(coinsPositions[i].normalized, true, fakeAutoPickupTime);
 				// Auto-pickup coins are staggered by 0.12 s each, from 0.4 s onwards.
 				fakeAutoPickupTime += 0.12f;
 			}
 			else {
-				coins[coinArrayPos].Spawn((position - coinsPositions[i]).normalized);
+				coins[coinArrayPos].Spawn(coinsPositions[i].normalized);
 			}
 
 			

@@ -55,10 +55,10 @@ public class ObjectiveSpawnPlayer : Objective
 		
 		if(!playFX) {
 			fxTimer += Time.deltaTime;
-			// The door entry effect starts 0.2 s after the walk begins. It expects myDoor to be
-			// set, because mazeDoorFX is only assigned then.
+			// The door entry effect starts 0.2 s after the walk begins. It is skipped when myDoor
+			// is not set, because mazeDoorFX is only assigned then.
 			if(fxTimer > 0.2f) {
-				mazeDoorFX.Activate();
+				if(mazeDoorFX) mazeDoorFX.Activate();
 				playFX = true;
 			}
 		}

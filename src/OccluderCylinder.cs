@@ -23,8 +23,8 @@ public partial class OccluderCylinder : OccluderLos
 		// Flattened to the viewer's height so distances are measured in xz.
 		myCenter.y = viewPoint.y;
 		float distanceSqr = (myCenter - viewPoint).sqrMagnitude;
-		// Can block only if the centre lies within sqrt(radius² + losLength²) of the viewer.
-		if (distanceSqr > radiusSqr + losLength * losLength) return false;
+		// Can block only if the centre lies within radius + losLength of the viewer.
+		if (distanceSqr > (radius + losLength) * (radius + losLength)) return false;
 		return true;
 	}
 

@@ -51,7 +51,9 @@ public class PlayerBallAnim : MonoBehaviour {
 			}
 		}
 		else if (freeze){
+			isExplosive = false;
 			renderer.sharedMaterial = blueMaterial;
+			glow.renderer.enabled = false;
 		}
 		else {
 			isExplosive = false;

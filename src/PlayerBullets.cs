@@ -60,7 +60,7 @@ public class PlayerBullets : EnemyBullets {
 		bulletImpact.transform.position = collisionPosition + new Vector3 (0, 0.05f, 0) ;
 		impactFlash.transform.position = collisionPosition + new Vector3 (0, 0.05f, 0);
 		impactFlash.transform.localScale = scale2;
-		bulletImpact.transform.rotation = Quaternion.Euler (normalDirection);
+		bulletImpact.transform.rotation = Quaternion.LookRotation (normalDirection);
 
 		// The enemy is shot only once per frame, after the closest hit has been found.
 		if (isEnemy) {

@@ -177,9 +177,11 @@ public class PlayerFaceControl : MonoBehaviour
 
 	internal void SayWoo ()
 	{
-		// Does not reset wooPosition, wooTimer or wooTotalTime; a second woo starts from where
-		// they were left.
+		// Resets wooPosition, wooTimer and wooTotalTime so each woo starts from the first cell.
 		isWoo = true;
 		wooOn = false;
+		wooPosition = 0;
+		wooTimer = 0;
+		wooTotalTime = 0;
 	}
 }

@@ -55,7 +55,7 @@ public class PlayerGun : ObjectBase
 		// Shooting starts after a 0.1 second delay, so a short tap only plays the sound.
 		if (!isActive) {
 			delayTime -= Time.deltaTime;
-			if (delayTime <= 0) {
+			if (delayTime <= 0 && hasBullets) {
 				//turn on the trigger
 				isActive = true;
 				enemyGunFlash.enabled = true;
@@ -73,7 +73,7 @@ public class PlayerGun : ObjectBase
 			if (currentClipTimer <= 0) {
 				currentClip--;
 				// The last clip ending switches the gun off; a bullet pickup restores hasBullets.
-				if (currentClip == 0) {
+				if (currentClip <= 0) {
 					hasBullets = false;
 					ShootOff ();
 				} else {

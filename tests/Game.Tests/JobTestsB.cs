@@ -210,6 +210,9 @@ LaserBeam/LaserBeamBracket2: MeshRenderer");
 		Assert.Empty(Engine.errors);
 		Assert.True(hunter.isDead);
 		Assert.Equal("01", GameObject.Find("HudTextRevenge").GetComponent<TextMesh>().text);
+		// Held on, the one clip runs dry after its 4 s.
+		Engine.Run(4f);
+		Assert.False((UnityEngine.Object.FindObjectOfType(typeof(PlayerGun)) as PlayerGun).hasBullets);
 	}
 
 	[Fact]

@@ -48,8 +48,9 @@ public class PlayerRagdollSkeleton : MonoBehaviour
 		SetState(true);
 		CopyTransformsRecurse(source, transform, velocity);
 		
-		// Counters are not reset here, so after a first run numFlips is already 0 and a second
-		// Activate never reaches the fade.
+		// Counters are reset here so every Activate runs the full flash and fade.
+		numFlips = 9;
+		flipped = false;
 		isActive = true;
 		isFlipping = true;
 		

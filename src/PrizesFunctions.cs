@@ -23,14 +23,14 @@ public class PrizesFunctions : MonoBehaviour
 	/// <summary>
 	/// Counts the thresholds in levelTokenOrder that the collected tokens meet, stopping at the
 	/// first one that is unmet. If every threshold is met, the loop never breaks and the result
-	/// stays 0.
+	/// is the full count.
 	/// </summary>
 	private int NumPrizesUnlocked()
 	{
 		// Calculate the number of prizes the player will unlock after this level.
 		
 		int totalScore = levelList.GetTotalTokensCollected();
-		int numberOfLevelsUnlocked = 0;
+		int numberOfLevelsUnlocked = levelList.levelTokenOrder.Length;
 		for(int i = 0; i < levelList.levelTokenOrder.Length; i++)
 		{
 			// Find the first 'level' prize we have not gotten yet

@@ -40,6 +40,7 @@ public class SpeechBubbleStatic : ObjectBase
             
             if(timer <= 0)
             {
+                isTimed = false;
                 TurnOff();
                 
                 myFaceControl.StopTalking();

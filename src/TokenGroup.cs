@@ -72,7 +72,7 @@ public class TokenGroup : MonoBehaviour
 		// Only the first spawn uses this delay. Later spawns are 0.1s apart, so a non-cascade
 		// group starts after 0.01s.
 		if(!cascadeGroup)cascadeTimer = .01f;
-		cascadeArrayPos = 0;
+		cascadeArrayPos = cascadeGroup ? 1 : 0;
 	}
 	
 	//--------------------------

@@ -60,6 +60,7 @@ public class TouchPad : MonoBehaviour
 		// three.
 		touchPadStatic.renderer.enabled = false;
 		touchPadBack.renderer.enabled = true;
+		touchPadStick.renderer.enabled = true;
 	}
 	
 	//----------------------------------

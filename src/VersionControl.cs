@@ -40,7 +40,7 @@ public class VersionControl : ObjectBase
 		}
 		
 		
-		if(disableObjectInIOS)
+		if(disableObjectInIOS && !isEditor)
 		{
 			Transform[] transforms = GetComponentsInChildren<Transform>();
 			foreach(Transform trans in transforms)

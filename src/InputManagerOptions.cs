@@ -145,15 +145,14 @@ public class InputManagerOptions : ObjectBase {
 			tempjoy1 = new bool[DescriptionString.Length];
 			tempjoy2 = new bool[DescriptionString.Length];
 
-			// Writes defaults only when either key list is missing. They must be written before
-			// KeyLength is read again below, because ResetDefaults stores KeyLength.
-			if( !PlayerPrefs.HasKey("KeyCodes") || !PlayerPrefs.HasKey("KeyCodes2") )
+			// Writes defaults when either key list is missing or was saved with a different action
+			// count. They must be written before KeyLength is read again below, because
+			// ResetDefaults stores KeyLength.
+			if( !PlayerPrefs.HasKey("KeyCodes") || !PlayerPrefs.HasKey("KeyCodes2") || tempLength != DescriptionString.Length )
 				ResetDefaults();
 					
 			tempLength = PlayerPrefs.GetInt("KeyLength");
 		
-			// A saved layout with a different action count is ignored, and the arrays keep their
-			// new-array values, which are all KeyCode.None.
 			if( PlayerPrefs.HasKey("KeyCodes") && tempLength == DescriptionString.Length ) {
 				loadConfig();
 			}

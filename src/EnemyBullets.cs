@@ -124,7 +124,7 @@ public class EnemyBullets : ObjectBase
 		bulletImpact.transform.position = endPoint + new Vector3(0f, 0.05f, 0f);
 		impactFlash.transform.position = endPoint + new Vector3(0f, 0.05f, 0f);
 		impactFlash.transform.localScale = scale;
-		bulletImpact.transform.rotation = Quaternion.Euler(objectNormal);
+		bulletImpact.transform.rotation = Quaternion.LookRotation(objectNormal);
 	}
 
 	internal void SetState(bool on)

@@ -3,8 +3,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2-4: the title screen, the level select map and the powerups shop.
-public class JobTestsA : EngineTest
+// The title screen, the level select map and the powerups shop.
+public class FrontEndTests : EngineTest
 {
 	// The title scene as StartControl.Awake finds it. Each scene camera is woken last, once what it looks up exists.
 	static GameObject TitleScene()

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5-8: play, finish, pause and die in a level, built as GameControl.Awake finds it (EngineTest.Level).
-public class JobTestsB : EngineTest
+// Play, finish, pause and die in a level, built as GameControl.Awake finds it (EngineTest.Level).
+public class LevelTests : EngineTest
 {
 	[Fact]
 	public void TouchOnFloorWalksPlayerThere()

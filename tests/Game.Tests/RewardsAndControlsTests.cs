@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-11 and 14: routing after a level, a new prize, the bonus wheel, key bindings.
-public class JobTestsC : EngineTest
+// Routing after a level, a new prize, the bonus wheel, key bindings.
+public class RewardsAndControlsTests : EngineTest
 {
 	// A speech bubble and the parts SpeechBubbleFrontEnd.Init finds.
 	static string Bubble(string name)

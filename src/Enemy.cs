@@ -222,8 +222,8 @@ public class Enemy : ObjectBase
 		CreateShadow();
 		myGunFlash = base.transform.FindChild("EnemyMobileGunFlash");
 		myGunFlash.renderer.enabled = false;
-		GameObject gameObject = Object.Instantiate(Resources.Load("ExplosionGroup"), base.transform.position, base.transform.rotation) as GameObject;
-		explosionGroup = gameObject.GetComponent<FXTrigger>();
+		GameObject explosionGO = Object.Instantiate(Resources.Load("ExplosionGroup"), base.transform.position, base.transform.rotation) as GameObject;
+		explosionGroup = explosionGO.GetComponent<FXTrigger>();
 		myAnimationNode = base.transform.FindChild("EnemyMobile").GetComponent<Animation>();
 		// (-1, -1) marks that no grid cells have been stored yet.
 		gridAABB = new Int2[2]
@@ -242,17 +242,17 @@ public class Enemy : ObjectBase
 		lookDirectionNode = base.transform;
 		// One extra slot is kept at the end. CheckLost overwrites it with the position where the
 		// robot last made progress. Until then it holds a copy of the first lost waypoint.
-		LostWaypoint[] array = (LostWaypoint[])Object.FindObjectsOfType(typeof(LostWaypoint));
-		lostWaypoints = new Vector3[array.Length + 1];
-		for (int i = 0; i < array.Length; i++)
+		LostWaypoint[] waypoints = (LostWaypoint[])Object.FindObjectsOfType(typeof(LostWaypoint));
+		lostWaypoints = new Vector3[waypoints.Length + 1];
+		for (int i = 0; i < waypoints.Length; i++)
 		{
-			lostWaypoints[i] = array[i].transform.position;
+			lostWaypoints[i] = waypoints[i].transform.position;
 		}
 		lostWaypoints[lostWaypoints.Length - 1] = lostWaypoints[0];
-		GameObject gameObject2 = Object.Instantiate(Resources.Load("FrostExplode")) as GameObject;
-		frozenExplosion = gameObject2.GetComponent<FXTrigger>();
-		GameObject gameObject3 = Object.Instantiate(Resources.Load("PlayerBallFreezeShadow"), base.transform.position, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-		myFreezeShadow = gameObject3.GetComponent<BallFrostShadow>();
+		GameObject frostExplode = Object.Instantiate(Resources.Load("FrostExplode")) as GameObject;
+		frozenExplosion = frostExplode.GetComponent<FXTrigger>();
+		GameObject freezeShadowGO = Object.Instantiate(Resources.Load("PlayerBallFreezeShadow"), base.transform.position, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+		myFreezeShadow = freezeShadowGO.GetComponent<BallFrostShadow>();
 		myFreezeShadow.myParent = base.transform;
 		myFreezeShadow.SetState(false);
 		freezeFloppers = base.GetComponentsInChildren<FXMaterialFlopper>();
@@ -278,12 +278,12 @@ public class Enemy : ObjectBase
 
 	protected void CreateShadow()
 	{
-		if ((bool)myShadow)
+		if (myShadow)
 		{
 			return;
 		}
-		GameObject gameObject = Object.Instantiate(Resources.Load("EnemyMobileShadow"), base.transform.position, base.transform.rotation) as GameObject;
-		myShadow = gameObject.GetComponent<PlayerShadow>();
+		GameObject shadowGO = Object.Instantiate(Resources.Load("EnemyMobileShadow"), base.transform.position, base.transform.rotation) as GameObject;
+		myShadow = shadowGO.GetComponent<PlayerShadow>();
 		myShadow.myParent = base.transform;
 		myShadow.SetState(false);
 	}
@@ -392,7 +392,7 @@ public class Enemy : ObjectBase
 			// first sight.
 			if (canSeeBall && !canSeeBall0)
 			{
-				trackBallTimer = 6f;
+				trackBallTimer = timeTracksBall;
 			}
 			UpdateBehaviour();
 			UpdateLineOfSight();
@@ -560,12 +560,12 @@ public class Enemy : ObjectBase
 		}
 		if (canSeeBall || forceTrackBallTime > 0f)
 		{
-			Vector3 position = thePlayer.playerBall.transform.position;
-			position.y = groundPosition;
-			Vector3 position2 = base.transform.position;
-			position2.y = groundPosition;
-			position -= position2;
-			directionNode.rotation = Quaternion.Slerp(directionNode.rotation, Quaternion.LookRotation(position), Time.deltaTime * 5f);
+			Vector3 ballPosition = thePlayer.playerBall.transform.position;
+			ballPosition.y = groundPosition;
+			Vector3 myPosition = base.transform.position;
+			myPosition.y = groundPosition;
+			ballPosition -= myPosition;
+			directionNode.rotation = Quaternion.Slerp(directionNode.rotation, Quaternion.LookRotation(ballPosition), Time.deltaTime * 5f);
 		}
 		// When the chase times out, the robot stops chasing this throw until the player holds the
 		// ball again.
@@ -577,16 +577,16 @@ public class Enemy : ObjectBase
 		if (myPath != null && myPath.goalPath.Length != 0)
 		{
 			CheckPathForEnemy();
-			Vector3 position3 = myPath.goalPath[pathPosition];
-			position3.y = groundPosition;
-			Vector3 position4 = base.transform.position;
-			position4.y = groundPosition;
-			Vector3 vector = position3 - position4;
-			vector.Normalize();
-			vector *= mySpeed * Time.deltaTime;
-			CheckTurn(vector);
-			base.transform.position = position4 + vector;
-			if ((base.transform.position - position3).sqrMagnitude < 0.02f)
+			Vector3 nextNodePosition = myPath.goalPath[pathPosition];
+			nextNodePosition.y = groundPosition;
+			Vector3 myPosition = base.transform.position;
+			myPosition.y = groundPosition;
+			Vector3 moveStep = nextNodePosition - myPosition;
+			moveStep.Normalize();
+			moveStep *= mySpeed * Time.deltaTime;
+			CheckTurn(moveStep);
+			base.transform.position = myPosition + moveStep;
+			if ((base.transform.position - nextNodePosition).sqrMagnitude < 0.02f)
 			{
 				pathPosition--;
 				if (pathPosition < 0)
@@ -600,10 +600,9 @@ public class Enemy : ObjectBase
 	protected void TurnOffShootFX()
 	{
 		disabledShootFx = true;
-		EnemyBullets[] array = enemyBullets;
-		foreach (EnemyBullets enemyBullets in array)
+		foreach (EnemyBullets bullet in enemyBullets)
 		{
-			enemyBullets.SetState(false);
+			bullet.SetState(false);
 		}
 		myGunFlash.renderer.enabled = false;
 		myGunFlash.animation.Stop();
@@ -618,11 +617,10 @@ public class Enemy : ObjectBase
 		if (currentBehaviour0 != EnemyBehaviour.SHOOTBALL)
 		{
 			disabledShootFx = false;
-			shootBallTimer = 3f;
-			EnemyBullets[] array = enemyBullets;
-			foreach (EnemyBullets enemyBullets in array)
+			shootBallTimer = timeShootsBall;
+			foreach (EnemyBullets bullet in enemyBullets)
 			{
-				enemyBullets.SetState(true);
+				bullet.SetState(true);
 			}
 			myGunFlash.renderer.enabled = true;
 			myLineOfSight.renderer.enabled = false;
@@ -637,10 +635,9 @@ public class Enemy : ObjectBase
 		// remain, leaving a 1 s idle tail.
 		if (shootBallTimer > 2f)
 		{
-			EnemyBullets[] array2 = enemyBullets;
-			foreach (EnemyBullets enemyBullets2 in array2)
+			foreach (EnemyBullets bullet in enemyBullets)
 			{
-				enemyBullets2.UpdateMe();
+				bullet.UpdateMe();
 			}
 			audioBulletTimer -= Time.deltaTime;
 			if (audioBulletTimer <= 0f)
@@ -667,10 +664,9 @@ public class Enemy : ObjectBase
 		if (currentBehaviour0 != EnemyBehaviour.SHOOTPLAYER)
 		{
 			disabledShootFx = false;
-			EnemyBullets[] array = enemyBullets;
-			foreach (EnemyBullets enemyBullets in array)
+			foreach (EnemyBullets bullet in enemyBullets)
 			{
-				enemyBullets.SetState(true);
+				bullet.SetState(true);
 			}
 			myGunFlash.renderer.enabled = true;
 			myLineOfSight.renderer.enabled = false;
@@ -686,10 +682,9 @@ public class Enemy : ObjectBase
 		// simply holds until the timer expires.
 		if (shootPlayerTimer > 1.5f)
 		{
-			EnemyBullets[] array2 = enemyBullets;
-			foreach (EnemyBullets enemyBullets2 in array2)
+			foreach (EnemyBullets bullet in enemyBullets)
 			{
-				enemyBullets2.UpdateMe();
+				bullet.UpdateMe();
 			}
 			audioBulletTimer -= Time.deltaTime;
 			if (audioBulletTimer <= 0f)
@@ -699,12 +694,12 @@ public class Enemy : ObjectBase
 			}
 			if (canSeePlayer && !thePlayer.isDead)
 			{
-				Vector3 position = thePlayer.transform.position;
-				position.y = groundPosition;
-				Vector3 position2 = base.transform.position;
-				position2.y = groundPosition;
-				position -= position2;
-				directionNode.rotation = Quaternion.Slerp(directionNode.rotation, Quaternion.LookRotation(position), Time.deltaTime * 20f);
+				Vector3 playerPosition = thePlayer.transform.position;
+				playerPosition.y = groundPosition;
+				Vector3 myPosition = base.transform.position;
+				myPosition.y = groundPosition;
+				playerPosition -= myPosition;
+				directionNode.rotation = Quaternion.Slerp(directionNode.rotation, Quaternion.LookRotation(playerPosition), Time.deltaTime * 20f);
 			}
 		}
 		else if (!disabledShootFx)
@@ -751,12 +746,12 @@ public class Enemy : ObjectBase
 
 	protected virtual void TrackPlayer()
 	{
-		Vector3 position = thePlayer.transform.position;
-		position.y = groundPosition;
-		Vector3 position2 = base.transform.position;
-		position2.y = groundPosition;
-		position -= position2;
-		directionNode.rotation = Quaternion.Slerp(directionNode.rotation, Quaternion.LookRotation(position), Time.deltaTime * 10f);
+		Vector3 playerPosition = thePlayer.transform.position;
+		playerPosition.y = groundPosition;
+		Vector3 myPosition = base.transform.position;
+		myPosition.y = groundPosition;
+		playerPosition -= myPosition;
+		directionNode.rotation = Quaternion.Slerp(directionNode.rotation, Quaternion.LookRotation(playerPosition), Time.deltaTime * 10f);
 		trackPlayerTimer -= Time.deltaTime;
 	}
 
@@ -839,17 +834,17 @@ public class Enemy : ObjectBase
 	/// </summary>
 	protected void FindPathAroundEnemy(Enemy whichEnemy)
 	{
-		Vector3 position;
+		Vector3 destination;
 		if (!useRandomPathFinder)
 		{
-			position = myWaypointPath.waypointNodes[myCurrentWaypointNode].transform.position;
+			destination = myWaypointPath.waypointNodes[myCurrentWaypointNode].transform.position;
 		}
 		else
 		{
-			position = currentRandomWaypoint;
+			destination = currentRandomWaypoint;
 		}
 		whichEnemy.UpdateGridWithMyVolume(false);
-		pathGrid.FindPath(ref myPath, base.transform.position, position, filterFlags, oversizedEnemy);
+		pathGrid.FindPath(ref myPath, base.transform.position, destination, filterFlags, oversizedEnemy);
 		whichEnemy.UpdateGridWithMyVolume(true);
 		// goalPath is walked with a decreasing index. The step taken first is at Length-2, so the
 		// last entry is never visited. A path of one entry or none is treated as no path.
@@ -904,9 +899,9 @@ public class Enemy : ObjectBase
 			// Travel time to the hazard is node count times node spacing, divided by speed. For
 			// example, 5 nodes × 0.5 spacing / 0.3 speed ≈ 8.3 s. If that is longer than the
 			// hazard's time, the current path is kept.
-			float num = (float)hazardPathPosition * pathGrid.distanceBetweenNodes;
-			float num2 = num / mySpeed;
-			if (num2 > hazardTime)
+			float distanceToHazard = (float)hazardPathPosition * pathGrid.distanceBetweenNodes;
+			float timeToHazard = distanceToHazard / mySpeed;
+			if (timeToHazard > hazardTime)
 			{
 				forcePathFind = false;
 			}
@@ -942,15 +937,13 @@ public class Enemy : ObjectBase
 		int layerMask = 32768;
 		// The probe sphere sits 0.4 ahead of the robot with radius 0.4, so it spans from the
 		// robot's centre to 0.8 in front of it.
-		Collider[] array = Physics.OverlapSphere(base.transform.position + base.transform.forward * 0.4f, 0.4f, layerMask);
-		Collider[] array2 = array;
-		foreach (Collider collider in array2)
+		Collider[] nearbyColliders = Physics.OverlapSphere(base.transform.position + base.transform.forward * 0.4f, 0.4f, layerMask);
+		foreach (Collider collider in nearbyColliders)
 		{
 			if (collider != base.collider && collider.gameObject.layer == 15)
 			{
 				DrawAABB(collider.bounds);
-				Enemy component = collider.GetComponent<Enemy>();
-				FindPathAroundEnemy(component);
+				FindPathAroundEnemy(collider.GetComponent<Enemy>());
 			}
 		}
 	}
@@ -978,18 +971,18 @@ public class Enemy : ObjectBase
 		{
 			return;
 		}
-		Vector3 position = myPath.goalPath[pathPosition];
-		position.y = groundPosition;
-		Vector3 position2 = base.transform.position;
-		position2.y = groundPosition;
-		Vector3 vector = position - position2;
-		vector.Normalize();
-		vector *= mySpeed * Time.deltaTime;
-		base.transform.position = position2 + vector;
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(vector), Time.deltaTime * myTurnSpeed);
+		Vector3 nextNodePosition = myPath.goalPath[pathPosition];
+		nextNodePosition.y = groundPosition;
+		Vector3 myPosition = base.transform.position;
+		myPosition.y = groundPosition;
+		Vector3 moveStep = nextNodePosition - myPosition;
+		moveStep.Normalize();
+		moveStep *= mySpeed * Time.deltaTime;
+		base.transform.position = myPosition + moveStep;
+		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(moveStep), Time.deltaTime * myTurnSpeed);
 		// Random paths use a looser arrival radius than waypoint paths (squared 0.05 against
 		// 0.02), and the robot waits 1 s at every node it reaches.
-		if ((base.transform.position - position).sqrMagnitude < 0.05f)
+		if ((base.transform.position - nextNodePosition).sqrMagnitude < 0.05f)
 		{
 			pathPosition--;
 			if (pathPosition < 0)
@@ -1018,10 +1011,10 @@ public class Enemy : ObjectBase
 				// turns slowly, optionally waits 1.5 s, and does not move on this frame.
 				if (!inKillShapeVolume && (slowSpinAtWaypoints || pauseAtWaypoints) && waypointPauseFlag)
 				{
-					Vector3 position = myPath.goalPath[pathPosition];
-					position.y = base.transform.position.y;
-					float num = Vector3.Angle(lookDirectionNode.forward, position - base.transform.position);
-					if (num >= 90f)
+					Vector3 firstStepPosition = myPath.goalPath[pathPosition];
+					firstStepPosition.y = base.transform.position.y;
+					float angleToFirstStep = Vector3.Angle(lookDirectionNode.forward, firstStepPosition - base.transform.position);
+					if (angleToFirstStep >= 90f)
 					{
 						slowerSpin = true;
 						if (pauseAtWaypoints)
@@ -1053,18 +1046,18 @@ public class Enemy : ObjectBase
 			return;
 		}
 		hasSkippedWaypoint = false;
-		Vector3 position2 = myPath.goalPath[pathPosition];
-		position2.y = groundPosition;
-		Vector3 position3 = base.transform.position;
-		position3.y = groundPosition;
-		Vector3 vector = position2 - position3;
-		vector.Normalize();
+		Vector3 nextNodePosition = myPath.goalPath[pathPosition];
+		nextNodePosition.y = groundPosition;
+		Vector3 myPosition = base.transform.position;
+		myPosition.y = groundPosition;
+		Vector3 moveStep = nextNodePosition - myPosition;
+		moveStep.Normalize();
 		// In slow-spin mode the robot moves at two thirds of its speed, for example 0.3 / 1.5 =
 		// 0.2 units per second.
-		vector = ((!slowerSpin) ? (vector * (mySpeed * Time.deltaTime)) : (vector * (mySpeed / 1.5f * Time.deltaTime)));
-		CheckTurn(vector);
-		base.transform.position = position3 + vector;
-		if ((base.transform.position - position2).sqrMagnitude < 0.02f)
+		moveStep = ((!slowerSpin) ? (moveStep * (mySpeed * Time.deltaTime)) : (moveStep * (mySpeed / 1.5f * Time.deltaTime)));
+		CheckTurn(moveStep);
+		base.transform.position = myPosition + moveStep;
+		if ((base.transform.position - nextNodePosition).sqrMagnitude < 0.02f)
 		{
 			GoToNextWaypoint();
 		}
@@ -1078,8 +1071,8 @@ public class Enemy : ObjectBase
 	{
 		if (slowerSpin)
 		{
-			float num = Vector3.Angle(newDirection, base.transform.forward);
-			if (num > 45f)
+			float angleToNewDirection = Vector3.Angle(newDirection, base.transform.forward);
+			if (angleToNewDirection > 45f)
 			{
 				base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(newDirection), Time.deltaTime * (myTurnSpeed / 3f));
 				return;
@@ -1150,8 +1143,7 @@ public class Enemy : ObjectBase
 				{
 					// Reversing by negating the enum's integer value relies on FORWARD and the
 					// other direction being stored as opposite numbers.
-					int num = (int)waypointDirection * -1;
-					waypointDirection = (WaypointDirection)num;
+					waypointDirection = (WaypointDirection)((int)waypointDirection * -1);
 					myCurrentWaypointNode = myWaypointPath.waypointNodes.Length - 1;
 				}
 			}
@@ -1167,8 +1159,7 @@ public class Enemy : ObjectBase
 				}
 				else
 				{
-					int num2 = (int)waypointDirection * -1;
-					waypointDirection = (WaypointDirection)num2;
+					waypointDirection = (WaypointDirection)((int)waypointDirection * -1);
 					myCurrentWaypointNode = 1;
 				}
 			}
@@ -1213,16 +1204,16 @@ public class Enemy : ObjectBase
 			}
 			return;
 		}
-		Vector3 position = myPath.goalPath[pathPosition];
-		position.y = groundPosition;
-		Vector3 position2 = base.transform.position;
-		position2.y = groundPosition;
-		Vector3 vector = position - position2;
-		vector.Normalize();
-		vector *= mySpeed * Time.deltaTime;
-		base.transform.position = position2 + vector;
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(vector), Time.deltaTime * myTurnSpeed);
-		if ((base.transform.position - position).sqrMagnitude < 0.05f)
+		Vector3 nextNodePosition = myPath.goalPath[pathPosition];
+		nextNodePosition.y = groundPosition;
+		Vector3 myPosition = base.transform.position;
+		myPosition.y = groundPosition;
+		Vector3 moveStep = nextNodePosition - myPosition;
+		moveStep.Normalize();
+		moveStep *= mySpeed * Time.deltaTime;
+		base.transform.position = myPosition + moveStep;
+		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(moveStep), Time.deltaTime * myTurnSpeed);
+		if ((base.transform.position - nextNodePosition).sqrMagnitude < 0.05f)
 		{
 			pathPosition--;
 			if (pathPosition < 0 && CheckIfStillLost())
@@ -1265,11 +1256,11 @@ public class Enemy : ObjectBase
 	/// </summary>
 	private Transform[] SortTransforms(Transform parent)
 	{
-		List<Component> list = new List<Component>(parent.GetComponentsInChildren(typeof(Transform)));
-		List<Transform> list2 = list.ConvertAll((Component c) => (Transform)c);
-		list2.Remove(base.transform);
-		list2.Sort((Transform a, Transform b) => a.name.CompareTo(b.name));
-		return list2.ToArray();
+		List<Component> components = new List<Component>(parent.GetComponentsInChildren(typeof(Transform)));
+		List<Transform> transforms = components.ConvertAll((Component c) => (Transform)c);
+		transforms.Remove(base.transform);
+		transforms.Sort((Transform a, Transform b) => a.name.CompareTo(b.name));
+		return transforms.ToArray();
 	}
 
 	internal virtual void DestroyMe(bool displayFx, Vector3 explostionPosition)
@@ -1287,7 +1278,7 @@ public class Enemy : ObjectBase
 		{
 			return;
 		}
-		if ((bool)inDoorCollision)
+		if (inDoorCollision)
 		{
 			inDoorCollision.RemoveContact();
 		}
@@ -1302,7 +1293,7 @@ public class Enemy : ObjectBase
 		}
 		missionManager.DestroyedEnemy(this, true, !noToken);
 		missionManager.SpawnCoinExplosion(base.transform.position, autoPickupCoins);
-		if ((bool)myShadow)
+		if (myShadow)
 		{
 			myShadow.SetState(false);
 		}
@@ -1310,15 +1301,14 @@ public class Enemy : ObjectBase
 		isActive = false;
 		audioControl.PlaySound(AudioAsset.explosion, 1f, 1f, 0);
 		audioControl.PlayApplause(false);
-		if ((bool)audioSource)
+		if (audioSource)
 		{
 			audioSource.Stop();
 		}
 		myFreezeShadow.SetState(false);
-		FXMaterialFlopper[] array = freezeFloppers;
-		foreach (FXMaterialFlopper fXMaterialFlopper in array)
+		foreach (FXMaterialFlopper flopper in freezeFloppers)
 		{
-			fXMaterialFlopper.SetState(false);
+			flopper.SetState(false);
 		}
 		isFrozen = false;
 		isFrozenTimer = 0f;
@@ -1337,29 +1327,28 @@ public class Enemy : ObjectBase
 		{
 			renderer.enabled = on;
 		}
-		Collider[] componentsInChildren2 = GetComponentsInChildren<Collider>();
-		foreach (Collider collider in componentsInChildren2)
+		Collider[] colliders = GetComponentsInChildren<Collider>();
+		foreach (Collider collider in colliders)
 		{
 			collider.enabled = on;
 		}
-		EnemyBullets[] array = enemyBullets;
-		foreach (EnemyBullets enemyBullets in array)
+		foreach (EnemyBullets bullet in enemyBullets)
 		{
-			enemyBullets.SetState(false);
+			bullet.SetState(false);
 		}
-		if ((bool)myGunFlash)
+		if (myGunFlash)
 		{
 			myGunFlash.renderer.enabled = false;
 		}
 		// Opacity is reset to zero before fading on, so the cone always fades in from empty when
 		// shown again.
-		if ((bool)myLineOfSight)
+		if (myLineOfSight)
 		{
 			myLineOfSight.opacity = 0f;
 			myLineOfSight.FadeOn();
 			myLineOfSight.SetState(on);
 		}
-		if ((bool)audioSource)
+		if (audioSource)
 		{
 			audioSource.Stop();
 		}
@@ -1372,20 +1361,19 @@ public class Enemy : ObjectBase
 		{
 			renderer.enabled = true;
 		}
-		if ((bool)myShadow)
+		if (myShadow)
 		{
 			myShadow.SetState(true);
 		}
-		EnemyBullets[] array = enemyBullets;
-		foreach (EnemyBullets enemyBullets in array)
+		foreach (EnemyBullets bullet in enemyBullets)
 		{
-			enemyBullets.SetState(false);
+			bullet.SetState(false);
 		}
-		if ((bool)myGunFlash)
+		if (myGunFlash)
 		{
 			myGunFlash.renderer.enabled = false;
 		}
-		if ((bool)myLineOfSight)
+		if (myLineOfSight)
 		{
 			myLineOfSight.renderer.enabled = false;
 		}
@@ -1406,7 +1394,7 @@ public class Enemy : ObjectBase
 		{
 			myLineOfSight = GetComponentInChildren<LineOfSightRenderer>();
 		}
-		if ((bool)myLineOfSight)
+		if (myLineOfSight)
 		{
 			myLineOfSight.renderer.material = lineOfSightMaterial;
 			myLineOfSight.SetState(true);
@@ -1420,7 +1408,7 @@ public class Enemy : ObjectBase
 		{
 			myLineOfSight = GetComponentInChildren<LineOfSightRenderer>();
 		}
-		if ((bool)myLineOfSight)
+		if (myLineOfSight)
 		{
 			myLineOfSight.opacity = 0f;
 		}
@@ -1440,7 +1428,7 @@ public class Enemy : ObjectBase
 		if (currentBehviour != EnemyBehaviour.TRACKBALL && isNewBallToTrack && collision.collider.gameObject.layer == 14)
 		{
 			forceTrackBallTime = 1f;
-			trackBallTimer = 6f;
+			trackBallTimer = timeTracksBall;
 		}
 	}
 
@@ -1501,33 +1489,32 @@ public class Enemy : ObjectBase
 		disabledShootFx = true;
 		if (enemyBullets != null)
 		{
-			EnemyBullets[] array = enemyBullets;
-			foreach (EnemyBullets enemyBullets in array)
+			foreach (EnemyBullets bullet in enemyBullets)
 			{
-				enemyBullets.SetState(false);
+				bullet.SetState(false);
 			}
 		}
-		if ((bool)myGunFlash)
+		if (myGunFlash)
 		{
 			myGunFlash.renderer.enabled = false;
 		}
-		if ((bool)myLineOfSight)
+		if (myLineOfSight)
 		{
 			myLineOfSight.renderer.enabled = false;
 		}
-		if ((bool)myGunFlash)
+		if (myGunFlash)
 		{
 			myGunFlash.animation.Play();
 		}
 		shootPlayerTimer = 0f;
-		if ((bool)shellCasing1)
+		if (shellCasing1)
 		{
 			shellCasing1.emit = false;
 			shellCasing1.renderer.enabled = false;
 			shellCasing2.emit = false;
 			shellCasing2.renderer.enabled = false;
 		}
-		if ((bool)audioSource)
+		if (audioSource)
 		{
 			audioSource.Stop();
 		}

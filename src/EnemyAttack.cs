@@ -106,13 +106,12 @@ public class EnemyAttack : Enemy
 		
 		CheckPlayerVisibility();
 
-		bool los = CheckBallVisibility();
-		canSeeBall = los;
+		canSeeBall = CheckBallVisibility();
 
 		// The ball timer restarts only on the frame the ball first comes into view, not while it
 		// stays visible.
 		if (canSeeBall && canSeeBall0 == false) {
-			trackBallTimer = 6.0f;
+			trackBallTimer = timeTracksBall;
 		}
 		
 		UpdateBehaviour();

@@ -496,7 +496,7 @@ public class EnemyBoss : Enemy
 		if(collision.collider.CompareTag("PlayerBall"))
 		{
 			forceTrackBallTime=1f;
-			trackBallTimer=6f;
+			trackBallTimer=timeTracksBall;
 		}
 	}
 

@@ -211,7 +211,7 @@ public class EnemyFixed : Enemy
 		// every frame it stays visible.
 		if (this.canSeeBall && !this.canSeeBall0)
 		{
-			this.trackBallTimer = 6f;
+			this.trackBallTimer = timeTracksBall;
 		}
 		// Losing sight of the player makes the turret hold for one second before it scans again.
 		if (!this.canSeePlayer && this.canSeePlayer0)
@@ -458,7 +458,7 @@ public class EnemyFixed : Enemy
 		if (collision.collider.CompareTag("PlayerBall"))
 		{
 			this.forceTrackBallTime = 1f;
-			this.trackBallTimer = 6f;
+			this.trackBallTimer = timeTracksBall;
 		}
 	}
 

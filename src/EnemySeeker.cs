@@ -156,7 +156,7 @@ public class EnemySeeker : Enemy {
 			canSeeBall = CheckBallVisibility();
 			if (canSeeBall == true && canSeeBall0 == false) {
 				// A newly spotted ball (a false-to-true edge) starts a six-second tracking window.
-				trackBallTimer = 6.00f;
+				trackBallTimer = timeTracksBall;
 			}
 		}
 	

@@ -705,7 +705,7 @@ public class EnemyStageBoss : Enemy
 		{
 			// Track the ball for a while, since we can't see it
 			forceTrackBallTime = 1;
-			trackBallTimer = 6;
+			trackBallTimer = timeTracksBall;
 		}
 	}
 	

@@ -51,8 +51,7 @@ public class AchievementResultLogger : UnityEngine.Object {
 				string keyNameString = (string)kvp.Key;
 				keyNameString = keyNameString.ToLower();
 				if( keyNameString == "url" ) {
-					string data2 = (string)kvp.Value;
-					aControl.FlagFacebookAchievement( data2 );
+					aControl.FlagFacebookAchievement( (string)kvp.Value );
 				}
 				
 			}

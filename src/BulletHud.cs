@@ -9,7 +9,7 @@ public class BulletHud : MonoBehaviour {
 		myRenders = GetComponentsInChildren<Renderer>();
 		// The renderer of the BulletsHudOn child is the one whose texture slides to show the
 		// count.
-		bulletsOn = transform.FindChild("BulletsHudOn").renderer as Renderer;
+		bulletsOn = transform.FindChild("BulletsHudOn").renderer;
 	}
 	
 	internal void SetState (bool on) {
@@ -20,7 +20,7 @@ public class BulletHud : MonoBehaviour {
 	internal void UpdateBulletNumber (float numBullets) {
 		Vector2 offset = Vector2.zero;
 		// Slides the texture by the used fraction: 35 bullets gives 0, 14 gives 0.6, 0 gives 1.
-		offset.x = 1f - ((float)numBullets/(float)totalBulletNumber);
+		offset.x = 1f - (numBullets/(float)totalBulletNumber);
 		bulletsOn.material.SetTextureOffset("_MainTex", offset);
 	}
 }

@@ -59,7 +59,7 @@ public class ButtonFaceBookPowerups : ButtonFaceBook {
 				socialControl.LogIn();
 			}	
 		}
-		int wallPostY = (int)(405 + yOffset) ;
+		int wallPostY = 405 + yOffset;
 		
 		GUI.Label(new Rect(383,wallPostY - 75,816,192)," Post Man in a Maze to \nyour wall for 30 coins!");
 		if(socialControl.isLoggedIn){

@@ -5,10 +5,10 @@ public class ButtonStartOptions : ButtonBase
 	internal override void ClickedButton() 
 	{
 		// Crystal is switched off and flagged disabled before the fade to Options begins.
-		CrystalControl crystalControl = Camera.main.GetComponent<CrystalControl>() as CrystalControl;
+		CrystalControl crystalControl = Camera.main.GetComponent<CrystalControl>();
 		crystalControl.Deactivate();
 		
-		StartControl startControl = Camera.main.GetComponent<StartControl>() as StartControl;
+		StartControl startControl = Camera.main.GetComponent<StartControl>();
 		startControl.disableCrystal = true;
 		
 		fadePlane.LoadLevel("Options");

@@ -156,18 +156,18 @@ public class SequenceGrandPrize : Sequence
 	
 	void Start()
 	{
-	    Transform tmp = GameObject.Find("BorderPositionCentre").transform;
-		Transform tmp1 = GameObject.Find("BorderPositionRight").transform;
-	    float distance = (tmp.position - Camera.main.transform.position).magnitude;
+	    Transform borderPositionCentre = GameObject.Find("BorderPositionCentre").transform;
+		Transform borderPositionRight = GameObject.Find("BorderPositionRight").transform;
+	    float distance = (borderPositionCentre.position - Camera.main.transform.position).magnitude;
 		// World point of the screen's top-right corner at the same camera distance as the centre
 		// marker, so it can be compared with the right marker.
 		Vector3 right = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.GetScreenWidth(), Camera.main.GetScreenHeight(), distance));
 		
 		// Gap between the right border marker and the actual screen edge. The skip button is
 		// shifted by it so it sits at the edge on any aspect ratio.
-		float xdiff = tmp1.position.x - right.x;
-		GameObject tmp2 = GameObject.Find("ButtonSkip");
-		tmp2.transform.position -= new Vector3(xdiff,0,0);
+		float xdiff = borderPositionRight.position.x - right.x;
+		GameObject skipButton = GameObject.Find("ButtonSkip");
+		skipButton.transform.position -= new Vector3(xdiff,0,0);
 		Activate();
 	}
 	
@@ -357,17 +357,17 @@ public class SequenceGrandPrize : Sequence
 		// Reuse the cached control. Init and InitNewLevel run only when it is first fetched here.
 		if (audioControl) return audioControl;
 		
-		GameObject h = GameObject.Find("AudioControl");
+		GameObject audioControlObj = GameObject.Find("AudioControl");
 		
 		// No AudioControl in the scene, so one is made from the Resources prefab.
-		if (!h) {
-			h = (GameObject)Instantiate(Resources.Load("AudioControl"));
+		if (!audioControlObj) {
+			audioControlObj = (GameObject)Instantiate(Resources.Load("AudioControl"));
 			// Renamed so later GameObject.Find("AudioControl") calls locate this instance instead
 			// of making another.
-			h.name = "AudioControl";
+			audioControlObj.name = "AudioControl";
 		}
 		
-		audioControl = h.GetComponent<AudioControl>();
+		audioControl = audioControlObj.GetComponent<AudioControl>();
 		audioControl.Init();
 		audioControl.InitNewLevel();
 		

@@ -98,8 +98,8 @@ public class SequenceSSTime : Sequence {
 		// projected at the depth of the centre marker, and the button shifts left by the marker's
 		// overshoot. Example: marker x 10, screen edge x 8 gives skipMoveX 2, so the button moves
 		// 2 units left.
-		float f_camX = (centreScreenPos.position - Camera.main.transform.position).magnitude;
-		Vector3 rightScreenPos = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.GetScreenWidth(), Camera.main.GetScreenHeight(), f_camX));
+		float distToForeground = (centreScreenPos.position - Camera.main.transform.position).magnitude;
+		Vector3 rightScreenPos = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.GetScreenWidth(), Camera.main.GetScreenHeight(), distToForeground));
 		float skipMoveX = farRightScreenPos.position.x - rightScreenPos.x ;
 		GameObject skipObj = GameObject.Find("ButtonSkip");
 		skipObj.transform.position -= new Vector3(skipMoveX, 0, 0);

@@ -320,10 +320,10 @@ public class SpeechBubbleInGame : ObjectBase
         height = tempBounds.max.y - tempBounds.min.y;
         height /= scaleFactor;
         
-        Vector3 tempScale = Vector3.zero;
+        Vector3 textPos = Vector3.zero;
         
-        myText.transform.localPosition = tempScale;
-        speechBody.transform.localPosition = tempScale;
+        myText.transform.localPosition = textPos;
+        speechBody.transform.localPosition = textPos;
        
         Vector3 tempLocalScale = Vector3.one;
         // The body is scaled on z, not y, because the bubble is later rotated 90 degrees about x
@@ -334,33 +334,33 @@ public class SpeechBubbleInGame : ObjectBase
         speechBody.transform.localScale = tempLocalScale;
         
         //TopLeft
-        tempScale = Vector3.zero;
-        tempScale.y -= height/2;
-        tempScale.x += width/2;
+        textPos = Vector3.zero;
+        textPos.y -= height/2;
+        textPos.x += width/2;
 
         
-        speechCornerTL.transform.localPosition = tempScale;
+        speechCornerTL.transform.localPosition = textPos;
 
         //TopRight
-        tempScale = Vector3.zero;
-        tempScale.y -= height/2;
-        tempScale.x -= width/2;
+        textPos = Vector3.zero;
+        textPos.y -= height/2;
+        textPos.x -= width/2;
         
-        speechCornerTR.transform.localPosition = tempScale;
+        speechCornerTR.transform.localPosition = textPos;
 
         //BottomLeft
-        tempScale = Vector3.zero;
-        tempScale.y += height/2;
-        tempScale.x += width/2;
+        textPos = Vector3.zero;
+        textPos.y += height/2;
+        textPos.x += width/2;
         
-        speechCornerBL.transform.localPosition = tempScale;
+        speechCornerBL.transform.localPosition = textPos;
 
         //BottomRight
-        tempScale = Vector3.zero;
-        tempScale.y += height/2;
-        tempScale.x -= width/2;
+        textPos = Vector3.zero;
+        textPos.y += height/2;
+        textPos.x -= width/2;
         
-        speechCornerBR.transform.localPosition = tempScale;
+        speechCornerBR.transform.localPosition = textPos;
 
         speechBorderB.transform.localPosition = speechCornerBR.transform.localPosition;
         tempLocalScale = Vector3.one;
@@ -390,12 +390,12 @@ public class SpeechBubbleInGame : ObjectBase
         // not just the text height.
         float tempHeight = speechBorderB.renderer.bounds.max.y - speechBorderT.renderer.bounds.min.y;
         
-        tempScale = Vector3.zero;
+        textPos = Vector3.zero;
         
         // Pushes the frame 80% of its own rendered height away from the anchor so the pointer, not
         // the body, sits over the character. Dividing by scaleFactor turns world bounds back into
         // local units.
-        tempScale.y = tempHeight*0.8f/scaleFactor;
+        textPos.y = tempHeight*0.8f/scaleFactor;
         
         if(speechBubblePosition == SpeechBubblePosition.Centre)
         {	
@@ -412,7 +412,7 @@ public class SpeechBubbleInGame : ObjectBase
             speechPointer.transform.localRotation = Quaternion.Euler(-90 + 360,0,0);
             speechPointer.transform.Rotate(0,30,0);
             
-            tempScale.x = tempWidth;
+            textPos.x = tempWidth;
             
             transform.position = transform.position + new Vector3(0.3f,0,0.3f);
             transform.Rotate(90, 0,0);
@@ -425,7 +425,7 @@ public class SpeechBubbleInGame : ObjectBase
         	speechPointer.transform.localRotation = Quaternion.Euler(-90 + 360,0,0);
             speechPointer.transform.Rotate(0,-30,0);
             
-            tempScale.x = -tempWidth;
+            textPos.x = -tempWidth;
             
             transform.position = transform.position + new Vector3(-0.3f,0,0.3f);
             transform.Rotate(90, 0,0);
@@ -438,7 +438,7 @@ public class SpeechBubbleInGame : ObjectBase
         	speechPointer.transform.localRotation = Quaternion.Euler(-90 + 360,0,0);
             speechPointer.transform.Rotate(0,-30,0);
             
-            tempScale.x = -tempWidth;
+            textPos.x = -tempWidth;
             
             transform.position = transform.position + new Vector3(0.3f,0,-0.3f);
             // A 180 degree z turn flips the frame to hang below the character, so the text is
@@ -461,7 +461,7 @@ public class SpeechBubbleInGame : ObjectBase
         	speechPointer.transform.localRotation = Quaternion.Euler(-90 + 360,0,0);
             speechPointer.transform.Rotate(0,30,0);
             
-            tempScale.x = tempWidth;
+            textPos.x = tempWidth;
             
             transform.position = transform.position + new Vector3(-0.3f,0,-0.3f);
             transform.Rotate(90, 0,180);
@@ -470,8 +470,8 @@ public class SpeechBubbleInGame : ObjectBase
         
         // The text sits 0.1 in front of the frame on local z so it draws over the body; both then
         // shift by the pointer offset computed above.
-        myText.transform.localPosition = tempScale - new Vector3(0,0,0.1f);
-        speechRoot.transform.localPosition = tempScale;
+        myText.transform.localPosition = textPos - new Vector3(0,0,0.1f);
+        speechRoot.transform.localPosition = textPos;
         
         transform.localScale = new Vector3(finalScale,finalScale,finalScale);
         

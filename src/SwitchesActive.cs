@@ -28,12 +28,12 @@ public class SwitchesActive : MonoBehaviour {
     {
         Gizmos.color = Color.blue;
 
-        Vector3 blahPos = transform.position;
-        blahPos.z += offsetDistance;
+        Vector3 offsetPos = transform.position;
+        offsetPos.z += offsetDistance;
 
-        Gizmos.DrawLine(transform.position, blahPos);
+        Gizmos.DrawLine(transform.position, offsetPos);
 
-        Gizmos.DrawWireCube(blahPos, Vector3.one * 0.1f);
+        Gizmos.DrawWireCube(offsetPos, Vector3.one * 0.1f);
     }
 
 	/// <summary>

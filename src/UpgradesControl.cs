@@ -130,17 +130,17 @@ public class UpgradesControl : ObjectBase {
 
         // postion objects
         
-        Transform touchZone = GameObject.Find("BorderPositionCentre").transform;
+        Transform borderPositionCentre = GameObject.Find("BorderPositionCentre").transform;
         Transform rightBorder = GameObject.Find("BorderPositionRight").transform;
 
         // Finds the world point at the top-right screen corner, at the depth of the centre marker.
-        float dist = (touchZone.position - Camera.main.transform.position).magnitude;
+        float dist = (borderPositionCentre.position - Camera.main.transform.position).magnitude;
 
-        Vector3 blah = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.GetScreenWidth(), Camera.main.GetScreenHeight(), dist));
+        Vector3 screenTopRight = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.GetScreenWidth(), Camera.main.GetScreenHeight(), dist));
 
         // Example: a border at x 10 and a screen edge at x 8 give diff 2. Continue then moves 2
         // left and Back moves 2 right.
-        float diff = rightBorder.position.x - blah.x;
+        float diff = rightBorder.position.x - screenTopRight.x;
 
         GameObject.Find("ButtonPrizesContinue").transform.position -= new Vector3(diff , 0 , 0);
         GameObject.Find("ButtonBack").transform.position += new Vector3(diff, 0, 0);

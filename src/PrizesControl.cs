@@ -772,7 +772,7 @@ public class PrizesControl : ObjectBase
 		GameObject AC = GameObject.Find("AudioControl");
 		if(!AC)
 		{
-			AC = (GameObject)Instantiate (Resources.Load("AudioControl") ) as GameObject;
+			AC = (GameObject)Instantiate (Resources.Load("AudioControl") );
 			AC.name = "AudioControl";
 		}		
 		

@@ -106,10 +106,7 @@ public class PrizesPreview : MonoBehaviour
 	
 	internal Material PrizeMaterial()
 	{
-		Material theMaterial;
-		theMaterial = Resources.Load("Prizes/" + materialName) as Material;
-		
-		return theMaterial;
+		return Resources.Load("Prizes/" + materialName) as Material;
 	}
 	
 	private void Update()

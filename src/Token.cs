@@ -134,7 +134,7 @@ public class Token : MonoBehaviour
 	{
 		// In revenge mode nothing changes, and isActive, renderers and collider keep their
 		// previous state.
-		GameControl gameControl = Camera.main.GetComponent<GameControl>() as GameControl;
+		GameControl gameControl = Camera.main.GetComponent<GameControl>();
 		if(gameControl.isRevengeMode)
 		{
 			return;	

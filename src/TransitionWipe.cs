@@ -18,8 +18,8 @@ public class TransitionWipe : MonoBehaviour
 	//----------------------------------
 	void Awake()
 	{
-		myRenders = GetComponentsInChildren<Renderer>() as Renderer[];
-		myAnimation = GetComponentInChildren<Animation>() as Animation;
+		myRenders = GetComponentsInChildren<Renderer>();
+		myAnimation = GetComponentInChildren<Animation>();
 		// The parent must carry a Camera. It is enabled only while the wipe renders.
 		myCamera = transform.parent.camera;
 	}

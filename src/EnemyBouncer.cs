@@ -562,8 +562,8 @@ public class EnemyBouncer : Enemy
 		{
 			renderer.enabled = on;
 		}
-		Collider[] incoresInChildren = GetComponentsInChildren<Collider>();
-		foreach (Collider collider in incoresInChildren)
+		Collider[] collidersInChildren = GetComponentsInChildren<Collider>();
+		foreach (Collider collider in collidersInChildren)
 		{
 			collider.enabled = on;
 		}

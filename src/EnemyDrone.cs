@@ -249,8 +249,8 @@ public class EnemyDrone : Enemy
 		{
 			renderer.enabled = on;
 		}
-		Collider[] incoresInChildren = GetComponentsInChildren<Collider>();
-		foreach (Collider collider in incoresInChildren)
+		Collider[] collidersInChildren = GetComponentsInChildren<Collider>();
+		foreach (Collider collider in collidersInChildren)
 		{
 			collider.enabled = on;
 		}

@@ -138,16 +138,16 @@ public class EnemyPlasmaBot : Enemy
         closeOffsetPositions = missionManager.CreateVectorCircle(25, closeDistance / 2f + 0.5f);
         // The entries 0..23 are shuffled once per Init, so each bot tries ring positions in its
         // own order.
-        int[] q = new int[24];
+        int[] offsetIndices = new int[24];
 
-        for (int i = 0; i < q.Length; i++)
+        for (int i = 0; i < offsetIndices.Length; i++)
         {
-            q[i] = i;
+            offsetIndices[i] = i;
         }
 
-        int[] q2 = GenerateRandomQueue(q);
+        int[] shuffledIndices = GenerateRandomQueue(offsetIndices);
         randomOffsetOrder = new int[24];
-        q2.CopyTo(randomOffsetOrder, 0);
+        shuffledIndices.CopyTo(randomOffsetOrder, 0);
     }
 
     public override void Activate()
@@ -155,9 +155,9 @@ public class EnemyPlasmaBot : Enemy
         myCurrentWaypointNode = startWaypointNode;
 
         myPath = new PathData();
-        Vector3 forwardDirection = transform.position;
+        Vector3 groundedPosition = transform.position;
         groundPosition = 0.01f;
-        forwardDirection.y = groundPosition;
+        groundedPosition.y = groundPosition;
 
         isActive = true;
         isDead = false;

@@ -48,17 +48,17 @@ public class EnemyStageBoss : Enemy
 		mySpeed = 0.59999996f;
 		myTurnSpeed = 4;
 		
-		GameObject a;
-		a = (GameObject)Instantiate(Resources.Load("EnemyMobileShadow"), transform.position, transform.rotation);
-		myShadow = a.GetComponent<PlayerShadow>();
+		GameObject shadowObject;
+		shadowObject = (GameObject)Instantiate(Resources.Load("EnemyMobileShadow"), transform.position, transform.rotation);
+		myShadow = shadowObject.GetComponent<PlayerShadow>();
 		myShadow.myParent = transform;
 		myShadow.SetState(false);
 		
 		stageBossGunFlash = transform.FindChild("EnemyMobileGunFlash").GetComponent<FXFade>();
 		
-		GameObject b;
-		b = (GameObject)Instantiate(Resources.Load("ExplosionGroup"), transform.position, transform.rotation);
-		explosionGroup = b.GetComponent<FXTrigger>();
+		GameObject explosionObject;
+		explosionObject = (GameObject)Instantiate(Resources.Load("ExplosionGroup"), transform.position, transform.rotation);
+		explosionGroup = explosionObject.GetComponent<FXTrigger>();
 		
 		myAnimationNode = transform.FindChild("EnemyStageBoss").GetComponent<Animation>();
 		
@@ -101,13 +101,13 @@ public class EnemyStageBoss : Enemy
 		shockwave = transform.FindChild("EnemyStageBossShockwave").GetComponent<FXFade>();
 		
 		// Freeze code
-		GameObject e;
-		e = (GameObject)Instantiate(Resources.Load("FrostExplode") as GameObject);
-		frozenExplosion = e.GetComponent<FXTrigger>();
+		GameObject frostExplodeObject;
+		frostExplodeObject = (GameObject)Instantiate(Resources.Load("FrostExplode") as GameObject);
+		frozenExplosion = frostExplodeObject.GetComponent<FXTrigger>();
 		
-		GameObject f;
-		f = (GameObject)Instantiate(Resources.Load("PlayerBallFreezeShadow"), transform.position, Quaternion.Euler(0, 0, 0));
-		myFreezeShadow = f.GetComponent<BallFrostShadow>();
+		GameObject freezeShadowObject;
+		freezeShadowObject = (GameObject)Instantiate(Resources.Load("PlayerBallFreezeShadow"), transform.position, Quaternion.Euler(0, 0, 0));
+		myFreezeShadow = freezeShadowObject.GetComponent<BallFrostShadow>();
 		myFreezeShadow.myParent = transform;
 		myFreezeShadow.SetState(false);
 		
@@ -153,11 +153,11 @@ public class EnemyStageBoss : Enemy
 		
 		plasmaBullets = new PlasmaBullet[numPlasmaBullets];
 		
-		GameObject a;
+		GameObject plasmaBulletObject;
 		for(int i = 0; i < numPlasmaBullets; ++i)
 		{
-			a = (GameObject)Instantiate(Resources.Load("PlasmaBullet"));
-			plasmaBullets[i] = a.GetComponent<PlasmaBullet>();
+			plasmaBulletObject = (GameObject)Instantiate(Resources.Load("PlasmaBullet"));
+			plasmaBullets[i] = plasmaBulletObject.GetComponent<PlasmaBullet>();
 			plasmaBullets[i].Init(EnemyType.StageBoss);
 			plasmaBullets[i].SetState(false);
 		}

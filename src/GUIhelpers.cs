@@ -328,12 +328,12 @@ public class GUIhelpers {
 	private static Rect ToolBarRect(int position, int toolBarLength, Rect toolBarRect){
 
 		//rect width 
-		float barpos = toolBarRect.width / toolBarLength;
+		float segmentWidth = toolBarRect.width / toolBarLength;
 		Rect pos;
 		pos = new Rect ();
 		pos.yMin = toolBarRect.yMin;
-		pos.xMin = toolBarRect.xMin + (barpos) * position;
-		pos.xMax = pos.xMin + barpos;
+		pos.xMin = toolBarRect.xMin + (segmentWidth) * position;
+		pos.xMax = pos.xMin + segmentWidth;
 		pos.yMax = toolBarRect.yMax;
 
 		return pos;

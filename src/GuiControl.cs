@@ -158,10 +158,10 @@ public class GuiControl : ObjectBase {
 		
 		
 		// A missing key reads as 0, which shows as "00".
-		int tempN = PlayerPrefs.GetInt("NumReturns");
+		int numBallReturns = PlayerPrefs.GetInt("NumReturns");
 		textBallReturns = playerBallIcon.transform.FindChild("TextNumReturns").GetComponent<TextMesh>();
 		
-		SetBallReturnsHUD(tempN);
+		SetBallReturnsHUD(numBallReturns);
 		
 		blackBar = GameObject.Find("BlackBar").GetComponent<BlackBar>();
 		

@@ -64,10 +64,10 @@ public class LOS : ObjectBase
 		// backward depth only for cones wider than 180 degrees.
 		Vector3 rotateForward = Quaternion.Euler(0, Mathf.Clamp(losAngle,0,90), 0) * forward;
 		Vector3 backward = Vector3.back;
-		float load = 0;
-		if(losAngle > 90){load = (Quaternion.Euler(0,losAngle,0) * forward).z;}
+		float rearEdgeZ = 0;
+		if(losAngle > 90){rearEdgeZ = (Quaternion.Euler(0,losAngle,0) * forward).z;}
 
-		backward *= load;
+		backward *= rearEdgeZ;
 		boundsPoly = new Vector3[4];
 		boundsPoly[0] = new Vector3(-rotateForward.x, 0, forward.z);
 		boundsPoly[1] = new Vector3(rotateForward.x, 0, forward.z);

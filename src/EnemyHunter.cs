@@ -301,15 +301,13 @@ public class EnemyHunter : Enemy
 	/// </summary>
 	internal override void SetState(bool on)
 	{
-		Renderer[] componentsInChildren = base.GetComponentsInChildren<Renderer>();
-		Renderer[] array = componentsInChildren;
+		Renderer[] array = base.GetComponentsInChildren<Renderer>();
 		for (int i = 0; i < array.Length; i++)
 		{
 			Renderer renderer = array[i];
 			renderer.enabled = on;
 		}
-		Collider[] componentsInChildren2 = base.GetComponentsInChildren<Collider>();
-		Collider[] array2 = componentsInChildren2;
+		Collider[] array2 = base.GetComponentsInChildren<Collider>();
 		for (int j = 0; j < array2.Length; j++)
 		{
 			Collider collider = array2[j];
@@ -325,8 +323,7 @@ public class EnemyHunter : Enemy
 
 	internal override void ActivateRender()
 	{
-		Renderer[] componentsInChildren = base.GetComponentsInChildren<Renderer>();
-		Renderer[] array = componentsInChildren;
+		Renderer[] array = base.GetComponentsInChildren<Renderer>();
 		for (int i = 0; i < array.Length; i++)
 		{
 			Renderer renderer = array[i];

@@ -74,7 +74,7 @@ public class EnemySpawner : ObjectBase {
 
 		borderObject = transform.FindChild("EnemySpawner").renderer;
 		myMaterial = borderObject.sharedMaterial;
-		myMaterialOn = (Material)Resources.Load("Materials/EnemySpawnerOn") as Material;
+		myMaterialOn = (Material)Resources.Load("Materials/EnemySpawnerOn");
 
 		myLight = transform.FindChild("EnemySpawnerLight").renderer;
 		myLight.enabled = false;

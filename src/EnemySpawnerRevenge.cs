@@ -86,7 +86,7 @@ public class EnemySpawnerRevenge : ObjectBase {
 
 		borderObject = transform.FindChild("EnemySpawner").renderer;
 		myMaterial = borderObject.sharedMaterial;
-		myMaterialOn = (Material)Resources.Load("Materials/EnemySpawnerOn") as Material;
+		myMaterialOn = (Material)Resources.Load("Materials/EnemySpawnerOn");
 
 		// The light is the border renderer's second material, toggled by texture offset instead of
 		// a separate renderer.

@@ -192,8 +192,7 @@ public class FXFade : MonoBehaviour
 			myParticles[i].renderer.enabled = on;
 			
 			// SetState restores full colour, so a restart does not begin faded.
-			Color tempColor = myParticlesStrength[i];			
-			myParticles[i].renderer.material.SetColor("_TintColor",tempColor);
+			myParticles[i].renderer.material.SetColor("_TintColor",myParticlesStrength[i]);
 		}	
 
 

@@ -115,41 +115,41 @@ public class GameControl : ObjectBase {
 		// The bullet pickup exists only in revenge mode without ball frenzy. It needs thePlayer
 		// already created.
 		if(isRevengeMode && !missionManager.ballFrenzy) {
-			GameObject obj = (GameObject)Instantiate(Resources.Load("BulletPickup")) as GameObject;
+			GameObject obj = (GameObject)Instantiate(Resources.Load("BulletPickup"));
 			bulletPickup = obj.GetComponent<BulletPickup>();
 			bulletPickup.Init(thePlayer);
 			thePlayer.bulletPickup = bulletPickup;
 		}
 		
-		GameObject a = GameObject.Find("Achievements");
+		GameObject achievementsObject = GameObject.Find("Achievements");
 		// Reuses a surviving object if present. Naming the clone keeps a later Find from creating
 		// a second one.
-		if(!a) {	
-			a = (GameObject)Instantiate(Resources.Load("Achievements")) as GameObject;
-			a.name = "Achievements";
+		if(!achievementsObject) {	
+			achievementsObject = (GameObject)Instantiate(Resources.Load("Achievements"));
+			achievementsObject.name = "Achievements";
 			print("Created Achievement Object");
 		}
-		achievementsControl = a.GetComponent<AchievementsControl>();
+		achievementsControl = achievementsObject.GetComponent<AchievementsControl>();
 		
-		GameObject c = (GameObject)Instantiate(Resources.Load("SwitchesActive")) as GameObject;
-		switchesActive = c.GetComponent<SwitchesActive>();
+		GameObject switchesActiveObject = (GameObject)Instantiate(Resources.Load("SwitchesActive"));
+		switchesActive = switchesActiveObject.GetComponent<SwitchesActive>();
 		
 		// The upgrade raises frozen time from 8 to 11.
 		if(PlayerPrefs.GetInt("UpgradeFreezeTime") == 1) {
 			masterFrozenTime = 11;
 		}
 		
-		GameObject d = GameObject.Find("SocialControl");
-		if(!d) {
-			d = (GameObject)Instantiate(Resources.Load("SocialControl")) as GameObject;
-			d.name = "SocialControl";
+		GameObject socialControlObject = GameObject.Find("SocialControl");
+		if(!socialControlObject) {
+			socialControlObject = (GameObject)Instantiate(Resources.Load("SocialControl"));
+			socialControlObject.name = "SocialControl";
 		}
-		socialControl = d.GetComponent<SocialControl>();
+		socialControl = socialControlObject.GetComponent<SocialControl>();
 		
-		GameObject e = GameObject.Find("NotificationControl");
-		if(!e) {
-			e = (GameObject)Instantiate(Resources.Load("NotificationControl")) as GameObject;
-			e.name = "NotificationControl";
+		GameObject notificationControlObject = GameObject.Find("NotificationControl");
+		if(!notificationControlObject) {
+			notificationControlObject = (GameObject)Instantiate(Resources.Load("NotificationControl"));
+			notificationControlObject.name = "NotificationControl";
 		}
 		
 	}

@@ -1114,7 +1114,7 @@ public class InputManager : ObjectBase
 		UnityEngine.Vector3 mousepos = UnityEngine.GUI.matrix.inverse.MultiplyPoint3x4(new Vector3(a, Screen.height-b, 1));
 		GUI.skin = OurSkin;
 		float boxSizeX = 800;
-		float boxSize = 850;
+		float boxSize = globalBoxSize;
 		float boxX = (1600 - boxSizeX) / 2;
 		float boxY = (900 - boxSize) / 2;
 		GUI.Box(new Rect(boxX, boxY, boxSizeX,globalBoxSize), string.Empty);
@@ -1374,7 +1374,7 @@ public class InputManager : ObjectBase
 		UnityEngine.Vector3 mousepos = UnityEngine.GUI.matrix.inverse.MultiplyPoint3x4(new Vector3(a, Screen.height-b, 1));
 		GUI.skin = OurSkin;
 		float boxW = 980;
-		float boxSize = 850;
+		float boxSize = globalBoxSize;
 		float boxX = (1600 - boxW) / 2;
 		float boxY = (900 - boxSize) / 2;
 		GUI.Box(new Rect(boxX, boxY, boxW,globalBoxSize), string.Empty);
@@ -1571,8 +1571,7 @@ public class InputManager : ObjectBase
 		Vector3 pos = new Vector3(-extraLeft, 0, 0);
 		Quaternion rot = Quaternion.Euler(0, 0, 0);
 		Vector3 scale = new Vector3(Camera.main.pixelWidth / 1600.0f * scaleheight, Camera.main.pixelWidth / 1600.0f * scaleheight, 1.0f);		
-		Matrix4x4 mat = Matrix4x4.TRS(pos, rot, scale); 
-		return mat;
+		return Matrix4x4.TRS(pos, rot, scale);
 	}
 	
 	private void CreateControllerMappings()

@@ -187,7 +187,7 @@ public class InputManagerOptions : ObjectBase {
 			IOSthrowStyle = PlayerPrefs.GetInt("IOSthrowStyle");
 			IOSthrowStyle0 = IOSthrowStyle;
 			
-			GameObject socialControlObj = GameObject.Find("SocialControl") as GameObject;
+			GameObject socialControlObj = GameObject.Find("SocialControl");
 			
 			// If no SocialControl object is found by name, one is created from Resources and given
 			// that exact name, so later lookups find this same instance.

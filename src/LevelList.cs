@@ -209,7 +209,7 @@ public class LevelList : MonoBehaviour
 			if (i == 0 && tokens >= totalTokens / 2) unlock = true;
 			if (i == 1 && numParTimes >= 20) unlock = true;
 			if (i == 2 && tokens >= totalTokens) unlock = true;
-			if (i == 3 && numParTimes >= 40) unlock = true;
+			if (i == 3 && numParTimes >= numLevels) unlock = true;
 			if (i == 4 && numPrizesUnlocked >= 50) unlock = true;
 			
 			if (unlock)

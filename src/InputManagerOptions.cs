@@ -265,9 +265,9 @@ public class InputManagerOptions : ObjectBase {
 		float boxy = 820;
 		// (1600-1100)/2 = 250 centres the box horizontally on the virtual canvas, and (900-820)/2
 		// = 40 centres it vertically.
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		//logo
 		GUI.DrawTexture( new Rect( 800-(inputManagerLogoIOS.width/2), 130, inputManagerLogoIOS.width, inputManagerLogoIOS.height), inputManagerLogoIOS, ScaleMode.ScaleAndCrop );
@@ -275,9 +275,9 @@ public class InputManagerOptions : ObjectBase {
 		//box2
 		boxx = 600;
 		boxy = 370;
-		Yroll = (1600-boxx)/2;
-		Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		boxLeft = (1600-boxx)/2;
+		boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		if( GUI.Button( new Rect(1600/2 - 140, 470, 280, 100), "DONE") ) {
 			drawRestoredPurchases = false;
@@ -296,9 +296,9 @@ public class InputManagerOptions : ObjectBase {
 		//box
 		float boxx = 1100;
 		float boxy = 820;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		//logo
 		GUI.DrawTexture( new Rect( 800-(inputManagerLogoIOS.width/2), 130, inputManagerLogoIOS.width, inputManagerLogoIOS.height), inputManagerLogoIOS, ScaleMode.ScaleAndCrop );
@@ -351,21 +351,21 @@ public class InputManagerOptions : ObjectBase {
 		//box
 		float boxx = 770;
 		float boxy = 550;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		//logo
-		GUI.DrawTexture( new Rect( 800-(areYouSureLogo.width/2), Xroll+120, areYouSureLogo.width, areYouSureLogo.height), areYouSureLogo, ScaleMode.ScaleAndCrop );
+		GUI.DrawTexture( new Rect( 800-(areYouSureLogo.width/2), boxTop+120, areYouSureLogo.width, areYouSureLogo.height), areYouSureLogo, ScaleMode.ScaleAndCrop );
 		
 		float boxwidth = 230;
 		float boxheight = 100;
 		float boxmiddle = 800;
-		GUI.Label( new Rect(Yroll,Xroll+190,boxx,130), "Clicking YES will delete\nall your save data, including\nany in-app purchases." );
+		GUI.Label( new Rect(boxLeft,boxTop+190,boxx,130), "Clicking YES will delete\nall your save data, including\nany in-app purchases." );
 		
 		// On touch devices a button is taken only on the frame the press is released, checked with
 		// GetMouseButtonUp(0).
-		if( GUI.Button( new Rect(boxmiddle-boxwidth-40, Xroll+360, boxwidth, boxheight), "YES" ) ) {
+		if( GUI.Button( new Rect(boxmiddle-boxwidth-40, boxTop+360, boxwidth, boxheight), "YES" ) ) {
 			if(Input.GetMouseButtonUp(0)) {
 				confirmationOn = false;
 				bool soundOn = true;
@@ -379,7 +379,7 @@ public class InputManagerOptions : ObjectBase {
 			}		
 		}
 		
-		if( GUI.Button( new Rect(boxmiddle+40, Xroll+360, boxwidth, boxheight), "CANCEL")) {
+		if( GUI.Button( new Rect(boxmiddle+40, boxTop+360, boxwidth, boxheight), "CANCEL")) {
 			if(Input.GetMouseButtonUp(0)) {
 				confirmationOn = false;
 				audio.Play();		
@@ -394,12 +394,12 @@ public class InputManagerOptions : ObjectBase {
 		//box
 		float boxx = 930;
 		float boxy = 400;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		//logo
-		GUI.DrawTexture( new Rect( 800-(areYouSureLogo.width/2), Xroll+80, areYouSureLogo.width, areYouSureLogo.height), areYouSureLogo, ScaleMode.ScaleAndCrop );
+		GUI.DrawTexture( new Rect( 800-(areYouSureLogo.width/2), boxTop+80, areYouSureLogo.width, areYouSureLogo.height), areYouSureLogo, ScaleMode.ScaleAndCrop );
 		
 		//box
 		GUIStyle ourStyle = skin.GetStyle("Button");
@@ -411,8 +411,8 @@ public class InputManagerOptions : ObjectBase {
 		float boxwidth = 280;
 		float boxheight = 100;
 		float boxmiddle = 800;
-		GUI.Label( new Rect(Yroll,Xroll+150,boxx,50), "Clicking YES will DELETE all your save data!" );
-		if( GUIhelpers.Button( new Rect(boxmiddle-boxwidth-40, Xroll+220, boxwidth, boxheight), "YES", "Yes", ourStyle, ourStyleHover, guiMapDisplayConfirmation ) ) {
+		GUI.Label( new Rect(boxLeft,boxTop+150,boxx,50), "Clicking YES will DELETE all your save data!" );
+		if( GUIhelpers.Button( new Rect(boxmiddle-boxwidth-40, boxTop+220, boxwidth, boxheight), "YES", "Yes", ourStyle, ourStyleHover, guiMapDisplayConfirmation ) ) {
 			// The reset keeps sound and quality across DeleteAll. Both values are read before the
 			// wipe and written back after it.
 			confirmationOn = false;
@@ -427,7 +427,7 @@ public class InputManagerOptions : ObjectBase {
 			audio.Play();		
 		}
 		
-		if( GUIhelpers.Button( new Rect(boxmiddle+40, Xroll+220, boxwidth, boxheight), "CANCEL", "No", ourStyle, ourStyleHover, guiMapDisplayConfirmation )) {
+		if( GUIhelpers.Button( new Rect(boxmiddle+40, boxTop+220, boxwidth, boxheight), "CANCEL", "No", ourStyle, ourStyleHover, guiMapDisplayConfirmation )) {
 			confirmationOn = false;
 			//iOS
 			audio.Play();		
@@ -442,31 +442,31 @@ public class InputManagerOptions : ObjectBase {
 		//box
 		float boxx = 930;
 		float boxy = 400;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		//logo
-		GUI.DrawTexture( new Rect( 800-(resolutionLogo.width/2), Xroll+50, resolutionLogo.width, resolutionLogo.height), resolutionLogo, ScaleMode.ScaleAndCrop );
+		GUI.DrawTexture( new Rect( 800-(resolutionLogo.width/2), boxTop+50, resolutionLogo.width, resolutionLogo.height), resolutionLogo, ScaleMode.ScaleAndCrop );
 		
 		float boxwidth = 280;
 		float boxheight = 100;
 		float boxmiddle = 800;
 		
-		GUI.Label( new Rect(Yroll,Xroll+120,boxx,50), "Is this resolution OK? " );
-		GUI.Label( new Rect(Yroll,Xroll+160,boxx,50), "Resetting back in: "+Mathf.RoundToInt(resTimer) );
+		GUI.Label( new Rect(boxLeft,boxTop+120,boxx,50), "Is this resolution OK? " );
+		GUI.Label( new Rect(boxLeft,boxTop+160,boxx,50), "Resetting back in: "+Mathf.RoundToInt(resTimer) );
 		
 		//update controller mappings
 		guiMapDisplayConfirmation.UpdateMe();
 		
-		if( GUIhelpers.Button( new Rect(boxmiddle-boxwidth-40, Xroll+240, boxwidth, boxheight), "YES", "Yes", skin.GetStyle("Button"), skin.GetStyle("ButtonHover"), guiMapDisplayConfirmation  ) ) {
+		if( GUIhelpers.Button( new Rect(boxmiddle-boxwidth-40, boxTop+240, boxwidth, boxheight), "YES", "Yes", skin.GetStyle("Button"), skin.GetStyle("ButtonHover"), guiMapDisplayConfirmation  ) ) {
 			//system yes
 			showResWarning = false;
 			
 				audio.Play();		
 		}
 		
-		if( GUIhelpers.Button( new Rect(boxmiddle+40, Xroll+240, boxwidth, boxheight), "NO", "No", skin.GetStyle("Button"), skin.GetStyle("ButtonHover"), guiMapDisplayConfirmation )) {
+		if( GUIhelpers.Button( new Rect(boxmiddle+40, boxTop+240, boxwidth, boxheight), "NO", "No", skin.GetStyle("Button"), skin.GetStyle("ButtonHover"), guiMapDisplayConfirmation )) {
 			//system no
 			showResWarning = false;
 			// Restores the camera size recorded before the switch and rolls the list selection
@@ -551,9 +551,9 @@ void OnGUI() {
 		//box
 		float boxx = 980;
 		float boxy = globalBoxSize;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, globalBoxSize), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, globalBoxSize), string.Empty );
 		
 		//update controller mappings
 		guiMapDisplayControls.UpdateMe();
@@ -599,9 +599,9 @@ void OnGUI() {
 		//box
 		float boxx = 800;
 		float boxy = globalBoxSize;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, globalBoxSize), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, globalBoxSize), string.Empty );
 		
 		//update controller mappings
 		guiMapDisplayControls.UpdateMe();
@@ -628,12 +628,12 @@ void OnGUI() {
 		// BoxesMargin_Y, which is 51.
 		int localBoxSize = 75;
 		
-		float inputwidth = 600;
-		float inputwidth2 = 800;
-		float inputwidth3 = 1000;
+		float descriptionColumnX = 600;
+		float keyColumnX = 800;
+		float altKeyColumnX = 1000;
 		
-		float halfY = 120+localBoxSize;
-		float inputheight = 130;
+		float rowY = 120+localBoxSize;
+		float keyButtonWidth = 130;
 		float boxheight = 45;
 
 		BoxesMargin_Y = 51;
@@ -641,8 +641,8 @@ void OnGUI() {
 		GUI.Box( new Rect(500,180,600,530), string.Empty, "window" );
 		// keyboard
 		for( int i=0; i<DescriptionString.Length; i++ ) {
-			GUI.Label( new Rect(inputwidth-DescriptionSize/2,halfY,DescriptionSize,boxheight), DescriptionString[i], "textfield" );
-			Rect inputButtonRect = new Rect(inputwidth2-inputheight/2,halfY,inputheight,boxheight);
+			GUI.Label( new Rect(descriptionColumnX-DescriptionSize/2,rowY,DescriptionSize,boxheight), DescriptionString[i], "textfield" );
+			Rect inputButtonRect = new Rect(keyColumnX-keyButtonWidth/2,rowY,keyButtonWidth,boxheight);
 			GUI.Button( inputButtonRect, inputString[i], skin.GetStyle("ButtonSlimControls") );
 			// A slot with neither a key nor an axis is normalised to the "#" sentinel so it saves
 			// as unbound.
@@ -703,13 +703,13 @@ void OnGUI() {
 			}
 
 			
-			halfY += BoxesMargin_Y;
+			rowY += BoxesMargin_Y;
 		}
 		
-		halfY = 120+localBoxSize; 
+		rowY = 120+localBoxSize; 
 		// The second column uses the same row positions as the first, restarting from 195.
 		for( int i=0; i<DescriptionString.Length; i++ ) {
-			Rect inputButtonRect = new Rect(inputwidth3-inputheight/2,halfY,inputheight,boxheight);
+			Rect inputButtonRect = new Rect(altKeyColumnX-keyButtonWidth/2,rowY,keyButtonWidth,boxheight);
 			GUI.Button( inputButtonRect, inputString2[i], skin.GetStyle("ButtonSlimControls") );
 			if( !joystickActive2[i] && inputKey2[i] == 0 ) {
 				joystickString2[i] = "#";
@@ -739,7 +739,7 @@ void OnGUI() {
 				saveInputs();
 				CheckDoubles( inputKey2[i], i, 2 );
 			}
-			halfY += BoxesMargin_Y;
+			rowY += BoxesMargin_Y;
 		}
 		
 		if( GUIhelpers.Button( new Rect(800-continueLenX/2, globalContinuePosition, continueLenX, continueLenY), "Continue", "Continue", ourStyle, ourStyleHover, guiMapDisplayControls ) ) {
@@ -766,9 +766,9 @@ void OnGUI() {
 		//box
 		float boxx = 1050;
 		float boxy = globalBoxSize;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, globalBoxSize), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, globalBoxSize), string.Empty );
 		
 		//logo
 		GUI.DrawTexture( new Rect( 800-(inputManagerLogo.width/2), 100, inputManagerLogo.width, inputManagerLogo.height), inputManagerLogo, ScaleMode.ScaleAndCrop );
@@ -867,9 +867,9 @@ void OnGUI() {
 		//box
 		float boxx = 1000;
 		float boxy = 820;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		//logo
 		GUI.DrawTexture( new Rect( 800-(aboutTitle.width/2), 120, aboutTitle.width, aboutTitle.height), aboutTitle, ScaleMode.ScaleAndCrop );
@@ -1134,9 +1134,9 @@ void OnGUI() {
 		//box
 		float boxx = 1200;
 		float boxy = 880;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		//CONTINUE BUTTON
 		float boxwidth = 270;
@@ -1299,9 +1299,9 @@ void OnGUI() {
 		//box
 		float boxx = 950;
 		float boxy = 810;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-boxy)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, boxy), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-boxy)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, boxy), string.Empty );
 		
 		//logo
 		GUI.DrawTexture( new Rect( 800-(inputManagerLogoIOS.width/2), 100, inputManagerLogoIOS.width, inputManagerLogoIOS.height), inputManagerLogoIOS, ScaleMode.ScaleAndCrop );
@@ -1408,9 +1408,9 @@ void OnGUI() {
 		
 		//box
 		float boxx = 800;
-		float Yroll = (1600-boxx)/2;
-		float Xroll = (900-globalBoxSize)/2;
-		GUI.Box( new Rect(Yroll,Xroll, boxx, globalBoxSize), string.Empty );
+		float boxLeft = (1600-boxx)/2;
+		float boxTop = (900-globalBoxSize)/2;
+		GUI.Box( new Rect(boxLeft,boxTop, boxx, globalBoxSize), string.Empty );
 		
 		//logo
 		GUI.DrawTexture( new Rect( 800-(inputManagerLogo.width/2), 100, inputManagerLogo.width, inputManagerLogo.height), inputManagerLogo, ScaleMode.ScaleAndCrop );

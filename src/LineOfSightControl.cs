@@ -82,13 +82,13 @@ public class LineOfSightControl : ObjectBase {
 		// count down from the far side.
 		gridSpacePosition			= new Vector3(gridExtents.x, 0.0f, gridExtents.z ) - gridSpacePosition;
 		
-		float numTilesX 			= gridBoundsSize.x / gridSize.x;
-		float numTilesZ 			= gridBoundsSize.z / gridSize.y;
+		float tileSizeX 			= gridBoundsSize.x / gridSize.x;
+		float tileSizeZ 			= gridBoundsSize.z / gridSize.y;
 		
 		// Flips back so the index grows with world position. Example: 10 units over 20 cells gives
 		// 0.5 per cell, so 3 units from the corner gives index 6.
-		float gridX					= gridSize.x - (gridSpacePosition.x / numTilesX);
-		float gridZ					= gridSize.y - (gridSpacePosition.z / numTilesZ);
+		float gridX					= gridSize.x - (gridSpacePosition.x / tileSizeX);
+		float gridZ					= gridSize.y - (gridSpacePosition.z / tileSizeZ);
 	
 		// The 0.25 shift is applied before clamping and rounding, so it moves where the rounding
 		// to a cell switches.
@@ -136,8 +136,7 @@ public class LineOfSightControl : ObjectBase {
 	
 	internal bool CheckPositionVisibility(Occluder occluder, Vector3 losPosition) {
 		OcclusionList theOcclusionList 	= FindClosestOcclusionNode(losPosition);
-		bool canSee						= theOcclusionList.occlusionList[occluder.myArrayID];
-		return canSee;
+		return theOcclusionList.occlusionList[occluder.myArrayID];
 	}
 	
 	/// <summary>

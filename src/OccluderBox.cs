@@ -90,9 +90,7 @@ public class OccluderBox : OccluderLos
 		Vector3 direction2 = previousVector - vector;
 		Vector3 normal2 = new Vector3(-direction2.z, 0, direction2.x);
 
-		VectorNormals vectorNormal = new VectorNormals(vector, normal1, normal2);
-
-		return vectorNormal;
+		return new VectorNormals(vector, normal1, normal2);
 	}
 
 	/// <summary>

@@ -170,8 +170,7 @@ public class PathGrid : ObjectBase
 
 		for (int i = 0; i < myParents.Count; i++)
 		{
-			PathNode cachedNode = myParents[i] as PathNode;
-			myOtherParents[i] = cachedNode;
+			myOtherParents[i] = myParents[i] as PathNode;
 		}
 
 		return myOtherParents;

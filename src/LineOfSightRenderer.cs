@@ -594,8 +594,8 @@ public class LineOfSightRenderer : ObjectBase {
 	/// product marks a back-facing edge.
 	/// </summary>
 	private bool DoesEdgeCastShadow(Edge whichEdge, Vector3 viewPosition) {
-		Vector3 viewAngle 				= whichEdge.edgeStart - viewPosition;
-		if (Vector3.Dot(whichEdge.edgeNormal, viewAngle) > 0) {
+		Vector3 viewDirection 				= whichEdge.edgeStart - viewPosition;
+		if (Vector3.Dot(whichEdge.edgeNormal, viewDirection) > 0) {
 			return true;
 		}
 		

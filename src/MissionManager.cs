@@ -744,19 +744,19 @@ public class MissionManager: ObjectBase {
 			return spawnerList[0];
 		}
 
-		float longestDistance = 10000;
-		int longestSpawnPosition = 0;
+		float nearestDistance = 10000;
+		int nearestSpawnPosition = 0;
 		for (int i = 0 ; i < spawnerList.Length; i++){
 			float tempDistance = (spawnerList[i].transform.position - thePlayer.transform.position).sqrMagnitude;
 
-			if (tempDistance < longestDistance){
-				longestSpawnPosition = i;
-				longestDistance = tempDistance;
+			if (tempDistance < nearestDistance){
+				nearestSpawnPosition = i;
+				nearestDistance = tempDistance;
 			}
 
 		}
 
-		while (spawnNumber == longestSpawnPosition){
+		while (spawnNumber == nearestSpawnPosition){
 			spawnNumber = UnityEngine.Random.Range(0, spawnerList.Length);
 		}
 

@@ -12,15 +12,15 @@ public class ObjectiveDestroyAllEnemies : Objective {
 	
 	internal override void Init() {
 		enemyList = missionManager.enemyList;
-		System.Collections.Generic.List<Enemy> enemyLiv = new System.Collections.Generic.List<Enemy>();
+		System.Collections.Generic.List<Enemy> inactiveEnemies = new System.Collections.Generic.List<Enemy>();
 		for (int i = 0; i < enemyList.Length; i++)
 		{
 			if (enemyList[i].startsInactive)
 			{
-				enemyLiv.Add(enemyList[i]);
+				inactiveEnemies.Add(enemyList[i]);
 			}
 		}
-		respawnList = enemyLiv.ToArray();
+		respawnList = inactiveEnemies.ToArray();
 		if (respawnList == null)
 		{
 			respawnList = new Enemy[0];

@@ -9,7 +9,7 @@ using UnityEngine;
 public class ObjectiveMoveTutorial : Objective
 {
 	public float distanceNeeded;
-	private float distanceTravelled;
+	private float distanceRemaining;
 	private Vector3 distance;
 	private Vector3 playerPosition0;
 
@@ -24,16 +24,16 @@ public class ObjectiveMoveTutorial : Objective
 	internal override void Init()
 	{
 		base.Init();
-		distanceTravelled = distanceNeeded;
+		distanceRemaining = distanceNeeded;
 		playerPosition0 = thePlayer.transform.position;
 	}
 	private void Update()
 	{
 		if(!isActive) return;
 		Vector3 playerPosition1 = thePlayer.transform.position;
-		float dt = (playerPosition1 - playerPosition0).magnitude;
-		distanceTravelled -= dt;
-		if(distanceTravelled <= 0.0f) {
+		float distanceMoved = (playerPosition1 - playerPosition0).magnitude;
+		distanceRemaining -= distanceMoved;
+		if(distanceRemaining <= 0.0f) {
 			CompletedMe();
 		}
 		playerPosition0 = thePlayer.transform.position;

@@ -1438,7 +1438,7 @@ public class Player : ObjectBase {
 			if (fixedDPad) {
 				Vector3 cameraBoundMin = Camera.main.ScreenToWorldPoint(new Vector3(0,0, (Camera.main.transform.position.y - groundPosition)));
 				
-				Vector3 cameraBoundMin2 = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height, (Camera.main.transform.position.y - groundPosition)));
+				Vector3 cameraBoundMax = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height, (Camera.main.transform.position.y - groundPosition)));
 				
 				
 				float safeDistance = gestureLengthMoveSqrt + gestureLengthMoveSqrt * 0.25f;
@@ -1448,16 +1448,16 @@ public class Player : ObjectBase {
 					gesturePosition.z = cameraBoundMin.z + safeDistance;
 				}
 				
-				if (mouseWorldPosition.z > cameraBoundMin2.z - safeDistance) {
-					gesturePosition.z = cameraBoundMin2.z - safeDistance;
+				if (mouseWorldPosition.z > cameraBoundMax.z - safeDistance) {
+					gesturePosition.z = cameraBoundMax.z - safeDistance;
 				}
 				
 				if (mouseWorldPosition.x < cameraBoundMin.x + safeDistance) {
 					gesturePosition.x = cameraBoundMin.x + safeDistance;
 				}
 				
-				if (mouseWorldPosition.x > cameraBoundMin2.x - safeDistance) {
-					gesturePosition.x = cameraBoundMin2.x - safeDistance;
+				if (mouseWorldPosition.x > cameraBoundMax.x - safeDistance) {
+					gesturePosition.x = cameraBoundMax.x - safeDistance;
 				}
 				
 				
@@ -1854,12 +1854,12 @@ public class Player : ObjectBase {
 			
 			// Used as a duration in seconds: the finger must be still for 0.35 s before the dead
 			// zone re-centres on it.
-			float safeDistance = 0.35f;
+			float stillTimeBeforeRecentre = 0.35f;
 			
 			if (rightMouseDown && !rightMouseDown0) {
 				rightMouseDeadZonePosition = rightMouseWorldPosition;
 				
-				rightMouseStillTimer = safeDistance;
+				rightMouseStillTimer = stillTimeBeforeRecentre;
 				
 				beginThrowing = false;
 			}
@@ -1875,7 +1875,7 @@ public class Player : ObjectBase {
 						beginThrowing = false;
 					}
 				} else {
-					rightMouseStillTimer = safeDistance;
+					rightMouseStillTimer = stillTimeBeforeRecentre;
 				}
 				
 			}
@@ -1890,7 +1890,7 @@ public class Player : ObjectBase {
 				throwGesturePosition = rightMouseWorldPosition - transform.forward * gestureLengthThrowSqrt;
 				
 				throwGestureDirection0 = transform.forward;
-				rightMouseStillTimer = safeDistance;
+				rightMouseStillTimer = stillTimeBeforeRecentre;
 			}
 			
 			// After an aim snap, steering is suppressed for 0.15 s and the anchor follows the
@@ -2026,11 +2026,11 @@ public class Player : ObjectBase {
 				throwGesturePosition.y = groundPosition;
 				
 				Vector3 newSub = rightMouseWorldPosition - throwGesturePosition ;
-				float theSqrMag = newSub.magnitude;
+				float newSubLength = newSub.magnitude;
 				
 				// The anchor is kept within the shoot gesture length (0.25) of the finger, so
 				// reversing aim needs only a short drag.
-				if (theSqrMag > gestureLength) {
+				if (newSubLength > gestureLength) {
 					Vector3 newGestureLength = newSub.normalized * gestureLength;
 					
 					throwGesturePosition = rightMouseWorldPosition - newGestureLength;
@@ -2367,70 +2367,70 @@ public class Player : ObjectBase {
 						// The movement axis and the facing axis together choose forward, backward
 						// or strafe walk clips. Example: moving +x while facing +z gives
 						// ThrowWalkL.
-						Vector3 ff = GetForwardDirection(rightMouseWorldPosition);
+						Vector3 facingAxis = GetForwardDirection(rightMouseWorldPosition);
 						
-						Vector3 poo = GetPositionDirection(position0);
+						Vector3 moveAxis = GetPositionDirection(position0);
 						
 						
 						
-						if (poo.x == 1) {
-							if (ff.x == 1) {
+						if (moveAxis.x == 1) {
+							if (facingAxis.x == 1) {
 								animationState = AnimationState.ThrowWalkF;
 							}
-							if (ff.x == -1 ) {
+							if (facingAxis.x == -1 ) {
 								animationState = AnimationState.ThrowWalkB;
 							}
-							if (ff.z == 1 ) {
+							if (facingAxis.z == 1 ) {
 								animationState = AnimationState.ThrowWalkL;
 							}
-							if (ff.z == -1) {
+							if (facingAxis.z == -1) {
 								animationState = AnimationState.ThrowWalkR;
 							}
 						}
 						
 						
-						if (poo.x == -1) {
-							if (ff.x == -1) {
+						if (moveAxis.x == -1) {
+							if (facingAxis.x == -1) {
 								animationState = AnimationState.ThrowWalkF;
 							}
-							if (ff.x == 1 ) {
+							if (facingAxis.x == 1 ) {
 								animationState = AnimationState.ThrowWalkB;
 							}
-							if (ff.z == 1 ) {
+							if (facingAxis.z == 1 ) {
 								animationState = AnimationState.ThrowWalkL;
 							}
-							if (ff.z == -1) {
+							if (facingAxis.z == -1) {
 								animationState = AnimationState.ThrowWalkR;
 							}
 						}
 						
 						
-						if (poo.z == 1) {
-							if (ff.z == -1) {
+						if (moveAxis.z == 1) {
+							if (facingAxis.z == -1) {
 								animationState = AnimationState.ThrowWalkF;
 							}
-							if (ff.z == 1 ) {
+							if (facingAxis.z == 1 ) {
 								animationState = AnimationState.ThrowWalkB;
 							}
-							if (ff.x == 1 ) {
+							if (facingAxis.x == 1 ) {
 								animationState = AnimationState.ThrowWalkL;
 							}
-							if (ff.x == -1) {
+							if (facingAxis.x == -1) {
 								animationState = AnimationState.ThrowWalkR;
 							}
 						}
 						
-						if (poo.z == -1) {
-							if (ff.z == 1) {
+						if (moveAxis.z == -1) {
+							if (facingAxis.z == 1) {
 								animationState = AnimationState.ThrowWalkF;
 							}
-							if (ff.z == -1 ) {
+							if (facingAxis.z == -1 ) {
 								animationState = AnimationState.ThrowWalkB;
 							}
-							if (ff.x == -1 ) {
+							if (facingAxis.x == -1 ) {
 								animationState = AnimationState.ThrowWalkL;
 							}
-							if (ff.x == 1) {
+							if (facingAxis.x == 1) {
 								animationState = AnimationState.ThrowWalkR;
 							}
 						}
@@ -2444,70 +2444,70 @@ public class Player : ObjectBase {
 				if (currentMovementSpeed > 0.00001f) {
 					
 					
-					Vector3 ff = GetForwardDirection(rightMouseWorldPosition);
+					Vector3 facingAxis = GetForwardDirection(rightMouseWorldPosition);
 					
-					Vector3 poo = GetPositionDirection(position0);
+					Vector3 moveAxis = GetPositionDirection(position0);
 					
 					
 					
-					if (poo.x == 1) {
-						if (ff.x == 1) {
+					if (moveAxis.x == 1) {
+						if (facingAxis.x == 1) {
 							animationState = AnimationState.ThrowWalkF;
 						}
-						if (ff.x == -1 ) {
+						if (facingAxis.x == -1 ) {
 							animationState = AnimationState.ThrowWalkB;
 						}
-						if (ff.z == 1 ) {
+						if (facingAxis.z == 1 ) {
 							animationState = AnimationState.ThrowWalkL;
 						}
-						if (ff.z == -1) {
+						if (facingAxis.z == -1) {
 							animationState = AnimationState.ThrowWalkR;
 						}
 					}
 					
 					
-					if (poo.x == -1) {
-						if (ff.x == -1) {
+					if (moveAxis.x == -1) {
+						if (facingAxis.x == -1) {
 							animationState = AnimationState.ThrowWalkF;
 						}
-						if (ff.x == 1 ) {
+						if (facingAxis.x == 1 ) {
 							animationState = AnimationState.ThrowWalkB;
 						}
-						if (ff.z == 1 ) {
+						if (facingAxis.z == 1 ) {
 							animationState = AnimationState.ThrowWalkL;
 						}
-						if (ff.z == -1) {
+						if (facingAxis.z == -1) {
 							animationState = AnimationState.ThrowWalkR;
 						}
 					}
 					
 					
-					if (poo.z == 1) {
-						if (ff.z == -1) {
+					if (moveAxis.z == 1) {
+						if (facingAxis.z == -1) {
 							animationState = AnimationState.ThrowWalkF;
 						}
-						if (ff.z == 1 ) {
+						if (facingAxis.z == 1 ) {
 							animationState = AnimationState.ThrowWalkB;
 						}
-						if (ff.x == 1 ) {
+						if (facingAxis.x == 1 ) {
 							animationState = AnimationState.ThrowWalkL;
 						}
-						if (ff.x == -1) {
+						if (facingAxis.x == -1) {
 							animationState = AnimationState.ThrowWalkR;
 						}
 					}
 					
-					if (poo.z == -1) {
-						if (ff.z == 1) {
+					if (moveAxis.z == -1) {
+						if (facingAxis.z == 1) {
 							animationState = AnimationState.ThrowWalkF;
 						}
-						if (ff.z == -1 ) {
+						if (facingAxis.z == -1 ) {
 							animationState = AnimationState.ThrowWalkB;
 						}
-						if (ff.x == -1 ) {
+						if (facingAxis.x == -1 ) {
 							animationState = AnimationState.ThrowWalkL;
 						}
-						if (ff.x == 1) {
+						if (facingAxis.x == 1) {
 							animationState = AnimationState.ThrowWalkR;
 						}
 					}
@@ -3363,9 +3363,9 @@ public class Player : ObjectBase {
 			
 			// The touch is projected to world space to test whether it lies within the shoot
 			// volume's radius.
-			Vector3 byter = Camera.main.ScreenToWorldPoint(new Vector3(Input.touches[i].position.x, Input.touches[i].position.y, cameraDistance));
+			Vector3 touchWorldPosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.touches[i].position.x, Input.touches[i].position.y, cameraDistance));
 			
-			float theDifference = (byter - shootVolume.position).sqrMagnitude;
+			float theDifference = (touchWorldPosition - shootVolume.position).sqrMagnitude;
 			
 			
 			
@@ -3443,17 +3443,17 @@ public class Player : ObjectBase {
 					continue;
 				}
 				
-				Vector3 byter = Camera.main.ScreenToWorldPoint(new Vector3(Input.touches[i].position.x, Input.touches[i].position.y, cameraDistance));
+				Vector3 touchWorldPosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.touches[i].position.x, Input.touches[i].position.y, cameraDistance));
 				
-				float theDifference = (byter - shootVolume.position).sqrMagnitude;
+				float theDifference = (touchWorldPosition - shootVolume.position).sqrMagnitude;
 				
 				if (Input.touches[i].fingerId == movementTouchID) {
 					if (mouseDown) {
 						if (theDifference < shootVolumeDistance) {
-							Vector3 byter0 = Camera.main.ScreenToWorldPoint(new Vector3(mousePosition0.x, mousePosition0.y, cameraDistance));
+							Vector3 previousTouchWorldPosition = Camera.main.ScreenToWorldPoint(new Vector3(mousePosition0.x, mousePosition0.y, cameraDistance));
 							// A moving finger that slides into the shoot volume is only ignored
 							// while it has moved less than 1 unit since last frame.
-							if ((byter - byter0).sqrMagnitude < 1) {
+							if ((touchWorldPosition - previousTouchWorldPosition).sqrMagnitude < 1) {
 								continue;
 							}
 						}
@@ -3479,7 +3479,7 @@ public class Player : ObjectBase {
 						
 						// The toggle finger keeps aiming while outside the volume, as long as it
 						// stays within 1 unit of its last position.
-						if ((byter - rightTogglePos).sqrMagnitude > 1) {
+						if ((touchWorldPosition - rightTogglePos).sqrMagnitude > 1) {
 							continue;
 						}
 					}

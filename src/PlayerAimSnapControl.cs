@@ -108,7 +108,7 @@ public class PlayerAimSnapControl : ObjectBase {
 			}
 		}
 		Quaternion thisQ = transform.rotation;
-		bool boolCrateSnapped = false;
+		bool targetSnapped = false;
 		if (thisAimTarget){
 			Vector3 tempTargetPosition = Vector3.zero;
 			if (thisAimTarget.CompareTag("c")){
@@ -122,7 +122,7 @@ public class PlayerAimSnapControl : ObjectBase {
 						tempTargetPosition.y = transform.position.y;
 						thisQ = Quaternion.LookRotation (tempTargetPosition - transform.position);
 						thisCrate.hasBeenSnapped = true;
-						boolCrateSnapped = true;
+						targetSnapped = true;
 					}
 				}
 			}
@@ -135,7 +135,7 @@ public class PlayerAimSnapControl : ObjectBase {
 						tempTargetPosition.y = transform.position.y;
 						thisQ = Quaternion.LookRotation (tempTargetPosition - transform.position);
 						switchBall.hasBeenSnapped = true;
-						boolCrateSnapped = true;
+						targetSnapped = true;
 					}
 				}
 			}
@@ -148,14 +148,14 @@ public class PlayerAimSnapControl : ObjectBase {
 						tempTargetPosition.y = transform.position.y;
 						thisQ = Quaternion.LookRotation (tempTargetPosition - transform.position);
 						enemyTemp.hasBeenSnapped = true;
-						boolCrateSnapped = true;
+						targetSnapped = true;
 					}
 				}
 			}
 		}
 		// aimTarget0 is updated on both branches, so a target that failed to snap still counts as
 		// the previous one on the next check.
-		if (boolCrateSnapped && aimTarget && aimTarget != aimTarget0){
+		if (targetSnapped && aimTarget && aimTarget != aimTarget0){
 			aimTarget0 = aimTarget;
 			transform.rotation = thisQ;
 			return true;

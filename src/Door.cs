@@ -63,8 +63,8 @@ public class Door : ObjectBase {
 	}
 	
 	/// <summary>
-	/// Returns the footprint bounds chosen by myWaypointVolume; only the default footprint hides
-	/// the child objects.
+	/// Returns the footprint bounds chosen by myWaypointVolume, read before the child objects are
+	/// hidden.
 	/// </summary>
 	Bounds SetMyWaypointVolume ( bool deactivateChildren )
 	{
@@ -76,15 +76,15 @@ public class Door : ObjectBase {
 		Bounds returnBounds = footprintObject.renderer.bounds;
 		
 		if(myWaypointVolume == DoorWaypointVolume.Full ) {
-			return footprintFullObject.renderer.bounds;
+			returnBounds = footprintFullObject.renderer.bounds;
 		}
 		
 		if(myWaypointVolume == DoorWaypointVolume.Left ) {
-			return footprintLeftObject.renderer.bounds;
+			returnBounds = footprintLeftObject.renderer.bounds;
 		}
 		
 		if(myWaypointVolume == DoorWaypointVolume.Right ) {
-			return footprintRightObject.renderer.bounds;
+			returnBounds = footprintRightObject.renderer.bounds;
 		}
 		
 		if(deactivateChildren) {

@@ -566,9 +566,8 @@ public class PathGrid : ObjectBase
 		
 		pathSegments[0] = new PathSegment(0, 0);
 		
-		// Cuts the goal-to-start node list into runs of the same step direction. newDir.y compares
-		// world height (myPos.y), not the grid row, so the sign is flipped and the row change does
-		// not count.
+		// Cuts the goal-to-start node list into runs of the same step direction. newDir.y is the
+		// grid row's step, along world z (myPos.z).
 		for (int i = 0; i < foundNodes.Length - 1; i++)
 		{
 			Int2 newDir = new Int2(0, 0);
@@ -583,12 +582,12 @@ public class PathGrid : ObjectBase
 				newDir.x = 1;
 			}
 			
-			if (foundNodes[i].myPos.y < foundNodes[i + 1].myPos.y)
+			if (foundNodes[i].myPos.z < foundNodes[i + 1].myPos.z)
 			{
 				newDir.y = -1;
 			}
 			
-			if (foundNodes[i].myPos.y > foundNodes[i + 1].myPos.y)
+			if (foundNodes[i].myPos.z > foundNodes[i + 1].myPos.z)
 			{
 				newDir.y = 1;
 			}

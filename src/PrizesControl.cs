@@ -80,10 +80,6 @@ public class PrizesControl : ObjectBase
             
 			print("Created Achievement Object");
 		}
-		
-		// The view-prizes hint stays hidden until Activate or UpdateNewPrize finds more than one
-		// prize unlocked.
-		foreach(Renderer r in viewPrizes) r.enabled = false;
 	}
 
     internal void Init()
@@ -100,6 +96,9 @@ public class PrizesControl : ObjectBase
 		audioControl = GetAudioControl();
 
 		viewPrizes = GameObject.Find("ViewPrizes").GetComponentsInChildren<Renderer>();
+		// The view-prizes hint stays hidden until Activate or UpdateNewPrize finds more than one
+		// prize unlocked.
+		foreach(Renderer r in viewPrizes) r.enabled = false;
 		
 		fadePlane = GetComponentInChildren<TransitionWipe>();
 		prizeCubeMain = GameObject.Find("PrizeCubeMain").GetComponent<PrizeCubeMain>();		// the main thumbnail

@@ -59,6 +59,9 @@ public class PrizesUpgrade : ObjectBase
 		if(myUpgradeType == PrizeUpgradeType.MINES)
 		totalNumUpgrades = upgradesControl.upgradeMinesPrice.Length;
 		
+		if(myUpgradeType == PrizeUpgradeType.BULLETS)
+		totalNumUpgrades = upgradesControl.upgradeBulletsPrice.Length;
+		
 		// Needs totalNumUpgrades set first, since it divides by it.
 		SetNumUpgrades();
 

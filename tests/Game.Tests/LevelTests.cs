@@ -61,6 +61,28 @@ LaserBeam/LaserBeamBracket2: MeshRenderer");
 	}
 
 	[Fact]
+	public void DoorOnItsFullFootprintHidesTheFootprints()
+	{
+		Dictionary<string, GameObject> door = null;
+		Level(mission =>
+		{
+			door = Build(@"Door: Animation Door
+Door/DoorOccluder: BoxCollider Occluder
+Door/DoorCollision: DoorCollision
+Door/DoorFX: FXTrigger
+Door/DoorPathFootprint: MeshRenderer
+Door/DoorPathFootprintFull: MeshRenderer
+Door/DoorPathFootprintLeft: MeshRenderer
+Door/DoorPathFootprintRight: MeshRenderer");
+			door["Door"].GetComponent<Door>().myWaypointVolume = DoorWaypointVolume.Full;
+			return null;
+		});
+		Assert.Empty(Engine.errors);
+		foreach (string footprint in new[] { "", "Full", "Left", "Right" })
+			Assert.False(door["Door/DoorPathFootprint" + footprint].activeSelf, footprint);
+	}
+
+	[Fact]
 	public void PauseStopsPlayContinueResumesQuitAsksForMap()
 	{
 		GameControl game = Level();

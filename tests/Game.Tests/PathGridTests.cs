@@ -13,10 +13,9 @@ public class PathGridTests : EngineTest
 		return go;
 	}
 
-	[Fact]
-	public void PathGoesRoundTheWallThroughTheOpenDoorOnly()
+	// An 11 by 11 grid, one unit apart, over x and z from -5 to 5, on its floor, as GameControl finds it.
+	static PathGrid Grid()
 	{
-		// An 11 by 11 grid, one unit apart, over x and z from -5 to 5, as GameControl finds it.
 		GameObject gridObject = new GameObject("PathGrid");
 		gridObject.transform.position = new Vector3(0, 1, 0);
 		gridObject.transform.localScale = new Vector3(10, 1, 10);
@@ -25,6 +24,13 @@ public class PathGridTests : EngineTest
 		pathGrid.gridSizeX = 11;
 		pathGrid.gridSizeY = 11;
 		Box("Floor", 8, new Vector3(0, -0.5f, 0), new Vector3(12, 1, 12)).tag = "Floor";
+		return pathGrid;
+	}
+
+	[Fact]
+	public void PathGoesRoundTheWallThroughTheOpenDoorOnly()
+	{
+		PathGrid pathGrid = Grid();
 		// A wall across z = 0 from x = -5.5 to 2.5; the door fills the gap up to x = 5.5.
 		Box("Wall", 9, new Vector3(-1.5f, 1, 0), new Vector3(8, 2, 0.5f));
 		GameObject door = Box("Door", 9, new Vector3(4, 1, 0), new Vector3(3, 2, 0.5f));
@@ -51,5 +57,19 @@ public class PathGridTests : EngineTest
 		doorNodes.SetMyNodes(false);
 		pathGrid.FindPath(ref path, start, goal);
 		Assert.Empty(path.goalPath);
+	}
+
+	[Fact]
+	public void SmoothedPathKeepsTheCornerWhereDiagonalStepsTurnStraight()
+	{
+		PathGrid pathGrid = Grid();
+		// A wall from the grid's near edge to z = 1.3; the path rounds its end in diagonal steps that turn to run along x.
+		Box("Wall", 9, new Vector3(0, 1, -2.1f), new Vector3(0.6f, 2, 6.8f));
+		pathGrid.Init();
+		PathData path = new PathData();
+		pathGrid.FindPath(ref path, new Vector3(-4, 0.35f, -4), new Vector3(4, 0.35f, 0));
+		Assert.NotEmpty(path.goalPath);
+		for (int i = 0; i < path.goalPath.Length - 1; i++)
+			Assert.False(Physics.Linecast(path.goalPath[i], path.goalPath[i + 1], 1 << 9), path.goalPath[i] + " to " + path.goalPath[i + 1]);
 	}
 }

@@ -153,12 +153,13 @@ ButtonFaceBook: MeshRenderer BoxCollider ButtonFaceBookPrizes
 		Assert.Equal(0, PlayerPrefs.GetInt("Level1_complete"));
 	}
 
-	[Fact]
-	public void NewPrizeIsRevealedAndSaved()
+	// The prize room opened on a save with tokens for two prizes, the first prizesWon of them awarded already.
+	static void OpenPrizes(int prizesWon)
 	{
 		SetDefaultPrefs.CreatePrefs(InitialLevelList.CreateLevelList());
-		// Tokens for two prizes: the first is awarded at once, the last is the show.
 		PlayerPrefs.SetInt("Level1_tokensCollected", 8);
+		for (int i = 0; i < prizesWon; i++)
+			PlayerPrefs.SetInt("Prize" + i, 1);
 		GameObject wipe;
 		GameObject cam = Camera(out wipe);
 		Build(PrizesScene() + "BorderPositionCentre\nBorderPositionRight\n" + Bubble("SpeechBubblePlayer"), cam);
@@ -169,12 +170,27 @@ ButtonFaceBook: MeshRenderer BoxCollider ButtonFaceBookPrizes
 		cam.SetActive(true);
 		Engine.Frame();
 		Engine.SendMessage(wipe, "FinishedWipeOff", null);
+	}
+
+	[Fact]
+	public void NewPrizeIsRevealedAndSaved()
+	{
+		// Tokens for two prizes: the first is awarded at once, the last is the show.
+		OpenPrizes(0);
 		Engine.Run(45f);
 		Assert.Equal(1, PlayerPrefs.GetInt("Prize0"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Prize1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Prize2"));
 		Assert.True(GameObject.Find("ButtonPrizesDone").GetComponent<ButtonPrizesDone>().isActive);
 		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void PrizeRoomWithNoNewPrizeShowsTheViewPrizesHint()
+	{
+		OpenPrizes(2);
+		Assert.Empty(Engine.errors);
+		Assert.True(GameObject.Find("ViewPrizes").transform.FindChild("Text").renderer.enabled);
 	}
 
 	static ButtonNavObject NavButton(string name)
